@@ -143,8 +143,9 @@ public class ArrowController : MonoBehaviour {
         _targetCount = 5;
     }
 
-    public void Init(UnitBase target, UnitAttribute unitAttribute, Vector3 attackTargetPosition, EffectAttribute effectAttibute, float hitPosY, Vector3 radialTheta, SkillAttribute skillAttribute)
+    public void Init(UnitBase target, UnitAttribute unitAttribute, Vector3 attackTargetPosition, EffectAttribute effectAttibute, float hitPosY, Vector3 radialTheta, SkillAttribute skillAttribute, UnitBase thisUnitbase)
     {
+        _thisUnitBase = thisUnitbase;
         SetState(target, unitAttribute, attackTargetPosition, effectAttibute, hitPosY, radialTheta);
         SetDestroyType(skillAttribute, effectAttibute);
         SetShot(effectAttibute, hitPosY);

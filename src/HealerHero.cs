@@ -7,7 +7,7 @@ public class HealerHero : HealerController
     {
         base.FixedUpdate();
     }
-    protected virtual void SkillEnableUpdate()
+    protected override void SkillEnableUpdate()
     {
         if (_skillAttribute != null)
         {
@@ -81,7 +81,7 @@ public class HealerHero : HealerController
             }
         }
     }
-    public virtual void SkillStart()
+    public override void SkillStart()
     {
         List<UnitBase> targets = SetSkillTarget();
         if (targets != null)
@@ -230,7 +230,7 @@ public class HealerHero : HealerController
         return colliders;
     }
     private Vector3 position;
-    public virtual List<UnitBase> GetRoundTargetDamage(bool isPlayer, Vector3 position, Vector3 direction, float angle, float radius)
+    public override List<UnitBase> GetRoundTargetDamage(bool isPlayer, Vector3 position, Vector3 direction, float angle, float radius)
     {
         List<UnitBase> overlaps = new List<UnitBase>();
 
@@ -280,6 +280,7 @@ public class HealerHero : HealerController
         switch (damageType)
         {
             case 0:
+            case 2:
                 // Type 0 waits for ready, travel and finish delay together. For example 0.5 + 0.3
                 // + 0.2 fires once the effect time passes 1.0.
                 if (time > _skill1_EffectAttribute._readyFiringTime + _skill1_EffectAttribute._firingEffectSpeed + _skill1_EffectAttribute._finishDelayStart)
@@ -308,8 +309,6 @@ public class HealerHero : HealerController
                         _effectManager.DurationEffect(_skill1_EffectAttribute._firingEffectPrefab, _skillTargetPos, _skill1_EffectAttribute._firingEffectSpeed, this, _skill1_EffectAttribute._firingAudioClip);
                     }
                 }
-                break;
-            case 2:
                 break;
         }
     }

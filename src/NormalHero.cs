@@ -20,7 +20,7 @@ public class NormalHero : UnitBase
     /// _cool. AI heroes cast as soon as they are idle; player heroes cast only after the skill
     /// button flag is set.
     /// </summary>
-    protected virtual void SkillEnableUpdate()
+    protected override void SkillEnableUpdate()
     {
         if (_skillAttribute != null)
         {
@@ -99,7 +99,7 @@ public class NormalHero : UnitBase
     /// Status type 0 with any other damage type adds DotDamage. Any other status type adds
     /// BuffController. A null list or null entry does nothing.
     /// </summary>
-    public virtual void SkillStart()
+    public override void SkillStart()
     {
         List<UnitBase> damageTarget = SetSkillTarget();
         if (damageTarget != null)
@@ -125,7 +125,7 @@ public class NormalHero : UnitBase
                             // AddComponent adds a new DotDamage on every cast; it never reuses one
                             // already on the target.
                             damageTarget[i].gameObject.AddComponent<DotDamage>().Init(damageTarget[i],
-                                _skillAttribute._destroyValue, _skillAttribute._damageTerm, _skillAttribute._power);
+                                _skillAttribute._destroyValue, _skillAttribute._damageTerm, _skillAttribute._power, true);
                         }
                     }
                     else
@@ -271,7 +271,7 @@ public class NormalHero : UnitBase
     /// 359 or more takes a full sphere, and anything between takes a cone inside the sphere.
     /// Entries can be null.
     /// </summary>
-    public virtual List<UnitBase> GetRoundTargetDamage(bool isPlayer, Vector3 position, Vector3 direction, float angle, float radius)
+    public override List<UnitBase> GetRoundTargetDamage(bool isPlayer, Vector3 position, Vector3 direction, float angle, float radius)
     {
         List<UnitBase> damageTarget = new List<UnitBase>();
         if (angle <= 0.01f) //range = 0 angle = 0 target one

@@ -35,8 +35,8 @@ public class csSelriLix : MonoBehaviour
     private string UserKey = "SampleUser";
 
     private string WebResult = string.Empty;
-    private string BaseIconUrl = "http://selrilix.example/Icon";
-    private string BaseUrl = "http://selrilix.example:9696/Client/";
+    public string BaseIconUrl = "http://selrilix.example/Icon";
+    public string BaseUrl = "http://selrilix.example:9696/Client/";
 
     private List<adItem> AdList = new List<adItem>();
 

@@ -1,0 +1,5 @@
+[System.Serializable]
+public class HeroPopUpState
+{
+	public UILabel _raceName;
+}

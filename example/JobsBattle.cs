@@ -109,7 +109,8 @@ public static partial class Jobs
 		public bool Quiet;
 		readonly Dictionary<UnitBase, double> _hp = new Dictionary<UnitBase, double>();
 		readonly Dictionary<UnitBase, UNIT_STATE> _state = new Dictionary<UnitBase, UNIT_STATE>();
-		readonly Dictionary<ArrowController, (UnitBase target, double hp)> _arrows = new Dictionary<ArrowController, (UnitBase, double)>();
+		readonly HashSet<ArrowController> _arrows = new HashSet<ArrowController>();
+		readonly List<UnitBase> _struck = new List<UnitBase>();
 		float _nextSecond = 1f;
 		static readonly FieldInfo ArrowTarget = typeof(ArrowController).GetField("_target", BindingFlags.NonPublic | BindingFlags.Instance);
 		static readonly FieldInfo ArrowOwner = typeof(ArrowController).GetField("_thisUnitBase", BindingFlags.NonPublic | BindingFlags.Instance);
@@ -130,6 +131,7 @@ public static partial class Jobs
 
 		public void Frame()
 		{
+			_struck.Clear();
 			foreach (UnitBase u in Units)
 			{
 				if (!_hp.ContainsKey(u))
@@ -139,7 +141,7 @@ public static partial class Jobs
 					continue;
 				}
 				double change = u._attribute._hp - _hp[u];
-				if (change < 0) { Hits++; Print("hit " + u.name + " -" + (-change).ToString("0.#") + " HP " + Hp(u)); }
+				if (change < 0) { Hits++; _struck.Add(u); Print("hit " + u.name + " -" + (-change).ToString("0.#") + " HP " + Hp(u)); }
 				if (change > 0) { Heals++; Print("heal " + u.name + " +" + change.ToString("0.#") + " HP " + Hp(u)); }
 				if (u._state != _state[u] && u._state == UNIT_STATE.SKILL) { Skills++; Print("skill " + u.name + " casts"); }
 				if (u._state != _state[u] && u._state == UNIT_STATE.DEATH) { Deaths++; Print("death " + u.name); }
@@ -148,25 +150,24 @@ public static partial class Jobs
 			}
 			// FindObjectsOfType sees active objects only: an arrow back in the pool has landed.
 			List<ArrowController> flying = new List<ArrowController>(Object.FindObjectsOfType<ArrowController>());
-			foreach (ArrowController arrow in new List<ArrowController>(_arrows.Keys))
+			foreach (ArrowController arrow in new List<ArrowController>(_arrows))
 			{
 				if (flying.Contains(arrow))
 					continue;
-				var shot = _arrows[arrow];
 				_arrows.Remove(arrow);
-				bool hit = shot.target != null && shot.target._attribute._hp < shot.hp;
-				if (hit) ShotHits++;
-				Print("arrow " + (hit ? "hit " + shot.target.name : "missed") + " at " + At(arrow.transform.position));
+				UnitBase struck = _struck.Find(u => (u.transform.position - arrow.transform.position).sqrMagnitude < 6.25f);
+				if (struck != null) ShotHits++;
+				Print("arrow " + (struck != null ? "hit " + struck.name : "missed") + " at " + At(arrow.transform.position));
 			}
 			foreach (ArrowController arrow in flying)
 			{
-				if (_arrows.ContainsKey(arrow))
+				if (_arrows.Contains(arrow))
 					continue;
 				UnitBase target = (UnitBase)ArrowTarget.GetValue(arrow), owner = (UnitBase)ArrowOwner.GetValue(arrow);
 				bool critical = (bool)ArrowCritical.GetValue(arrow);
 				Shots++;
 				if (critical) Criticals++;
-				_arrows[arrow] = (target, target != null ? target._attribute._hp : 0);
+				_arrows.Add(arrow);
 				Print("shot " + (owner != null ? owner.name : "?") + " -> " + (target != null ? target.name : "none") + " from " + At(arrow.transform.position)
 					+ " to " + (target != null ? At(target.transform.position) : "ahead") + (critical ? " critical" : ""));
 			}
@@ -186,21 +187,22 @@ public static partial class Jobs
 		}
 
 		/// <summary>
-		/// Runs up to seconds; the player presses each ready hero's skill button; stops a second after one side is dead.
+		/// Runs up to seconds while the player presses each ready hero's skill button; with untilOver, stops
+		/// 3 s after one side is dead.
 		/// </summary>
-		public void Run(float seconds, bool pressSkills = true)
+		public void Run(float seconds, bool untilOver = true)
 		{
 			float end = Time.time + seconds;
 			float over = -1f;
 			while (Time.time < end && (over < 0 || Time.time < over))
 			{
-				if (pressSkills)
-					foreach (UnitBase u in Units)
-						if (u._attribute._isPlayer && !u._attribute.isDie && u._skillAttribute != null && u._skillAttribute._skillEnable && u._state != UNIT_STATE.SKILL)
-							u.ClickSkillButton();
+				bool fighting = !SideDead(true) && !SideDead(false);
+				foreach (UnitBase u in Units)
+					if (fighting && u._attribute._isPlayer && !u._attribute.isDie && u._skillAttribute != null && u._skillAttribute._skillEnable && u._state != UNIT_STATE.SKILL)
+						u.ClickSkillButton();
 				EngineHost.RunFrame();
 				Frame();
-				if (over < 0 && (SideDead(true) || SideDead(false)))
+				if (untilOver && over < 0 && !fighting)
 					over = Time.time + 3f;
 			}
 		}
@@ -281,12 +283,11 @@ public static partial class Jobs
 	public static BattleWatch RangedBattle()
 	{
 		BattleScene();
-		SetWave(4, 1);
 		BattleWatch w = new BattleWatch(SpawnHero(2, new Vector3(0, 0, 0)));
-		w.Units.Add(SpawnEnemy("Enemy01", new Vector3(-2, 0, 18)));
-		w.Units.Add(SpawnEnemy("Enemy01", new Vector3(2, 0, 18)));
-		w.Units.Add(SpawnEnemy("EnemyArcher01", new Vector3(-3, 0, 22)));
-		w.Units.Add(SpawnEnemy("EnemyArcher01", new Vector3(3, 0, 22)));
+		for (int i = 0; i < 3; i++)
+			w.Units.Add(SpawnEnemy("Enemy01", new Vector3(-4 + i * 4, 0, 18)));
+		for (int i = 0; i < 3; i++)
+			w.Units.Add(SpawnEnemy("EnemyArcher01", new Vector3(-6 + i * 6, 0, 24)));
 		return w;
 	}
 
@@ -306,9 +307,9 @@ public static partial class Jobs
 	public static BattleWatch HealBattle()
 	{
 		BattleScene();
-		BattleWatch w = new BattleWatch(SpawnHero(3, new Vector3(0, 0, -4)), SpawnHero(1, new Vector3(0, 0, 0)));
-		for (int i = 0; i < 3; i++)
-			w.Units.Add(SpawnEnemy("Enemy01", new Vector3(-2 + i * 2, 0, 10)));
+		BattleWatch w = new BattleWatch(SpawnHero(3, new Vector3(0, 0, -4)), SpawnHero(4, new Vector3(0, 0, 0)));
+		for (int i = 0; i < 4; i++)
+			w.Units.Add(SpawnEnemy("Enemy01", new Vector3(-3 + i * 2, 0, 10)));
 		return w;
 	}
 
@@ -320,10 +321,11 @@ public static partial class Jobs
 		BattleWatch w = HealBattle();
 		EngineHost.RunFrame();
 		UnitBase wounded = w.Units[1];
-		wounded._attribute._hp = wounded._attribute._totalHp * 0.4;
+		wounded._attribute._hp = wounded._attribute._totalHp * 0.3;
 		Console.WriteLine(wounded.name + " starts wounded: HP " + wounded._attribute._hp + "/" + wounded._attribute._totalHp);
 		w.Run(60f);
-		EngineHost.Run(2f);
+		Console.WriteLine("battle over; the healer goes on healing");
+		w.Run(20f, false);
 		PrintEnd(w);
 		PrintGold("after the coins landed");
 	}

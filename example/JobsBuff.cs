@@ -10,8 +10,8 @@ public static partial class Jobs
 	public static double[] BuffAttackRate(float rise)
 	{
 		EngineHost.Reset();
-		LoadData();
-		UnitBase hero = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load("Units/Hero01"), Vector3.zero, Quaternion.identity)).GetComponent<UnitBase>();
+		BattleScene();
+		UnitBase hero = SpawnHero(1, Vector3.zero);
 		EngineHost.Run(0.1f);
 		double before = hero._attribute._attackRate;
 		hero.gameObject.AddComponent<BuffController>().Init(hero, 3f, Constant.Constant.STATUS_CONTROL_TYPE.ATTACK_RATE, rise);

@@ -60,8 +60,10 @@ public static partial class Jobs
 	public static string Cell(itemCell c)
 	{
 		Func<string, string> t = n => c.transform.Find(n).GetComponent<UILabel>().text;
-		return c.transform.Find("Icon").GetComponent<UISprite>().spriteName + " " + t("LabelName") + ", level " + t("LabelLevel") + ", cost " + t("LabelCost")
-			+ ", " + t("LabelDesc0") + (t("LabelDesc1") == "" ? "" : ", " + t("LabelDesc1"));
+		string s = c.transform.Find("Icon").GetComponent<UISprite>().spriteName + " " + t("LabelName");
+		if (t("LabelLevel") != "")
+			s += ", level " + t("LabelLevel") + ", cost " + t("LabelCost");
+		return s + ", " + t("LabelDesc0") + (t("LabelDesc1") == "" ? "" : ", " + t("LabelDesc1"));
 	}
 
 	// ---- relics
@@ -331,6 +333,7 @@ public static partial class Jobs
 		EngineHost.Reset();
 		BattleScene();
 		SpawnHero(1, Vector3.zero);
+		EngineHost.RunFrame();
 		UIPopUpHeroInfo info = UIView("PopUpHeroInfo").GetComponent<UIPopUpHeroInfo>();
 		UIWire(info.transform.Find("TransButton").gameObject, info, "ClickTrancsButton");
 		return info;

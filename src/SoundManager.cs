@@ -37,7 +37,7 @@ public class SoundManager : MonoSingleton<SoundManager>
         {
             return;
         }
-        AudioClip clip = MonoSingleton<mainManager>.Instance.LoadAudio(this._soundList._systemPath + _soundName);
+        AudioClip clip = MonoSingleton<mainManager>.Instance.LoadAudio(this._soundList._effectPath + _soundName);
         this._thisAudioSource.PlayOneShot(clip);
     }
 

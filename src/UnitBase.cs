@@ -150,8 +150,13 @@ public class UnitBase : MonoBehaviour
 		}
 		_isBattleStart = MonoSingleton<UnitManager>.Instance._isBattleStart;
 		_unitRangeBound.UpdateBound();
-		// 상대편이 모두 죽었으면 전투가 끝난 것: 제자리에서 쉰다.
-		if (_isBattleStart && MonoSingleton<UnitManager>.Instance.GetTroops(!_attribute._isPlayer).Count == 0)
+		// 죽은 목표는 놓는다 (몸은 2초 동안 남아 있다).
+		if (_attackTarget != null && _attackTarget._attribute.isDie)
+		{
+			_attackTarget = null;
+		}
+		// 영웅이 모두 죽었으면 적은 제자리에서 쉰다 (영웅 편은 적이 없으면 스스로 쉬고, 치유사는 계속 치유한다).
+		if (!_attribute._isPlayer && _isBattleStart && MonoSingleton<UnitManager>.Instance.GetTroops(true).Count == 0)
 		{
 			StopMove();
 			SetUnitState(UNIT_STATE.IDLE);

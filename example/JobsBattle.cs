@@ -198,7 +198,7 @@ public static partial class Jobs
 			{
 				bool fighting = !SideDead(true) && !SideDead(false);
 				foreach (UnitBase u in Units)
-					if (fighting && u._attribute._isPlayer && !u._attribute.isDie && u._skillAttribute != null && u._skillAttribute._skillEnable && u._state != UNIT_STATE.SKILL)
+					if ((fighting || u is HealerHero) && u._attribute._isPlayer && !u._attribute.isDie && u._skillAttribute != null && u._skillAttribute._skillEnable && u._state != UNIT_STATE.SKILL)
 						u.ClickSkillButton();
 				EngineHost.RunFrame();
 				Frame();
@@ -321,11 +321,11 @@ public static partial class Jobs
 		BattleWatch w = HealBattle();
 		EngineHost.RunFrame();
 		UnitBase wounded = w.Units[1];
-		wounded._attribute._hp = wounded._attribute._totalHp * 0.3;
+		wounded._attribute._hp = wounded._attribute._totalHp * 0.8;
 		Console.WriteLine(wounded.name + " starts wounded: HP " + wounded._attribute._hp + "/" + wounded._attribute._totalHp);
 		w.Run(60f);
 		Console.WriteLine("battle over; the healer goes on healing");
-		w.Run(20f, false);
+		w.Run(45f, false);
 		PrintEnd(w);
 		PrintGold("after the coins landed");
 	}
@@ -333,6 +333,7 @@ public static partial class Jobs
 	public static BattleWatch FullBattle()
 	{
 		BattleScene();
+		SetWave(4, 1);
 		BattleWatch w = new BattleWatch(SpawnHero(1, new Vector3(-2, 0, 0)), SpawnHero(4, new Vector3(2, 0, 0)),
 			SpawnHero(2, new Vector3(-1, 0, -4)), SpawnHero(3, new Vector3(1, 0, -4)));
 		for (int i = 0; i < 4; i++)

@@ -12,9 +12,11 @@ public static partial class Jobs
 	[Job("effects")]
 	public static void Effects()
 	{
-		foreach (Action job in new Action[] { Dot, Buffs, Duration, PlayOne, EffectObjectJob, CloseBoundJob, Trail, ParticleSizeJob, HeroEnable, Sound, CameraJob })
+		(string name, Action job)[] jobs = { ("dot", Dot), ("buffs", Buffs), ("duration", Duration), ("playone", PlayOne), ("effectobject", EffectObjectJob),
+			("closebound", CloseBoundJob), ("trail", Trail), ("particlesize", ParticleSizeJob), ("heroenable", HeroEnable), ("sound", Sound), ("camera", CameraJob) };
+		foreach ((string name, Action job) in jobs)
 		{
-			Console.WriteLine("== " + job.Method.Name);
+			Console.WriteLine("== " + name);
 			job();
 		}
 	}

@@ -5,10 +5,6 @@ using UnityEngine;
 /// </summary>
 public class DummyUnitBase : MonoBehaviour
 {
-	// Preview speeds, the values EffectTool.GetUnitSpeed and Awake use (move 2, animation 1).
-	public float _moveSpeed = 2f;
-	public float _aniSpeed = 1f;
-
 	/// <summary>
 	/// Depth-first: direct children by name first, then each subtree in order; null if none.
 	/// </summary>

@@ -682,8 +682,6 @@ public class UnitBase : MonoBehaviour
 	#region EFFECT
 	public void PushEffectObj(GameObject go)
 	{
-		// 투사체가 맞고 풀로 돌아가면 Pop 없이 꺼진 채 남으므로 그런 것은 먼저 덜어 낸다.
-		_effectObj.RemoveAll(e => e == null || !e.activeSelf);
 		_effectObj.Add(go);
 	}
 

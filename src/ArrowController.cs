@@ -182,7 +182,6 @@ public class ArrowController : MonoBehaviour {
         _isStart = false;
         _isRadial = false;
         gameObject.GetComponent<SphereCollider>().enabled = false;
-        // _thisUnitBase is only set by the archer Init overload, so this path needs that overload.
         _thisUnitBase._effectManager.PlayEffect(_effectAttibute._finishEffectPrefab, transform.position, _effectAttibute._finishEffectEnd, _effectAttibute._finishAudioClip);
         _thisUnitBase.PopEffectObj(gameObject);
         MarchingBytes.EasyObjectPool.instance.ReturnObjectToPool(gameObject);

@@ -372,7 +372,10 @@ public static partial class Jobs
 		Console.WriteLine("player: " + UIText(h, "basicParent/LabelHeroName") + ", " + UIText(h, "basicParent/LabelHeroLv") + ", dps " + UIText(h, "basicParent/LabelHeroDps")
 			+ ", hp label " + On(h, "basicParent/LabelHeroHp") + ", race " + UIText(h, "basicParent/LabelRace"));
 		Console.WriteLine("-- awaken hero 1 (HEROES column 31 = " + data.getGameData(DATA_TABLE.HEROES, 31, 1) + " gold); " + Balances());
+		UnitAttribute hero = MonoSingleton<UnitManager>.Instance.GetTroop(true, 0).GetTroop()._attribute;
+		double before = hero._nowAttackPower;
 		EngineHost.Click(info.transform.Find("TransButton").gameObject);
+		Console.WriteLine("hero 1 attack power " + Constant.Constant.GetTextUnit(before, true) + " -> " + Constant.Constant.GetTextUnit(hero._nowAttackPower, true));
 		Material glow = MonoSingleton<UnitManager>.Instance.GetTroop(true, 0).GetTroop().GetComponentInChildren<SkinnedMeshRenderer>().material;
 		Console.WriteLine("hero 1 glow: rim power " + glow.GetFloat("_RimPower") + ", rim color " + glow.GetColor("_RimColor"));
 		Console.WriteLine(Balances() + "; hero 1 VALUE2 " + data.getUserData(USER_ROW.HERO, USER_COLUMN.VALUE2, 1) + ", VALUE " + data.getUserData(USER_ROW.HERO, USER_COLUMN.VALUE, 1)

@@ -60,10 +60,6 @@ namespace UnityEngine
 		}
 		public bool GetBool(string name) => GetBool(StringToHash(name));
 		public bool GetBool(int id) => _params.TryGetValue(id, out object v) && v is bool b && b;
-		public void SetFloat(string name, float value) => _params[StringToHash(name)] = value;
-		public float GetFloat(string name) => _params.TryGetValue(StringToHash(name), out object v) && v is float f ? f : 0f;
-		public void SetInteger(string name, int value) => _params[StringToHash(name)] = value;
-		public int GetInteger(string name) => _params.TryGetValue(StringToHash(name), out object v) && v is int i ? i : 0;
 
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
 		{

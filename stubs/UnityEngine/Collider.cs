@@ -65,7 +65,5 @@ namespace UnityEngine
 		public static implicit operator int(LayerMask m) => m.value;
 		public static implicit operator LayerMask(int v) => new LayerMask { value = v };
 		public static int NameToLayer(string name) => name != null && _layers.TryGetValue(name, out int l) ? l : -1;
-		public static string LayerToName(int layer) { foreach (var kv in _layers) if (kv.Value == layer) return kv.Key; return ""; }
-		public static int GetMask(params string[] names) { int m = 0; foreach (string n in names) { int l = NameToLayer(n); if (l >= 0) m |= 1 << l; } return m; }
 	}
 }

@@ -25,9 +25,5 @@ namespace UnityEngine
 		public static float Sign(float v) => v >= 0f ? 1f : -1f;
 		public static float Floor(float v) => (float)Math.Floor(v);
 		public static float Round(float v) => (float)Math.Round(v);
-		public static int FloorToInt(float v) => (int)Math.Floor(v);
-		public static int CeilToInt(float v) => (int)Math.Ceiling(v);
-		public static int RoundToInt(float v) => (int)Math.Round(v);
-		public static bool Approximately(float a, float b) => Math.Abs(b - a) < Math.Max(1e-6f * Math.Max(Math.Abs(a), Math.Abs(b)), Epsilon * 8f);
 	}
 }

@@ -12,9 +12,7 @@ namespace UnityEngine
 		public static string GetString(string key, string defaultValue = "") { return _values.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
 		public static void SetInt(string key, int value) { _values[key] = value; }
 		public static void SetFloat(string key, float value) { _values[key] = value; }
-		public static void SetString(string key, string value) { _values[key] = value; }
 		public static bool HasKey(string key) { return _values.ContainsKey(key); }
-		public static void DeleteKey(string key) { _values.Remove(key); }
 		public static void DeleteAll() { _values.Clear(); }
 		public static void Save() { }
 	}

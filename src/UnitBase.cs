@@ -304,12 +304,7 @@ public class UnitBase : MonoBehaviour
 			SetUnitAttack();
 			return;
 		}
-		_delayPathTime += Time.fixedDeltaTime;
-		if (_delayPathTime > _repathTime)
-		{
-			_delayPathTime = 0f;
-			Repath(true);
-		}
+		RepathOnTime();
 		WalkTo(_attackTarget.transform.position);
 	}
 
@@ -323,13 +318,21 @@ public class UnitBase : MonoBehaviour
 			SetUnitAttack();
 			return;
 		}
+		RepathOnTime();
+		WalkTo(_endPosition);
+	}
+
+	/// <summary>
+	/// _repathTime 마다 목표를 다시 찾는다.
+	/// </summary>
+	void RepathOnTime()
+	{
 		_delayPathTime += Time.fixedDeltaTime;
 		if (_delayPathTime > _repathTime)
 		{
 			_delayPathTime = 0f;
 			Repath(true);
 		}
-		WalkTo(_endPosition);
 	}
 
 	protected virtual void MoveUpdate()

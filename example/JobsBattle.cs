@@ -30,9 +30,7 @@ public static partial class Jobs
 	}
 
 	/// <summary>
-	/// Hero idSeq (unlocked at level 1 if locked) from its prefab Units/&lt;PREFAB&gt;. The prefab carries the skill
-	/// shape the HEROES table does not hold: warriors hit enemies in a circle of 4 (damage over time: ticks of 1 s for 3 s), healers heal allies in a
-	/// circle of 10 (ticks of 1 s for 4 s), archers and gunners fire a fan of 3 arrows.
+	/// Hero idSeq (unlocked at level 1 if locked) from its prefab Units/&lt;PREFAB&gt;, which carries its skill shape.
 	/// </summary>
 	public static UnitBase SpawnHero(int idSeq, Vector3 position)
 	{
@@ -42,52 +40,18 @@ public static partial class Jobs
 		data.setUserData(USER_ROW.HERO, USER_COLUMN.ACTIVE, "2", idSeq);
 		UnitBase unit = Spawn(data.getGameData(DATA_TABLE.HEROES, 5, idSeq), position, Vector3.forward);
 		unit.name = data.getGameData(DATA_TABLE.HEROES, 1, idSeq);
-		unit._attribute._idSeqCode = idSeq;
-		unit._attribute._isHero = true;
-		unit._attribute._isPlayer = true;
-		SkillAttribute skill = unit._skillAttribute;
-		switch (data.getGameData(DATA_TABLE.HEROES, 6, idSeq))
-		{
-			case "WARRIOR":
-				skill._targetType = 0; skill._rangeType = 4; skill._range = 4f; skill._damageTerm = 1f; skill._destroyValue = 3;
-				break;
-			case "HEALER":
-				skill._targetType = 1; skill._rangeType = 4; skill._range = 10f; skill._damageTerm = 1f; skill._destroyValue = 4;
-				break;
-			default:
-				skill._targetType = 0; skill._rangeType = 7; skill._range = 8f; skill._destroyType = Constant.SKILL_DESTROY_TYPE.RADIAL_END;
-				break;
-		}
 		return unit;
 	}
 
 	static int _enemyCount;
 
 	/// <summary>
-	/// An enemy from its prefab: Enemy01 is a melee warrior with an area skill (circle of 3, every 6 s),
-	/// EnemyArcher01 shoots from 7. Both drop their coin always. HP, attack and gold come from the stage and wave.
+	/// An enemy from its prefab (Enemy01, EnemyArcher01). HP, attack and gold come from the stage and wave.
 	/// </summary>
 	public static UnitBase SpawnEnemy(string prefab, Vector3 position)
 	{
 		UnitBase unit = Spawn(prefab, position, Vector3.back);
 		unit.name = prefab + "#" + (++_enemyCount);
-		UnitAttribute a = unit._attribute;
-		a._prefabName = prefab;
-		a._coinProbability = 1f;
-		a._moveSpeed = 2.5f;
-		if (prefab == "Enemy01")
-		{
-			a._class = Constant.UNIT_KIND.WARRIOR;
-			a._rangeBound = 1.5f;
-			a._damageRange = 3f;
-			a._haveSkill = true;
-			unit._skillAttribute._cool = 6f;
-		}
-		else
-		{
-			a._class = Constant.UNIT_KIND.ARCHER;
-			a._rangeBound = 7f;
-		}
 		return unit;
 	}
 

@@ -11,7 +11,8 @@ namespace UnityEngine
 {
 	// One line per object, root first:  <path> | <Component> [member=value ...] | @ active=false layer=Enemy
 	// Values: number, true/false, text (\s for a space), Vector3 as 1,2,3, enum name, lists as a,b,c;
-	// a UnityEngine.Object member takes a path of this view (Root/Child) or else a Resources path.
+	// a UnityEngine.Object member takes a path of this view (Root/Child) or else a Resources path;
+	// a member of a nested serializable field as field.member.
 	internal static class ViewLoader
 	{
 		const BindingFlags Members = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
@@ -71,9 +72,11 @@ namespace UnityEngine
 		{
 			if (target is GameObject go && member == "active") { go._active = bool.Parse(value); return; }
 			if (target is GameObject g && member == "layer") { g.layer = int.TryParse(value, out int l) ? l : LayerMask.NameToLayer(value); return; }
+			int dot = member.IndexOf('.');
 			for (Type t = target.GetType(); t != null; t = t.BaseType)
 			{
-				FieldInfo f = t.GetField(member, Members);
+				FieldInfo f = t.GetField(dot > 0 ? member.Substring(0, dot) : member, Members);
+				if (f != null && dot > 0) { Set(f.GetValue(target), member.Substring(dot + 1), value, byPath); return; }
 				if (f != null) { f.SetValue(target, Parse(f.FieldType, value, byPath)); return; }
 				PropertyInfo p = t.GetProperty(member, Members);
 				if (p != null && p.CanWrite) { p.SetValue(target, Parse(p.PropertyType, value, byPath)); return; }

@@ -280,7 +280,6 @@ public class HealerHero : HealerController
         switch (damageType)
         {
             case 0:
-            case 2:
                 // Type 0 waits for ready, travel and finish delay together. For example 0.5 + 0.3
                 // + 0.2 fires once the effect time passes 1.0.
                 if (time > _skill1_EffectAttribute._readyFiringTime + _skill1_EffectAttribute._firingEffectSpeed + _skill1_EffectAttribute._finishDelayStart)
@@ -309,6 +308,8 @@ public class HealerHero : HealerController
                         _effectManager.DurationEffect(_skill1_EffectAttribute._firingEffectPrefab, _skillTargetPos, _skill1_EffectAttribute._firingEffectSpeed, this, _skill1_EffectAttribute._firingAudioClip);
                     }
                 }
+                break;
+            case 2:
                 break;
         }
     }

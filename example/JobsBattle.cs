@@ -63,7 +63,7 @@ public static partial class Jobs
 
 	/// <summary>
 	/// Watches a battle frame by frame and prints what happened: HP lost (hit) or gained (heal), skill casts,
-	/// deaths, arrows (shooter, target, from, to, hit or miss), and each second every unit's state and HP.
+	/// deaths, arrows (shooter, target, from, to, hit or miss), lasting areas, and each second every unit's state and HP.
 	/// </summary>
 	public class BattleWatch
 	{
@@ -74,10 +74,12 @@ public static partial class Jobs
 		readonly Dictionary<UnitBase, double> _hp = new Dictionary<UnitBase, double>();
 		readonly Dictionary<UnitBase, UNIT_STATE> _state = new Dictionary<UnitBase, UNIT_STATE>();
 		readonly HashSet<ArrowController> _arrows = new HashSet<ArrowController>();
+		readonly HashSet<DurationDamage> _areas = new HashSet<DurationDamage>();
 		readonly List<UnitBase> _struck = new List<UnitBase>();
 		float _nextSecond = 1f;
 		static readonly FieldInfo ArrowTarget = typeof(ArrowController).GetField("_target", BindingFlags.NonPublic | BindingFlags.Instance);
 		static readonly FieldInfo ArrowOwner = typeof(ArrowController).GetField("_thisUnitBase", BindingFlags.NonPublic | BindingFlags.Instance);
+		static readonly FieldInfo AreaOwner = typeof(DurationDamage).GetField("_unitBase", BindingFlags.NonPublic | BindingFlags.Instance);
 		static readonly FieldInfo ArrowCritical = typeof(ArrowController).GetField("_critical", BindingFlags.NonPublic | BindingFlags.Instance);
 
 		public BattleWatch(params UnitBase[] units) { Units.AddRange(units); }
@@ -134,6 +136,18 @@ public static partial class Jobs
 				_arrows.Add(arrow);
 				Print("shot " + (owner != null ? owner.name : "?") + " -> " + (target != null ? target.name : "none") + " from " + At(arrow.transform.position)
 					+ " to " + (target != null ? At(target.transform.position) : "ahead") + (critical ? " critical" : ""));
+			}
+			// A lasting area (DurationDamage) from its start until it is back in the pool.
+			List<DurationDamage> areas = new List<DurationDamage>(Object.FindObjectsOfType<DurationDamage>());
+			foreach (DurationDamage area in areas)
+				if (_areas.Add(area))
+					Print("area " + ((UnitBase)AreaOwner.GetValue(area)).name + " at " + At(area.transform.position));
+			foreach (DurationDamage area in new List<DurationDamage>(_areas))
+			{
+				if (areas.Contains(area))
+					continue;
+				_areas.Remove(area);
+				Print("area ends at " + At(area.transform.position));
 			}
 			if (Time.time >= _nextSecond)
 			{
@@ -297,9 +311,9 @@ public static partial class Jobs
 	public static BattleWatch FullBattle()
 	{
 		BattleScene();
-		SetWave(4, 1);
+		SetWave(8, 1);
 		BattleWatch w = new BattleWatch(SpawnHero(1, new Vector3(-2, 0, 0)), SpawnHero(4, new Vector3(2, 0, 0)),
-			SpawnHero(2, new Vector3(-1, 0, -4)), SpawnHero(3, new Vector3(1, 0, -4)));
+			SpawnHero(2, new Vector3(-1, 0, -4)), SpawnHero(3, new Vector3(1, 0, -4)), SpawnHero(5, new Vector3(0, 0, -6)));
 		for (int i = 0; i < 4; i++)
 			w.Units.Add(SpawnEnemy("Enemy01", new Vector3(-3 + i * 2, 0, 14)));
 		w.Units.Add(SpawnEnemy("EnemyArcher01", new Vector3(-2, 0, 20)));
@@ -315,7 +329,8 @@ public static partial class Jobs
 		BattleWatch w = FullBattle();
 		PrintGold("start");
 		w.Run(120f);
-		EngineHost.Run(2f);
+		Console.WriteLine("battle over; the healer goes on healing");
+		w.Run(60f, false);
 		PrintEnd(w);
 		PrintGold("after the coins landed");
 	}

@@ -142,7 +142,7 @@ public static partial class Jobs
 			("Enemy01", new Vector3(0, 0, 5)), ("Enemy01", new Vector3(-2, 0, 4)), ("Enemy01", new Vector3(0, 0, 9)));
 		for (int i = 2; i < u.Length; i++)
 		{
-			u[i]._attribute._totalHp = u[i]._attribute._hp = 10 * u[0]._attribute._attackPower * u[0]._skillAttribute._power;
+			u[i]._attribute._totalHp = u[i]._attribute._hp = 10 * u[0]._skillAttribute._power;
 		}
 		GameObject area = new GameObject("DurationArea");
 		area.transform.position = new Vector3(0, 0, 4);
@@ -156,7 +156,7 @@ public static partial class Jobs
 	{
 		UnitBase[] u = DurationScene();
 		Console.WriteLine("area of " + u[0].name + " at (0,0,4), radius 3, every 1 s until 3 s; tick damage "
-			+ (u[0]._attribute._attackPower * u[0]._skillAttribute._power).ToString("0.#"));
+			+ u[0]._skillAttribute._power.ToString("0.#"));
 		foreach (UnitBase unit in u) Console.WriteLine("  " + Hp(unit) + " at " + Fx(unit.transform.position) + (unit._attribute._isPlayer ? " (ally)" : ""));
 		WatchHp(4f, u);
 		foreach (UnitBase unit in u) Console.WriteLine("after: " + Hp(unit));

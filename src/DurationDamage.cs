@@ -79,9 +79,9 @@ public class DurationDamage : PlayOneEffect
             Collider[] colArray = Physics.OverlapSphere(transform.position, _radius, 1 << LayerMask.NameToLayer("Enemy"));       
             for (int i = 0; i < colArray.Length; i++)
             {
-                // Damage is the owner's attack power times the skill power, applied to every
-                // collider found, which must have a UnitBase.
-                colArray[i].GetComponent<UnitBase>().SetDamage(_unitBase._attribute._attackPower * _unitBase._skillAttribute._power, _unitBase._skill1_EffectAttribute, transform.position, Constant.ATTACK_DAMAGE_TYPE.ONCE, _unitBase._skillAttribute._stateOverType, _unitBase._skillAttribute._stateOverProperty, _unitBase._skillAttribute._stateOverTime, false, false, DAMAGE_ENUM.P1, false);
+                // Damage is the skill power (SKILL_POWER times the owner's attack), applied to
+                // every collider found, which must have a UnitBase.
+                colArray[i].GetComponent<UnitBase>().SetDamage(_unitBase._skillAttribute._power, _unitBase._skill1_EffectAttribute, transform.position, Constant.ATTACK_DAMAGE_TYPE.ONCE, _unitBase._skillAttribute._stateOverType, _unitBase._skillAttribute._stateOverProperty, _unitBase._skillAttribute._stateOverTime, false, false, DAMAGE_ENUM.P1, false);
             }
         }
         else
@@ -89,7 +89,7 @@ public class DurationDamage : PlayOneEffect
             Collider[] colArray = Physics.OverlapSphere(transform.position, _radius, 1 << LayerMask.NameToLayer("Player"));
             for (int i = 0; i < colArray.Length; i++)
             {
-                colArray[i].GetComponent<UnitBase>().SetDamage(_unitBase._attribute._attackPower * _unitBase._skillAttribute._power, _unitBase._skill1_EffectAttribute, transform.position, Constant.ATTACK_DAMAGE_TYPE.ONCE, _unitBase._skillAttribute._stateOverType, _unitBase._skillAttribute._stateOverProperty, _unitBase._skillAttribute._stateOverTime, false, false, DAMAGE_ENUM.P1, false);
+                colArray[i].GetComponent<UnitBase>().SetDamage(_unitBase._skillAttribute._power, _unitBase._skill1_EffectAttribute, transform.position, Constant.ATTACK_DAMAGE_TYPE.ONCE, _unitBase._skillAttribute._stateOverType, _unitBase._skillAttribute._stateOverProperty, _unitBase._skillAttribute._stateOverTime, false, false, DAMAGE_ENUM.P1, false);
             }
         }
     }

@@ -132,6 +132,7 @@ public class HealerController : UnitBase {
 
         if (_attackTarget == null || _attackTarget._attribute._hp >= _attackTarget._attribute._totalHp)
         {
+            _attackTarget = null;
             SetAttackMove();
             return;
         }

@@ -104,7 +104,6 @@ public class UnitBase : MonoBehaviour
 			_attribute.SetEnemyHp();
 			effectName = _attribute._prefabName;
 		}
-		_attribute._attackPower = _attribute._nowAttackPower;
 		if (!_attribute._haveSkill)
 		{
 			_skillAttribute = null;

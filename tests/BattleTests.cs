@@ -260,7 +260,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void TheHealerPicksTheLowestHealthTroop()
+	public void TheHealerPicksTheLowestHealthTroopAndTurnsToTheNextOnceItIsFull()
 	{
 		EngineHost.Reset();
 		Jobs.BattleScene();
@@ -278,5 +278,33 @@ public class BattleTests
 		EngineHost.Run(3f);
 		Assert.True(low._attribute._hp > lowHp);
 		Assert.Equal(highHp, high._attribute._hp);
+		low._attribute._hp = low._attribute._totalHp;
+		EngineHost.Run(3f);
+		Assert.True(high._attribute._hp > highHp);
+	}
+
+	[Fact]
+	public void AGunnersSkillLeavesAnAreaThatTicksItsSkillAmountOnTheEnemiesInside()
+	{
+		EngineHost.Reset();
+		Jobs.BattleScene();
+		UnitBase gunner = Jobs.SpawnHero(5, Vector3.zero);
+		UnitBase[] enemies = { Jobs.SpawnEnemy("Enemy01", new Vector3(0, 0, 8)), Jobs.SpawnEnemy("Enemy01", new Vector3(2, 0, 8)),
+			Jobs.SpawnEnemy("Enemy01", new Vector3(0, 0, 14)) };
+		foreach (UnitBase e in enemies)
+			e._attribute._haveSkill = false;
+		EngineHost.RunFrame();
+		Freeze(enemies);
+		foreach (UnitBase e in enemies)
+			e._attribute._totalHp = e._attribute._hp = 1e6;
+		// Its arrows deal nothing, so that only the area hurts.
+		gunner._attribute._nowAttackPower = 0;
+		gunner._skillAttribute._flowTime = gunner._skillAttribute._cool + 1;
+		EngineHost.RunFrame();
+		gunner.ClickSkillButton();
+		EngineHost.Run(5f);
+		double tick = gunner._skillAttribute._power;
+		Assert.True(tick > 0);
+		Assert.Equal(new double[] { 3, 3, 0 }, System.Array.ConvertAll(enemies, e => System.Math.Round((1e6 - e._attribute._hp) / tick, 6)));
 	}
 }

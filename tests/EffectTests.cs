@@ -43,7 +43,7 @@ public class EffectTests
 		EngineHost.Reset();
 		UnitBase[] u = Jobs.DurationScene();
 		double[] before = u.Select(x => x._attribute._hp).ToArray();
-		double tick = u[0]._attribute._attackPower * u[0]._skillAttribute._power;
+		double tick = u[0]._skillAttribute._power;
 		EngineHost.Run(4f);
 		double[] lost = u.Select((x, i) => System.Math.Round((before[i] - x._attribute._hp) / tick, 6)).ToArray();
 		Assert.Equal(new double[] { 0, 0, 3, 3, 0 }, lost);

@@ -231,7 +231,7 @@ public class EnemyController : UnitBase {
     /// Hits every unit that SetSkillTarget returns with the enemy attack power. Null entries are
     /// skipped.
     /// </summary>
-    public override void SkillStart()
+    public virtual void SkillStart()
     {
         List<UnitBase> targets = SetSkillTarget();
         if (targets != null)
@@ -349,7 +349,7 @@ public class EnemyController : UnitBase {
     /// Collects units on one layer. An angle near 0 gives a ray along `direction`, 359 or more
     /// gives a full sphere, and anything between gives a cone.
     /// </summary>
-    public override List<UnitBase> GetRoundTargetDamage(
+    public virtual List<UnitBase> GetRoundTargetDamage(
             bool isPlayer, Vector3 position, Vector3 direction, float angle, float radius
             )
     {

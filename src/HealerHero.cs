@@ -81,7 +81,7 @@ public class HealerHero : HealerController
             }
         }
     }
-    public override void SkillStart()
+    public virtual void SkillStart()
     {
         List<UnitBase> targets = SetSkillTarget();
         if (targets != null)
@@ -230,7 +230,7 @@ public class HealerHero : HealerController
         return colliders;
     }
     private Vector3 position;
-    public override List<UnitBase> GetRoundTargetDamage(bool isPlayer, Vector3 position, Vector3 direction, float angle, float radius)
+    public virtual List<UnitBase> GetRoundTargetDamage(bool isPlayer, Vector3 position, Vector3 direction, float angle, float radius)
     {
         List<UnitBase> overlaps = new List<UnitBase>();
 

@@ -99,7 +99,7 @@ public class NormalHero : UnitBase
     /// Status type 0 with any other damage type adds DotDamage. Any other status type adds
     /// BuffController. A null list or null entry does nothing.
     /// </summary>
-    public override void SkillStart()
+    public virtual void SkillStart()
     {
         List<UnitBase> damageTarget = SetSkillTarget();
         if (damageTarget != null)
@@ -271,7 +271,7 @@ public class NormalHero : UnitBase
     /// 359 or more takes a full sphere, and anything between takes a cone inside the sphere.
     /// Entries can be null.
     /// </summary>
-    public override List<UnitBase> GetRoundTargetDamage(bool isPlayer, Vector3 position, Vector3 direction, float angle, float radius)
+    public virtual List<UnitBase> GetRoundTargetDamage(bool isPlayer, Vector3 position, Vector3 direction, float angle, float radius)
     {
         List<UnitBase> damageTarget = new List<UnitBase>();
         if (angle <= 0.01f) //range = 0 angle = 0 target one

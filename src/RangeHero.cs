@@ -88,7 +88,7 @@ public class RangeHero : ArcherController
     /// With status type 0, only damage type 0 deals direct damage here; other damage types apply
     /// nothing in this method.
     /// </summary>
-    public override void SkillStart()
+    public virtual void SkillStart()
     {
         List<UnitBase> damageTarget = SetSkillTarget();
         if (damageTarget != null)
@@ -244,7 +244,7 @@ public class RangeHero : ArcherController
         return damageTarget;
     }
 
-    public override List<UnitBase> GetRoundTargetDamage(bool isPlayer, Vector3 position, Vector3 direction, float angle, float radius)
+    public virtual List<UnitBase> GetRoundTargetDamage(bool isPlayer, Vector3 position, Vector3 direction, float angle, float radius)
     {
         List<UnitBase> damageTarget = new List<UnitBase>();        
         if (angle <= 0.01f) //range = 0 angle = 0 target one

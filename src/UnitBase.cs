@@ -582,15 +582,6 @@ public class UnitBase : MonoBehaviour
 			SetAttackIdle();
 		}
 	}
-
-	public virtual void SkillStart()
-	{
-	}
-
-	public virtual List<UnitBase> GetRoundTargetDamage(bool isPlayer, Vector3 position, Vector3 direction, float angle, float radius)
-	{
-		return new List<UnitBase>();
-	}
 	#endregion
 
 	#region DAMAGE

@@ -68,15 +68,11 @@ namespace UnityEngine
 			finally { Scene.InFrame = false; }
 		}
 
+		// Whole frames, enough to cover the seconds of scaled time (of real time while the game is paused).
 		public static void Run(float seconds)
 		{
-			if (Time.timeScale <= 0f)
-			{
-				for (int i = (int)Math.Round(seconds / FrameTime); i > 0; i--) RunFrame();
-				return;
-			}
-			double end = Time._time + seconds;
-			while (Time._time < end - 1e-6) RunFrame();
+			float step = FrameTime * (Time.timeScale > 0f ? Time.timeScale : 1f);
+			for (int i = (int)Math.Ceiling(seconds / step - 1e-3); i > 0; i--) RunFrame();
 		}
 
 		// An NGUI click: OnClick to the object's behaviours, when it is active and its collider (if any) enabled.

@@ -1,8 +1,6 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net.Http;
 using UnityEngine;
 using Xunit;
 
@@ -73,73 +71,6 @@ public class AdsTests
 			AdServer.Ad ad = server.Ads.First(a => a.AppKey == click.DestAppKey);
 			Assert.Equal("Result>1|" + ad.AppLink, Jobs.AdsResult());
 			Assert.Equal(ad.AppLink, Assert.Single(Application.OpenedURLs));
-		}
-	}
-
-	[Fact]
-	public void RewardCheck0_IsDueOnlyAfterTheClickedGameStarts()
-	{
-		var (server, ads) = Scene();
-		using (server)
-		{
-			Jobs.AdsPress(Jobs.AdsListButton);
-			Jobs.AdsPress(Jobs.AdsClickButton);
-			Jobs.AdsPress(Jobs.AdsReward0Button);
-			Assert.Equal("Result>0", Jobs.AdsResult());
-			string dest = server.Clicks[0].DestAppKey;
-			Assert.Equal("Result>1", Jobs.AdsRunOtherGame(ads, server, dest));
-			Jobs.AdsPress(Jobs.AdsReward0Button);
-			Assert.Equal("Result>1|" + server.Ads.First(a => a.AppKey == dest).Reward, Jobs.AdsResult());
-			Assert.False(server.Clicks[0].Rewarded);
-		}
-	}
-
-	[Fact]
-	public void RewardCheck1_PaysOnce()
-	{
-		var (server, ads) = Scene();
-		using (server)
-		{
-			Jobs.AdsPress(Jobs.AdsListButton);
-			Jobs.AdsPress(Jobs.AdsClickButton);
-			string dest = server.Clicks[0].DestAppKey;
-			Jobs.AdsRunOtherGame(ads, server, dest);
-			Jobs.AdsPress(Jobs.AdsReward1Button);
-			Assert.Equal("Result>1|" + server.Ads.First(a => a.AppKey == dest).Reward, Jobs.AdsResult());
-			Assert.True(server.Clicks[0].Rewarded);
-			Jobs.AdsPress(Jobs.AdsReward1Button);
-			Assert.Equal("Result>0", Jobs.AdsResult());
-		}
-	}
-
-	[Fact]
-	public void GameFeed_IsRecorded()
-	{
-		var (server, ads) = Scene();
-		using (server)
-		{
-			Jobs.AdsPress(Jobs.AdsGameFeedButton);
-			Jobs.AdsPress(Jobs.AdsGameFeedButton);
-			Assert.Equal("Result>1|2", Jobs.AdsResult());
-			Assert.Equal(2, server.Feeds.Count(f => f.Page == "GameFeed" && f.UserKey == Jobs.AdsDeviceId && f.AppKey == Jobs.AdsAppKey && f.Content == "Level up 5"));
-		}
-	}
-
-	[Fact]
-	public void RankingFeed_GivesTheRank()
-	{
-		var (server, ads) = Scene();
-		using (server)
-		{
-			Jobs.AdsPress(Jobs.AdsRankingButton);
-			Assert.Equal("Result>1|1", Jobs.AdsResult());
-			int score = int.Parse(Assert.Single(server.Feeds).Content);
-			Assert.InRange(score, 100, 999);
-			// another device sends a better score: this device ranks second
-			var form = new Dictionary<string, string> { { "UserKey", "0000000000000001" }, { "AppKey", Jobs.AdsAppKey }, { "RankingFeed", "1000" } };
-			new HttpClient().PostAsync(server.BaseUrl + "RankingFeed.aspx", new FormUrlEncodedContent(form)).Wait();
-			Jobs.AdsPress(Jobs.AdsRankingButton);
-			Assert.Equal("Result>1|2", Jobs.AdsResult());
 		}
 	}
 

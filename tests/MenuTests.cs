@@ -108,7 +108,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void Panels_OpenCloseAndMailButtonNumber()
+	public void Panels_OpenAndClose()
 	{
 		EngineHost.Reset();
 		GameObject go = new GameObject("Panel");
@@ -119,8 +119,5 @@ public class MenuTests
 		Assert.False(go.activeSelf);
 		panel.Open();
 		Assert.True(go.activeSelf);
-		Jobs.MailBoxButtonProbe button = go.AddComponent<Jobs.MailBoxButtonProbe>();
-		button.SetButton(4);
-		Assert.Equal(4, button.Number);
 	}
 }

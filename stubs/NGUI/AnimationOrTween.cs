@@ -1,5 +1,5 @@
 // Stands in for NGUI's namespace AnimationOrTween (imported by the game, nothing used from it).
 namespace AnimationOrTween
 {
-	public enum Direction { Reverse = -1, Toggle = 0, Forward = 1 }
+	public enum Direction { }
 }

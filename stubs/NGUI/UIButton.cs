@@ -13,7 +13,6 @@ public class UIButton : MonoBehaviour
 	public bool isEnabled
 	{
 		get { Collider c = GetComponent<Collider>(); return enabled && (c == null || c.enabled); }
-		set { Collider c = GetComponent<Collider>(); if (c != null) c.enabled = value; else enabled = value; }
 	}
 
 	protected virtual void OnClick()

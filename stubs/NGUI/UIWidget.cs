@@ -10,7 +10,7 @@ public class UIWidget : UIRect
 
 public class UILabel : UIWidget
 {
-	public enum Effect { None, Shadow, Outline, Outline8 }
+	public enum Effect { None, Outline }
 	public string text = "";
 	public Effect effectStyle;
 	// NON-STOCK: the language font by name (stock NGUI keeps a Font/UIFont); Constant.ChangeFont sets it.

@@ -7,7 +7,6 @@ namespace UnityEngine
 	{
 		public int shortNameHash;
 		public float normalizedTime;
-		public float length;
 		public bool IsName(string name) => Animator.StringToHash(name.Substring(name.LastIndexOf('.') + 1)) == shortNameHash;
 	}
 
@@ -58,13 +57,12 @@ namespace UnityEngine
 			_trueBools.Remove(id);
 			if (_state == id) Enter(_trueBools.Count > 0 ? _trueBools[_trueBools.Count - 1] : _idle);
 		}
-		public bool GetBool(string name) => GetBool(StringToHash(name));
-		public bool GetBool(int id) => _params.TryGetValue(id, out object v) && v is bool b && b;
+		bool GetBool(int id) => _params.TryGetValue(id, out object v) && v is bool b && b;
 
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
 		{
 			Advance();
-			return new AnimatorStateInfo { shortNameHash = _state, normalizedTime = _stateTime, length = 1f };
+			return new AnimatorStateInfo { shortNameHash = _state, normalizedTime = _stateTime };
 		}
 	}
 }

@@ -8,7 +8,6 @@ namespace UnityEngine
 	public static class Application
 	{
 		public static readonly List<string> OpenedURLs = new List<string>();
-		public static bool quitRequested;
 
 		public static string dataPath { get { return AppContext.BaseDirectory.TrimEnd('/', '\\'); } }
 
@@ -18,7 +17,6 @@ namespace UnityEngine
 		}
 
 		public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
-		public static bool isPlaying { get { return true; } }
 
 		public static void OpenURL(string url)
 		{
@@ -29,7 +27,6 @@ namespace UnityEngine
 		public static void Quit()
 		{
 			Console.WriteLine("Application.Quit");
-			quitRequested = true;
 		}
 	}
 }

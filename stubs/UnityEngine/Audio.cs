@@ -15,12 +15,8 @@ namespace UnityEngine
 		public AudioClip clip;
 		public bool loop;
 		public float volume = 1f;
-		bool _playing;
-		public bool isPlaying => _playing;
-		public void Play() { _playing = true; Played.Add("Play " + Name(clip)); }
+		public void Play() { Played.Add("Play " + Name(clip)); }
 		public void PlayOneShot(AudioClip clip) { Played.Add("PlayOneShot " + Name(clip)); }
-		public void PlayOneShot(AudioClip clip, float volumeScale) => PlayOneShot(clip);
-		public void Stop() { _playing = false; Played.Add("Stop " + Name(clip)); }
 		static string Name(AudioClip c) => c != null ? c.name : "null";
 	}
 }

@@ -44,16 +44,11 @@ namespace UnityEngine
 	{
 		public Collider collider;
 		public GameObject gameObject => collider.gameObject;
-		public Transform transform => collider.transform;
-		public Rigidbody rigidbody => collider.attachedRigidbody;
 	}
 
 	public struct RaycastHit
 	{
 		public Collider collider;
-		public Vector3 point;
-		public float distance;
-		public Transform transform => collider != null ? collider.transform : null;
 	}
 
 	public struct LayerMask
@@ -61,9 +56,6 @@ namespace UnityEngine
 		static readonly Dictionary<string, int> _layers = new Dictionary<string, int> {
 			{ "Default", 0 }, { "TransparentFX", 1 }, { "Ignore Raycast", 2 }, { "Water", 4 }, { "UI", 5 },
 			{ "Player", 8 }, { "Enemy", 9 }, { "PlayerCheck", 10 }, { "EnemyCheck", 11 } };
-		public int value;
-		public static implicit operator int(LayerMask m) => m.value;
-		public static implicit operator LayerMask(int v) => new LayerMask { value = v };
 		public static int NameToLayer(string name) => name != null && _layers.TryGetValue(name, out int l) ? l : -1;
 	}
 }

@@ -1,4 +1,4 @@
-// Stands in for part of the Unity engine: Debug (log lines to the console, or to EngineHost.OnLog).
+// Stands in for part of the Unity engine: Debug (log lines to the console).
 using System;
 
 namespace UnityEngine
@@ -10,9 +10,6 @@ namespace UnityEngine
 		public static void LogError(object message) { Write("Error: " + message); }
 		public static void LogException(Exception exception) { Write("Error: " + exception.GetType().Name + ": " + exception.Message + "\n" + exception.StackTrace); }
 
-		static void Write(string text)
-		{
-			if (EngineHost.OnLog != null) EngineHost.OnLog(text); else Console.WriteLine(text);
-		}
+		static void Write(string text) { Console.WriteLine(text); }
 	}
 }

@@ -11,7 +11,6 @@ namespace UnityEngine
 
 		public static List<string> GUILabels = new List<string>();
 		public static readonly List<string> PressedButtons = new List<string>();
-		public static Action<string> OnLog;
 		// Run after each FixedUpdate step (the physics stand-in registers here).
 		public static readonly List<Action> FixedSteps = new List<Action>();
 
@@ -23,11 +22,10 @@ namespace UnityEngine
 			Time.frameCount = 0;
 			Time.timeScale = 1f;
 			Time.deltaTime = FrameTime;
-			PlayerPrefs.DeleteAll();
+			PlayerPrefs.Clear();
 			GUILabels.Clear();
 			PressedButtons.Clear();
 			Application.OpenedURLs.Clear();
-			Application.quitRequested = false;
 			Application.systemLanguage = SystemLanguage.English;
 			Resources.Clear();
 			Screen.width = 1280;

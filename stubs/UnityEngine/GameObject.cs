@@ -16,7 +16,6 @@ namespace UnityEngine
 		public Transform transform { get { return _transform; } }
 		public GameObject gameObject { get { return this; } }
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, true) { }
 
 		internal GameObject(string name, bool inScene)
@@ -67,31 +66,28 @@ namespace UnityEngine
 			return null;
 		}
 
-		public T[] GetComponents<T>() { return Collect<T>(true, false, false).ToArray(); }
-
 		public T GetComponentInChildren<T>(bool includeInactive = false)
 		{
-			var list = Collect<T>(includeInactive, true, true);
+			var list = Collect<T>(includeInactive, true);
 			return list.Count > 0 ? list[0] : default;
 		}
 
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return Collect<T>(includeInactive, true, false).ToArray(); }
+		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return Collect<T>(includeInactive, false).ToArray(); }
 
-		List<T> Collect<T>(bool includeInactive, bool children, bool first)
+		List<T> Collect<T>(bool includeInactive, bool first)
 		{
 			var list = new List<T>();
-			if (includeInactive || !children || activeInHierarchy) Gather(this, list, includeInactive, children, first);
+			if (includeInactive || activeInHierarchy) Gather(this, list, includeInactive, first);
 			return list;
 		}
 
 		// Depth first, the object itself first; inactive children only when asked.
-		static bool Gather<T>(GameObject g, List<T> list, bool inactive, bool children, bool first)
+		static bool Gather<T>(GameObject g, List<T> list, bool inactive, bool first)
 		{
 			foreach (var c in g._components)
 				if (c is T t) { list.Add(t); if (first) return true; }
-			if (children)
-				foreach (var ch in g._transform._children)
-					if ((inactive || ch.gameObject._active) && Gather(ch.gameObject, list, inactive, true, first)) return true;
+			foreach (var ch in g._transform._children)
+				if ((inactive || ch.gameObject._active) && Gather(ch.gameObject, list, inactive, first)) return true;
 			return false;
 		}
 

@@ -34,7 +34,7 @@ namespace UnityEngine
 			if (_awake) Scene.Call(this, "OnDestroy");
 			_destroyed = true;
 			StopAllCoroutines();
-			CancelInvoke();
+			Scene.Invokes.RemoveAll(t => ReferenceEquals(t.Target, this));
 		}
 
 		public Coroutine StartCoroutine(IEnumerator routine)
@@ -63,13 +63,8 @@ namespace UnityEngine
 		// By name, only coroutines started by name stop; by enumerator, only the one started with it.
 		public void StopCoroutine(string methodName) { Scene.StopCoroutines(this, c => c._method == methodName); }
 		public void StopCoroutine(IEnumerator routine) { Scene.StopCoroutines(this, c => c._routine == routine); }
-		public void StopCoroutine(Coroutine routine) { Scene.StopCoroutines(this, c => c == routine); }
 		public void StopAllCoroutines() { Scene.StopCoroutines(this, null); }
 
 		public void Invoke(string methodName, float time) { Scene.Invokes.Add(new Scene.Timer(this, methodName, Time._time + time)); }
-		public void CancelInvoke() { Scene.Invokes.RemoveAll(t => ReferenceEquals(t.Target, this)); }
-		public void CancelInvoke(string methodName) { Scene.Invokes.RemoveAll(t => ReferenceEquals(t.Target, this) && t.Method == methodName); }
-		public bool IsInvoking() { return Scene.Invokes.Exists(t => ReferenceEquals(t.Target, this)); }
-		public bool IsInvoking(string methodName) { return Scene.Invokes.Exists(t => ReferenceEquals(t.Target, this) && t.Method == methodName); }
 	}
 }

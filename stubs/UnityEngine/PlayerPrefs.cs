@@ -8,12 +8,8 @@ namespace UnityEngine
 		static readonly Dictionary<string, object> _values = new Dictionary<string, object>();
 
 		public static int GetInt(string key, int defaultValue = 0) { return _values.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
-		public static float GetFloat(string key, float defaultValue = 0f) { return _values.TryGetValue(key, out object v) && v is float f ? f : defaultValue; }
-		public static string GetString(string key, string defaultValue = "") { return _values.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
 		public static void SetInt(string key, int value) { _values[key] = value; }
-		public static void SetFloat(string key, float value) { _values[key] = value; }
 		public static bool HasKey(string key) { return _values.ContainsKey(key); }
-		public static void DeleteAll() { _values.Clear(); }
-		public static void Save() { }
+		internal static void Clear() { _values.Clear(); }
 	}
 }

@@ -9,11 +9,8 @@ namespace UnityEngine
 	{
 		readonly Dictionary<string, Color> _colors = new Dictionary<string, Color>();
 		readonly Dictionary<string, float> _floats = new Dictionary<string, float>();
-		public Material() { }
-		public Material(Material source) { name = source.name; _colors = new Dictionary<string, Color>(source._colors); _floats = new Dictionary<string, float>(source._floats); }
-		public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
 		public void SetColor(string prop, Color value) => _colors[prop] = value;
-		public Color GetColor(string prop) => _colors.TryGetValue(prop, out Color c) ? c : Color.white;
+		public Color GetColor(string prop) => _colors.TryGetValue(prop, out Color c) ? c : new Color(1f, 1f, 1f, 1f);
 		public void SetFloat(string prop, float value) => _floats[prop] = value;
 		public float GetFloat(string prop) => _floats.TryGetValue(prop, out float f) ? f : 0f;
 	}
@@ -22,40 +19,33 @@ namespace UnityEngine
 	{
 		// Each renderer gets its own material on first use, kept outside the component's fields so copies do not share it.
 		static readonly ConditionalWeakTable<Renderer, Material> _mats = new ConditionalWeakTable<Renderer, Material>();
-		public bool enabled = true;
-		public Material material { get => _mats.GetValue(this, r => new Material { name = r.name + " (Instance)" }); set => _mats.AddOrUpdate(this, value); }
-		public Material[] materials { get => new[] { material }; set => material = value.Length > 0 ? value[0] : null; }
+		public Material material { get => _mats.GetValue(this, r => new Material { name = r.name + " (Instance)" }); }
 	}
 
 	public class MeshRenderer : Renderer { }
 	public class SkinnedMeshRenderer : Renderer { }
 
-	public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+	public enum TextureFormat { ARGB32 = 5 }
 
-	public class Texture : Object
-	{
-		public int width, height;
-	}
+	public class Texture : Object { }
 
 	public class Texture2D : Texture
 	{
 		// A 1x1 PNG, returned by EncodeToPNG when no image was loaded.
 		static readonly byte[] _blank = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mNkYPhfDwAChwGA60e6kgAAAABJRU5ErkJggg==");
 		byte[] _bytes;
-		public Texture2D(int width, int height) { this.width = width; this.height = height; }
+		public Texture2D(int width, int height) { }
 		public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
 
-		// Keeps the bytes; like Unity, only PNG or JPEG data loads (a PNG's size is read from its header).
+		// Keeps the bytes; like Unity, only PNG or JPEG data loads.
 		public bool LoadImage(byte[] data)
 		{
 			bool png = data != null && data.Length >= 24 && data[0] == 0x89 && data[1] == 'P' && data[2] == 'N' && data[3] == 'G';
 			bool jpg = data != null && data.Length >= 2 && data[0] == 0xFF && data[1] == 0xD8;
 			if (!png && !jpg) return false;
 			_bytes = data;
-			if (png) { width = Be32(data, 16); height = Be32(data, 20); }
 			return true;
 		}
-		static int Be32(byte[] b, int i) => b[i] << 24 | b[i + 1] << 16 | b[i + 2] << 8 | b[i + 3];
 		public byte[] EncodeToPNG() => (byte[])(_bytes ?? _blank).Clone();
 	}
 

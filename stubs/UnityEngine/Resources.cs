@@ -9,7 +9,6 @@ namespace UnityEngine
 	public class TextAsset : Object
 	{
 		public string text { get; internal set; }
-		public byte[] bytes { get; internal set; }
 	}
 
 	public static class Resources
@@ -56,7 +55,7 @@ namespace UnityEngine
 			string name = Path.GetFileNameWithoutExtension(file);
 			Object asset;
 			if (type == typeof(GameObject)) return ViewLoader.Load(file);
-			if (type == typeof(TextAsset)) asset = new TextAsset { text = File.ReadAllText(file), bytes = File.ReadAllBytes(file) };
+			if (type == typeof(TextAsset)) asset = new TextAsset { text = File.ReadAllText(file) };
 			else if (type == typeof(AudioClip)) asset = new AudioClip(name);
 			else
 			{

@@ -14,14 +14,13 @@ namespace UnityEngine
 
 		internal Transform() { }
 
-		public Transform parent { get { return _parent; } set { SetParent(value); } }
+		public Transform parent { get { return _parent; } }
 		public int childCount { get { return _children.Count; } }
 		public Transform GetChild(int index) { return _children[index]; }
 		public IEnumerator GetEnumerator() { return _children.ToArray().GetEnumerator(); }
 
-		public void SetParent(Transform p) { SetParent(p, true); }
-
-		public void SetParent(Transform p, bool worldPositionStays)
+		// Keeps the world pose.
+		public void SetParent(Transform p)
 		{
 			if (p == _parent) return;
 			bool was = Scene.Live(gameObject);
@@ -30,13 +29,10 @@ namespace UnityEngine
 			if (_parent != null) Scene.RemoveRef(_parent._children, this);
 			_parent = p;
 			p?._children.Add(this);
-			if (worldPositionStays)
-			{
-				position = pos;
-				rotation = rot;
-				Vector3 ps = p == null ? new Vector3(1f, 1f, 1f) : p.lossyScale;
-				_ls = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
-			}
+			position = pos;
+			rotation = rot;
+			Vector3 ps = p == null ? new Vector3(1f, 1f, 1f) : p.lossyScale;
+			_ls = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
 			if (Scene.Live(gameObject) != was) Scene.Propagate(gameObject, !was);
 		}
 

@@ -60,8 +60,6 @@ namespace UnityEngine
 
 		public byte[] bytes => isDone ? _bytes : new byte[0];
 
-		public string text => System.Text.Encoding.UTF8.GetString(bytes);
-
 		public Texture2D texture
 		{
 			get

@@ -5,8 +5,6 @@ namespace Xft
 {
 	public class XWeaponTrail : MonoBehaviour
 	{
-		public bool inited;
-
-		public void SetInit() { inited = true; }
+		public void SetInit() { }
 	}
 }

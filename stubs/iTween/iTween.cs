@@ -5,13 +5,7 @@ using UnityEngine;
 
 public class iTween : MonoBehaviour
 {
-	public enum EaseType
-	{
-		easeInQuad, easeOutQuad, easeInOutQuad, easeInCubic, easeOutCubic, easeInOutCubic,
-		easeInQuart, easeOutQuart, easeInOutQuart, easeInQuint, easeOutQuint, easeInOutQuint,
-		easeInSine, easeOutSine, easeInOutSine, easeInExpo, easeOutExpo, easeInOutExpo,
-		easeInCirc, easeOutCirc, easeInOutCirc, linear
-	}
+	public enum EaseType { easeInQuad, easeOutExpo, linear }
 
 	bool _isScale;
 	Hashtable _args;
@@ -104,24 +98,13 @@ public class iTween : MonoBehaviour
 		else if (_args["looktarget"] is Vector3 lv) transform.LookAt(lv);
 	}
 
-	// Families of three (in, out, in-out) in enum order, built from the "in" curve.
+	// easeOutExpo is the mirror of the "in" curve 2^(10(x-1)).
 	static float Ease(EaseType e, float t)
 	{
 		if (e == EaseType.linear) return t;
-		int family = (int)e / 3, mode = (int)e % 3;
-		Func<float, float> f = x => family switch
-		{
-			0 => x * x,
-			1 => x * x * x,
-			2 => x * x * x * x,
-			3 => x * x * x * x * x,
-			4 => 1f - (float)Math.Cos(x * Math.PI / 2),
-			5 => x <= 0f ? 0f : (float)Math.Pow(2, 10 * (x - 1)),
-			_ => 1f - (float)Math.Sqrt(1 - x * x),
-		};
-		if (mode == 0) return f(t);
-		if (mode == 1) return 1f - f(1f - t);
-		return t < 0.5f ? f(2f * t) / 2f : 1f - f(2f - 2f * t) / 2f;
+		if (e == EaseType.easeInQuad) return t * t;
+		float x = 1f - t;
+		return 1f - (x <= 0f ? 0f : (float)Math.Pow(2, 10 * (x - 1)));
 	}
 
 	// Catmull-Rom through the nodes, with an extra control point mirrored past each end, as iTween does.

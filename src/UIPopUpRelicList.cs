@@ -261,9 +261,9 @@ public class UIPopUpRelicList : MonoSingleton<UIPopUpRelicList>
 		this._relicPopUpChild._labelRelicCount.text = global::Constant.Constant.GetTextUnit(garnet, false);
 		for (int i = 0; i < 6; i++)
 		{
-			// Slots at or beyond remainCount are hidden by switching off their whole row, two
-			// levels above the button.
-			if (this.remainCount < i + 1)
+			// Slots at or beyond remainCount, or past the end of _strRelicInfo (filler), are hidden
+			// by switching off their whole row, two levels above the button.
+			if (this.remainCount < i + 1 || this._strRelicInfo.Length < i + 1)
 			{
 				this._relicPopUpChild._relic[i]._gameObjectCover.transform.parent.transform.parent.transform.gameObject.SetActive(false);
 			}

@@ -31,6 +31,20 @@ public class ShopTests
 	}
 
 	[Fact]
+	public void Relics_FewerRelicsThanSlots_HidesTheFillerAndStillUnlocks()
+	{
+		UIPopUpRelicList popup = Jobs.RelicScene(4, 30, 10);
+		Assert.False(popup.transform.Find("SpriteRelicList4").gameObject.activeSelf);
+		Assert.False(popup.transform.Find("SpriteRelicList5").gameObject.activeSelf);
+		EngineHost.Click(Jobs.RelicButton(popup, 0));
+		Assert.Equal("2", Data.getUserData(USER_ROW.RELICS, USER_COLUMN.ACTIVE, 1));
+		Assert.Equal(20, User.getGarnet());
+		Assert.True(Covered(popup, 0));
+		Assert.False(Covered(popup, 2));
+		Assert.True(Covered(popup, 3));
+	}
+
+	[Fact]
 	public void Relics_TooLittleGarnet_SpendsNothing()
 	{
 		UIPopUpRelicList popup = Jobs.RelicScene(6, 30, 10);

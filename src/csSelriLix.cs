@@ -144,7 +144,7 @@ public class csSelriLix : MonoBehaviour
             return;
         }
 
-        string TargetFile = Application.persistentDataPath + '/' + AdList[ReturnIndex - (int)eWebText._ADTexture].IconName;
+        string TargetFile = Application.persistentDataPath + '/' + Path.GetFileName(AdList[ReturnIndex - (int)eWebText._ADTexture].IconName);
         SaveTextureFile(TargetFile, ReturnValue as Texture2D);
 
         AdList[ReturnIndex - (int)eWebText._ADTexture].Texture = (ReturnValue as Texture2D);
@@ -213,7 +213,7 @@ public class csSelriLix : MonoBehaviour
 
                     AdList.Add(new adItem(DataToken[i]));
 
-                    string TargetFile = Application.persistentDataPath + '/' + AdList[AdList.Count() - 1].IconName;
+                    string TargetFile = Application.persistentDataPath + '/' + Path.GetFileName(AdList[AdList.Count() - 1].IconName);
                     if (System.IO.File.Exists(TargetFile) == false)
                     {
                         RevEventImage(i - 1, AdList[AdList.Count() - 1].IconName);

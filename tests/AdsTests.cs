@@ -58,6 +58,21 @@ public class AdsTests
 	}
 
 	[Fact]
+	public void List_IconNameWithAFolder_IsCachedInThePersistentFolder()
+	{
+		var (server, ads) = Scene();
+		using (server)
+		{
+			AdServer.Ad ad = server.Ads.First(a => a.AppKey != Jobs.AdsAppKey);
+			string iconName = ad.IconName;
+			ad.IconName = "art/" + iconName;
+			Jobs.AdsPress(Jobs.AdsListButton);
+			Assert.Equal(File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "AdServer", "Icon", iconName)), File.ReadAllBytes(Path.Combine(Application.persistentDataPath, iconName)));
+			Assert.Equal(server.Ads.Count - 1, EngineHost.GUILabels.Count(l => l.StartsWith("<")));	// icons drawn
+		}
+	}
+
+	[Fact]
 	public void Click_ReportsAndOpensAppLink()
 	{
 		var (server, ads) = Scene();

@@ -216,7 +216,7 @@ public class csSelriLix : MonoBehaviour
                     string TargetFile = Application.persistentDataPath + '/' + Path.GetFileName(AdList[AdList.Count() - 1].IconName);
                     if (System.IO.File.Exists(TargetFile) == false)
                     {
-                        RevEventImage(i - 1, AdList[AdList.Count() - 1].IconName);
+                        RevEventImage(AdList.Count() - 1, AdList[AdList.Count() - 1].IconName);
                     }
                     else
                     {
@@ -230,6 +230,8 @@ public class csSelriLix : MonoBehaviour
                     //Result / AppLink 출력
 
                     //AppLink로 앱주소 확인 이후 이동
+                    if (DataToken.Count() < 2)
+                        break;
                     string url = DataToken[1];
                     Application.OpenURL(url);
                 }

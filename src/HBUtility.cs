@@ -127,9 +127,9 @@
           yield return new WaitForSeconds(delayTime);
           slidePopUpManager.AddSlidePopUp(heroID, skillNo);
           yield return new WaitForEndOfFrame();
-          // The delay is reset only after a queued notice has shown, so calls made before then
-          // keep stacking past 2 s.
-          if (addSlideDelay >= 2f)
+          // The delay is reset once the last queued notice has shown (or past 2 s), so a lone
+          // notice shows at once.
+          if (addSlideDelay >= 2f || addSlideDelay <= delayTime + 0.3f)
           {
               addSlideDelay = 0f;
           }

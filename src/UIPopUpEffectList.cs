@@ -50,7 +50,7 @@ public class UIPopUpEffectList : MonoSingleton<UIPopUpEffectList>
 				itemCellData.imgName = component.list[i].obj.transform.FindChild("Background").GetComponent<UISprite>().spriteName;
 				itemCellData.name = component.list[i].obj.GetComponent<effectBottom>().name;
 				itemCellData.desc = new string[2];
-				itemCellData.desc[0] = new StringBuilder(dateTime.Minute.ToString()).Append(" ").Append(MonoSingleton<dataScr>.Instance.getLanguageGameData(DATA_TABLE.SYSTEM, 3, 65)).Append(" ").Append(dateTime.Second.ToString()).Append(" ").Append(MonoSingleton<dataScr>.Instance.getLanguageGameData(DATA_TABLE.SYSTEM, 3, 66)).ToString();
+				itemCellData.desc[0] = new StringBuilder((dateTime.Ticks / TimeSpan.TicksPerMinute).ToString()).Append(" ").Append(MonoSingleton<dataScr>.Instance.getLanguageGameData(DATA_TABLE.SYSTEM, 3, 65)).Append(" ").Append(dateTime.Second.ToString()).Append(" ").Append(MonoSingleton<dataScr>.Instance.getLanguageGameData(DATA_TABLE.SYSTEM, 3, 66)).ToString();
 				itemCellData.desc[1] = component.list[i].obj.GetComponent<effectBottom>().title;
 				component.list[i].itemList.Add(itemCellData);
 				this.effectGrid.AddItem(itemCellData, false);

@@ -87,9 +87,9 @@ public class NormalHero : UnitBase
                 if (!_skillEvent)
                 {
                     _attackEffectTime += Time.fixedDeltaTime;
-                    // Here SkillFiring switches on _statusControlType, so only status type 0 can
-                    // reach the instant hit.
-                    SkillFiring(_skillAttribute._statusControlType, _attackEffectTime);
+                    // SkillStart itself picks the hit, damage over time or buff, so every cast
+                    // takes the instant timing.
+                    SkillFiring(0, _attackEffectTime);
                 }
             }
         }

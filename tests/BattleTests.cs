@@ -239,6 +239,26 @@ public class BattleTests
 	}
 
 	[Fact]
+	public void AMeleeHerosBuffSkillBuffsItsTarget()
+	{
+		EngineHost.Reset();
+		Jobs.BattleScene();
+		UnitBase hero = Jobs.SpawnHero(1, Vector3.zero);
+		EngineHost.RunFrame();
+		hero._skillAttribute._targetType = 2;
+		hero._skillAttribute._statusControlType = Constant.Constant.STATUS_CONTROL_TYPE.ATTACK_RATE;
+		hero._skillAttribute._statusControlProperty = 0.5f;
+		hero._skillAttribute._statusControlTime = 5f;
+		hero._skillAttribute._flowTime = hero._skillAttribute._cool + 1;
+		double rate = hero._attribute._attackRate;
+		EngineHost.RunFrame();
+		hero.ClickSkillButton();
+		EngineHost.Run(2f);
+		Assert.NotNull(hero.GetComponent<BuffController>());
+		Assert.Equal(rate + 0.5, hero._attribute._attackRate, 4);
+	}
+
+	[Fact]
 	public void AnArrowDamagesOnlyTheOpposingLayer()
 	{
 		EngineHost.Reset();

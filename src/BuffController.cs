@@ -59,8 +59,6 @@ public class BuffController : MonoBehaviour {
             case Constant.Constant.STATUS_CONTROL_TYPE.SKILL_COOL_DOWN:
                 _UnitBase._skillAttribute._cool += _value;
                 break;
-            // This adds to `_cool`, but OnDestroy does nothing for this kind, so the increase
-            // stays after the buff ends.
             case Constant.Constant.STATUS_CONTROL_TYPE.SKILL_ENERGY_UP:
                 _UnitBase._skillAttribute._cool += _value;
                 break;
@@ -106,6 +104,7 @@ public class BuffController : MonoBehaviour {
                 _UnitBase._skillAttribute._cool -= _value;
                 break;
             case Constant.Constant.STATUS_CONTROL_TYPE.SKILL_ENERGY_UP:
+                _UnitBase._skillAttribute._cool -= _value;
                 break;
         }
     }

@@ -35,6 +35,13 @@ public class EffectTests
 			Assert.Equal(r[i][0] + rise[i], r[i][1], 4);
 			Assert.Equal(r[i][0], r[i][2], 4);
 		}
+		UnitBase hero = Jobs.EffectUnits(("Hero01", Vector3.zero))[0];
+		float cool = hero._skillAttribute._cool;
+		hero.gameObject.AddComponent<BuffController>().Init(hero, 2f, Constant.Constant.STATUS_CONTROL_TYPE.SKILL_ENERGY_UP, 3f);
+		EngineHost.Run(1f);
+		Assert.Equal(cool + 3, hero._skillAttribute._cool, 4);
+		EngineHost.Run(1.5f);
+		Assert.Equal(cool, hero._skillAttribute._cool, 4);
 	}
 
 	[Fact]

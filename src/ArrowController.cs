@@ -321,6 +321,7 @@ public class ArrowController : MonoBehaviour {
     void SetShot(EffectAttribute effectAttibute, float hitPosY)
     {
         _isFallMasic = false;
+        _isRadial = false;
 
         // Straight shots target the end point at hitPosY height.
         if (Singleton<StrChangeData.EffectDataTrans>.Instance.MoveTypeEnumToStr(effectAttibute._firingMovingType).Equals(MOVE_TYPE.STRAIT))

@@ -280,6 +280,32 @@ public class BattleTests
 	}
 
 	[Fact]
+	public void ARadialArrowStoppedByItsShootersDeathHitsItsTargetOnItsNextStraightShot()
+	{
+		EngineHost.Reset();
+		Jobs.BattleScene();
+		UnitBase shooter = Jobs.SpawnHero(1, Vector3.zero);
+		UnitBase archer = Jobs.SpawnHero(4, new Vector3(4, 0, 0));
+		UnitBase enemy = Jobs.SpawnEnemy("Enemy01", new Vector3(4, 0, 8));
+		enemy._attribute._haveSkill = false;
+		EngineHost.RunFrame();
+		Freeze(shooter, archer, enemy);
+		EffectAttribute radial = new EffectAttribute { _firingEffectSpeed = 0.4f, _firingMovingType = "RADIAL", _firingVelocityType = "UNIFORM_TYPE",
+			_finishEffectPrefab = "ArrowHit", _finishEffectEnd = 0.5f, _finishAudioClip = "null" };
+		shooter._effectManager.PlayEffect("Arrow", new Vector3(0, 1, -0.5f), null, Vector3.zero, shooter._attribute, radial, 1f, new Vector3(0, 180, 0), shooter, "null");
+		EngineHost.Run(0.2f);
+		shooter.SetDamage(shooter._attribute._hp, null, Vector3.zero, Constant.ATTACK_DAMAGE_TYPE.NORMAL, 0, 1, 2);
+		EffectAttribute strait = new EffectAttribute { _firingEffectSpeed = 0.5f, _firingMovingType = "STRAIT", _firingVelocityType = "UNIFORM_TYPE",
+			_finishEffectPrefab = "ArrowHit", _finishEffectEnd = 0.5f, _finishAudioClip = "null" };
+		double hp = enemy._attribute._hp;
+		archer._effectManager.PlayEffect("Arrow", new Vector3(4, 1, 0.5f), enemy, enemy.transform.position + Vector3.up, archer._attribute, strait, 1f, Vector3.zero, archer, "null");
+		// The target steps aside, so the arrow ends its path without touching it.
+		enemy.transform.position = new Vector3(8, 0, 8);
+		EngineHost.Run(1.5f);
+		Assert.True(enemy._attribute._hp < hp);
+	}
+
+	[Fact]
 	public void TheHealerPicksTheLowestHealthTroopAndTurnsToTheNextOnceItIsFull()
 	{
 		EngineHost.Reset();

@@ -280,6 +280,35 @@ public class BattleTests
 	}
 
 	[Fact]
+	public void ASkillsFallingMagicStrikesItsTargetOnceAndGoesBackToThePool()
+	{
+		EngineHost.Reset();
+		Jobs.BattleScene();
+		UnitBase caster = Jobs.SpawnHero(1, Vector3.zero);
+		UnitBase enemy = Jobs.SpawnEnemy("Enemy01", new Vector3(0, 0, 8));
+		enemy._attribute._haveSkill = false;
+		EngineHost.RunFrame();
+		Freeze(caster, enemy);
+		enemy._attribute._totalHp = enemy._attribute._hp = 1e6;
+		EffectAttribute effect = new EffectAttribute { _firingEffectSpeed = 0.5f, _firingMovingType = "NONE", _firingVelocityType = "NONE",
+			_finishDelayStart = 0.3f, _finishEffectPrefab = "ArrowHit", _finishEffectEnd = 0.5f, _finishAudioClip = "null" };
+		// It waits over the target's head, clear of its body, until its countdown ends.
+		caster._effectManager.PlayEffect("MagicBolt", new Vector3(0, 1, 0.5f), enemy, enemy.transform.position, caster._attribute, effect,
+			4f, Vector3.zero, caster._skillAttribute, caster.gameObject, "null");
+		GameObject magic = GameObject.Find("MagicBolt");
+		int drops = 0;
+		for (int frame = 0; frame < 150; frame++)
+		{
+			double hp = enemy._attribute._hp;
+			EngineHost.RunFrame();
+			if (enemy._attribute._hp < hp)
+				drops++;
+		}
+		Assert.Equal(1, drops);
+		Assert.False(magic.activeSelf);
+	}
+
+	[Fact]
 	public void ARadialArrowStoppedByItsShootersDeathHitsItsTargetOnItsNextStraightShot()
 	{
 		EngineHost.Reset();

@@ -48,7 +48,7 @@ public class ArrowController : MonoBehaviour {
             // Falling magic does not move; _time only serves as a countdown until it reaches 1.
             _time += Time.deltaTime * _speed;
 
-            if (_time > 1f)
+            if (_isStart && _time > 1f)
             {
                 Attack();
             }

@@ -113,9 +113,8 @@ public class Item : MonoBehaviour
         this._flowTime += Time.deltaTime;
         if (this._flowTime <= 0.4f)
         {
-            // Clamp01 has no effect here because the time is at most 0.4, so the scatter reaches
-            // only 40% of the way to the target.
-            this._myTrasform.position = Vector3.Lerp(this.startPosition, this._targetPosition, Mathf.Clamp01(this._flowTime));
+            // The time is taken over the 0.4s, so the scatter reaches the target as it ends.
+            this._myTrasform.position = Vector3.Lerp(this.startPosition, this._targetPosition, Mathf.Clamp01(this._flowTime / 0.4f));
         }
     }
 

@@ -168,6 +168,8 @@ public class UnitAttribute
 
     private double enemyHp;
 
+    private double enemyHpCut;
+
     private double enemyAttack;
 
     private double NowRweGold;
@@ -389,6 +391,7 @@ public class UnitAttribute
             this.rweGold = 0.0;
         }
         this.enemyHp /= 1.0 + num * 0.0001;
+        this.enemyHpCut = num;
         // Gold monsters replace both reward and HP, so the HP reduction applied above is discarded
         // for them.
         if (MonoSingleton<UserDataManager>.Instance.stageMan.isGoldMonster)
@@ -415,7 +418,7 @@ public class UnitAttribute
     /// </summary>
     public void setReEnemyHp()
     {
-        // Captured before any change, so the new max equals the rescaled pool times the old ratio.
+        // Captured before any change, so HP keeps this ratio of the rescaled pool.
         double num = this._hp / this._totalHp;
         double num2 = 0.0;
         for (int i = 0; i < MonoSingleton<dataScr>.Instance.getGameDataTable(DATA_TABLE.HEROES).Rows.Count; i++)
@@ -441,9 +444,10 @@ public class UnitAttribute
             num2 += MonoSingleton<dataScr>.Instance.relicOption._NormalEnemyHp[0];
             this.isBoss = false;
         }
-        this.enemyHp /= 1.0 + num2 * 0.0001;
-        this.enemyHp *= num;
-        double num3 = this._totalHp - this.enemyHp;
+        // Only the change since the last cut applies: enemyHp already holds that cut.
+        this.enemyHp *= (1.0 + this.enemyHpCut * 0.0001) / (1.0 + num2 * 0.0001);
+        this.enemyHpCut = num2;
+        double num3 = this._hp - this.enemyHp * num;
         this._hp -= ((num3 >= 0.0) ? num3 : 0.0);
         this._totalHp = this.enemyHp;
         if (this._hp <= 0.0)

@@ -138,6 +138,23 @@ public class DataTests
 	}
 
 	[Fact]
+	public void ReEnemyHpAppliesEachCutOnceAndKeepsTheHealthRate()
+	{
+		EngineHost.Reset();
+		Jobs.BattleScene();
+		Jobs.OwnRelic(7);
+		UnitAttribute enemy = Jobs.StatsEnemy(3, 2);
+		double total = enemy._totalHp;
+		// The relic's cut is already in SetEnemyHp's total.
+		enemy.setReEnemyHp();
+		Assert.Equal(total, enemy._totalHp, 6);
+		enemy._hp = total / 2;
+		enemy.setReEnemyHp();
+		Assert.Equal(total, enemy._totalHp, 6);
+		Assert.Equal(total / 2, enemy._hp, 6);
+	}
+
+	[Fact]
 	public void MatchEffectReadsTheEffectColumnOfEachTable()
 	{
 		EngineHost.Reset();

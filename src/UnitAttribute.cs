@@ -311,13 +311,7 @@ public class UnitAttribute
         }
         if (this._isHero)
         {
-            if (this._isAttackBuff)
-            {
-                // The attack buff is converted from percent to basis points so it joins the other
-                // bonuses. Because GetAttackPower adds it again on top of _nowAttackPower, the
-                // buff is counted twice.
-                this.NowAtk += this._attackBuff * 100.0;
-            }
+            // The attack buff is not counted here: GetAttackPower adds it while it lasts.
             // Example: power0 = 1000 with a combined bonus of 2500 basis points gives 1000 + 2500
             // * 1000 * 0.0001 = 1250.
             this._nowAttackPower = this.power0 + (this.NowAtk + this.theAtk) * this.power0 * 0.0001;

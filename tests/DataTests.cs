@@ -138,6 +138,20 @@ public class DataTests
 	}
 
 	[Fact]
+	public void AnAttackBuffCountsOnce()
+	{
+		EngineHost.Reset();
+		Jobs.BattleScene();
+		UnitAttribute hero = Jobs.StatsHero(1);
+		double plain = hero._nowAttackPower;
+		hero._isAttackBuff = true;
+		hero._attackBuff = 20;
+		MonoSingleton<UserDataManager>.Instance.updateUnitPower(0, false);
+		hero._nowCriticalRate = 0;
+		Assert.Equal(plain + hero.power0 * 0.2, hero.GetAttackPower(), 6);
+	}
+
+	[Fact]
 	public void ReEnemyHpAppliesEachCutOnceAndKeepsTheHealthRate()
 	{
 		EngineHost.Reset();

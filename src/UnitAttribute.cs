@@ -238,7 +238,7 @@ public class UnitAttribute
         this.NowCri = 0.0;
         this.NowCriRate = 0.0;
         this.NowLvUpCost = 0.0;
-        int num = 0;
+        int num = MonoSingleton<UserDataManager>.Instance.GetHeroBuff(this._idSeqCode - 1).race;
         // The loop scans heroes in table order and stops at the first whose ACTIVE value is not
         // "2", so only the leading run of active heroes adds buffs. Heroes whose row at USER_ROW
         // 23+i is not "0" are skipped.
@@ -283,8 +283,7 @@ public class UnitAttribute
                 num = 3;
             }
         }
-        // Relic arrays hold the all-race bonus at index 1 and race r at index r+1. When no hero
-        // contributed, num stays 0 and index 1 is added twice.
+        // Relic arrays hold the all-race bonus at index 1 and race r at index r+1.
         this.NowAtk += MonoSingleton<dataScr>.Instance.relicOption._Attack[num + 1] + MonoSingleton<dataScr>.Instance.relicOption._Attack[1];
         this.NowHp += MonoSingleton<dataScr>.Instance.relicOption._Hp[num + 1] + MonoSingleton<dataScr>.Instance.relicOption._Hp[1];
         this.NowLvUpCost += MonoSingleton<dataScr>.Instance.relicOption._LvGold[num + 1] + MonoSingleton<dataScr>.Instance.relicOption._LvGold[1];

@@ -1,4 +1,5 @@
 using Constant;
+using Pathfinding;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -374,12 +375,11 @@ public class HealerController : UnitBase {
             }
         }
 
-        // `_pathRequest` is set before the recursive call, so the inner call skips this block and
-        // the recursion is only one level deep.
+        // A path is requested unless one is pending; OnFindCompleted clears `_pathRequest`.
         if (!_pathRequest)
         {
             _pathRequest = true;
-            Repath(true);
+            GetComponent<Seeker>().StartPath(_myTransform.position, _endPosition, OnFindCompleted);
         }
     }
 

@@ -1,4 +1,5 @@
 using AnimationOrTween;
+using Pathfinding;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
 
@@ -190,8 +191,8 @@ public class RangeEnemyController : UnitBase
         }
     }
     /// <summary>
-    /// Re-picks the target and goal; the argument is not read. The inner call reaches this same
-    /// override, and because the flag is set first it goes only one level deep.
+    /// Re-picks the target and goal; the argument is not read. A path to the goal is requested
+    /// unless one is pending; OnFindCompleted clears the flag.
     /// </summary>
     protected override void Repath(bool retarget)
     {
@@ -207,7 +208,7 @@ public class RangeEnemyController : UnitBase
         if (_pathRequest.Equals(false))
         {
             _pathRequest = true;
-            Repath(true);
+            GetComponent<Seeker>().StartPath(_myTransform.position, _endPosition, OnFindCompleted);
         }
     }
     /// <summary>
@@ -240,7 +241,7 @@ public class RangeEnemyController : UnitBase
                 {
                     _endPosition =  _troop.GetNearestEnemyPosition(_myTransform.position).position;
                     _pathRequest = true;
-                    Repath(true);
+                    GetComponent<Seeker>().StartPath(_myTransform.position, _endPosition, OnFindCompleted);
                 }
             }
         }

@@ -99,6 +99,25 @@ public class BattleTests
 	}
 
 	[Fact]
+	public void ARangedEnemyOnItsWayAsksForAPathAndGetsIt()
+	{
+		EngineHost.Reset();
+		Jobs.BattleScene();
+		UnitBase hero = Jobs.SpawnHero(1, Vector3.zero);
+		UnitBase archer = Jobs.SpawnEnemy("EnemyArcher01", new Vector3(0, 0, 40));
+		EngineHost.RunFrame();
+		Freeze(hero);
+		// The repath timer fires each second of the walk.
+		EngineHost.Run(3f);
+		System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+		List<Vector3> path = (List<Vector3>)typeof(UnitBase).GetField("_vectorPath", flags).GetValue(archer);
+		Assert.Equal(UNIT_STATE.PATH_MOVE, archer._state);
+		Assert.False((bool)typeof(UnitBase).GetField("_pathRequest", flags).GetValue(archer));
+		Assert.Equal(2, path.Count);
+		Assert.True((path[1] - hero.transform.position).sqrMagnitude < 1f);
+	}
+
+	[Fact]
 	public void AllFiveUnitClassesFightUntilOneSideIsDead()
 	{
 		EngineHost.Reset();

@@ -224,12 +224,15 @@ public class RangeEnemyController : UnitBase
         }
         else
         {
-            _aniStateInfo = _anm.GetCurrentAnimatorStateInfo(0);
-            if (!_aniStateInfo.shortNameHash.Equals(Constant.Constant.idleCode))
+            if (_anm != null)
             {
-                _anm.SetBool(Constant.Constant.moveCode, false);
-                _anm.SetBool(Constant.Constant.attack1Code, false);
-                _anm.SetBool(Constant.Constant.attack2Code, false);
+                _aniStateInfo = _anm.GetCurrentAnimatorStateInfo(0);
+                if (!_aniStateInfo.shortNameHash.Equals(Constant.Constant.idleCode))
+                {
+                    _anm.SetBool(Constant.Constant.moveCode, false);
+                    _anm.SetBool(Constant.Constant.attack1Code, false);
+                    _anm.SetBool(Constant.Constant.attack2Code, false);
+                }
             }
             _rigidbody.velocity = Vector3.zero;
             _rigidbody.isKinematic = true;

@@ -344,6 +344,7 @@ public class HealerController : UnitBase {
             if (_attribute._isHero)
             {
                 _attackTarget = sendTroop.GetTroop();
+                _endPosition = _attackTarget.transform.position;
             }
             else
             {
@@ -438,11 +439,10 @@ public class HealerController : UnitBase {
                     _vectorPath.RemoveAt(0);
                 }
 
-                if (_vectorPath.Count > 1)
+                if (_vectorPath.Count > 0)
                 {
-                    // After the removal above this reads the second remaining entry, so one more
-                    // waypoint is skipped.
-                    _endPosition = _vectorPath[1];
+                    // After the removal above the first remaining entry is the next waypoint.
+                    _endPosition = _vectorPath[0];
                     _endPosition.y = 0;
                     _moveDirection = (_endPosition - _myTransform.position).normalized;
                     _moveDirection.y = 0;

@@ -9,6 +9,7 @@ public class PlayOneEffect : MarchingBytes.PoolObject
 {
     private ParticleSystem[] _particleSystem;
     private UnitBase _unitBase;
+    private IEnumerator _stopTimer;
 
     protected virtual void Start()
     {
@@ -29,14 +30,14 @@ public class PlayOneEffect : MarchingBytes.PoolObject
 
     public virtual void Play(float time)
     {
-        // StopCoroutine with a fresh enumerator does not match the already running one, so an
-        // earlier timer may keep running and return the object early.
-        StopCoroutine(StopEffectCoroutine(time));
+        // The earlier timer, if still running, is stopped so it cannot return the object early.
+        if (_stopTimer != null) StopCoroutine(_stopTimer);
         for (int i = 0, max = _particleSystem.Length; i < max; ++i)
         {
             _particleSystem[i].Play();
         }
-        StartCoroutine(StopEffectCoroutine(time));
+        _stopTimer = StopEffectCoroutine(time);
+        StartCoroutine(_stopTimer);
     }
 
     protected virtual IEnumerator StopEffectCoroutine(float time)
@@ -57,28 +58,31 @@ public class PlayOneEffect : MarchingBytes.PoolObject
     
     public virtual void PlayNoParent(float time)
     {
-        StopCoroutine(StopNoParentCoroutine(time));
+        if (_stopTimer != null) StopCoroutine(_stopTimer);
         for (int i = 0, max = _particleSystem.Length; i < max; ++i)
         {
             _particleSystem[i].Play();
         }
-        StartCoroutine(StopNoParentCoroutine(time));
+        _stopTimer = StopNoParentCoroutine(time);
+        StartCoroutine(_stopTimer);
     }
 
     /// <summary>
     /// The unit is told about this effect so it can track it; the matching PopEffectObj runs when
-    /// the timer ends.
+    /// the timer ends. An earlier timer still running is stopped and its unit's entry popped here.
     /// </summary>
     public virtual void Play(float time, UnitBase unitBase)
     {
+        if (_unitBase != null) _unitBase.PopEffectObj(gameObject);
         _unitBase = unitBase;
         _unitBase.PushEffectObj(gameObject);
-        StopCoroutine(StopAndPopEffectCoroutine(time));
+        if (_stopTimer != null) StopCoroutine(_stopTimer);
         for (int i = 0, max = _particleSystem.Length; i < max; ++i)
         {
             _particleSystem[i].Play();
         }
-        StartCoroutine(StopAndPopEffectCoroutine(time));
+        _stopTimer = StopAndPopEffectCoroutine(time);
+        StartCoroutine(_stopTimer);
     }
     
     protected virtual IEnumerator StopAndPopEffectCoroutine(float time)
@@ -108,14 +112,16 @@ public class PlayOneEffect : MarchingBytes.PoolObject
     
     public virtual void HitPlay(float time, UnitBase unitBase)
     {
+        if (_unitBase != null) _unitBase.HitPopEffectObj(gameObject);
         _unitBase = unitBase;
         _unitBase.HitPushEffectObj(gameObject);
-        StopCoroutine(StopHitEffectCoroutine(time));
+        if (_stopTimer != null) StopCoroutine(_stopTimer);
         for (int i = 0, max = _particleSystem.Length; i < max; ++i)
         {
             _particleSystem[i].Play();
         }
-        StartCoroutine(StopHitEffectCoroutine(time));
+        _stopTimer = StopHitEffectCoroutine(time);
+        StartCoroutine(_stopTimer);
     }
     
     protected virtual IEnumerator StopHitEffectCoroutine(float time)

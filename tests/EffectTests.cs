@@ -84,6 +84,29 @@ public class EffectTests
 	}
 
 	[Fact]
+	public void PlayOneEffectPlayedAgainRunsItsFullNewTime()
+	{
+		EngineHost.Reset();
+		UnitBase hero = Jobs.EffectUnits(("Hero01", Vector3.zero))[0];
+		for (int kind = 0; kind < 3; kind++)
+		{
+			GameObject fx = EasyObjectPool.instance.GetObjectFromPool("Slash", Vector3.zero, Quaternion.identity);
+			PlayOneEffect effect = fx.GetComponent<PlayOneEffect>();
+			for (int n = 0; n < 2; n++)
+			{
+				if (kind == 0) effect.Play(1f); else if (kind == 1) effect.Play(1f, hero); else effect.HitPlay(1f, hero);
+				EngineHost.Run(0.5f);
+			}
+			EngineHost.Run(0.1f);
+			Assert.True(fx.activeSelf);
+			Assert.Equal(kind == 1 ? 1 : 0, Jobs.RegisteredEffects(hero));
+			EngineHost.Run(0.5f);
+			Assert.False(fx.activeSelf);
+			Assert.Equal(0, Jobs.RegisteredEffects(hero));
+		}
+	}
+
+	[Fact]
 	public void EffectObjectIsRemovedAfterItsTimeAndFliesToTheTarget()
 	{
 		EngineHost.Reset();

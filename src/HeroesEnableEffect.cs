@@ -24,6 +24,9 @@ public class HeroesEnableEffect : MonoSingleton<HeroesEnableEffect>
 
     public HeroesTranscendEffect[] transcendEffect = new HeroesTranscendEffect[4];
 
+    private IEnumerator heroEnableRoutine;
+    private IEnumerator[] transcendRoutine = new IEnumerator[4];
+
 	void Awake () 
     {
         if(isAllHeroesUnlockPlayTest)
@@ -56,11 +59,12 @@ public class HeroesEnableEffect : MonoSingleton<HeroesEnableEffect>
         currentRaceName = heroesRaceName[heroIndexNo - 1];
         currentHeroName = heroesName[heroIndexNo - 1];
 
-        // Stopping first cancels an earlier effect, whose pending hide would otherwise cut the new
-        // one short.
-        StopAllCoroutines();
+        // Stopping first cancels an earlier unlock effect, whose pending hide would otherwise cut the
+        // new one short; transcend effects and the test coroutine keep running.
+        if (heroEnableRoutine != null) StopCoroutine(heroEnableRoutine);
         heroesEnableEffectPrefab.SetActive(false);
-        StartCoroutine(HeroEnableEffect());
+        heroEnableRoutine = HeroEnableEffect();
+        StartCoroutine(heroEnableRoutine);
     }
 
     IEnumerator HeroEnableEffect()
@@ -154,9 +158,11 @@ public class HeroesEnableEffect : MonoSingleton<HeroesEnableEffect>
         // A transLv of 1 to 4 selects transcendEffect[0] to transcendEffect[3].
         transcendEffect[transLv - 1].SetCharaterTexutres(heroesTextures[heroIndexNo - 1]);
 
-        // This also stops an unlock effect in progress before its hide step runs.
-        StopAllCoroutines();
-        StartCoroutine(PlayTranscendEffect(transcendEffect[transLv - 1]));
+        // Only an earlier play of the same transcend effect is stopped, whose pending hide would
+        // otherwise cut this one short; the unlock effect keeps running.
+        if (transcendRoutine[transLv - 1] != null) StopCoroutine(transcendRoutine[transLv - 1]);
+        transcendRoutine[transLv - 1] = PlayTranscendEffect(transcendEffect[transLv - 1]);
+        StartCoroutine(transcendRoutine[transLv - 1]);
     }
 
     IEnumerator PlayTranscendEffect(HeroesTranscendEffect currentTranscend)

@@ -195,6 +195,25 @@ public class EffectTests
 	}
 
 	[Fact]
+	public void HeroEnableAndTranscendEachHideWhenTheOtherStartsMeanwhile()
+	{
+		EngineHost.Reset();
+		HeroesEnableEffect effect = Jobs.HeroEnableScene();
+		GameObject trans = effect.transcendEffect[1].transcendPrefab;
+		EngineHost.RunFrame();
+		effect.PlayToHeroEnableEffect(3);
+		EngineHost.Run(1f);
+		effect.PlayToHeroTranscendEffect(5, 2);
+		EngineHost.Run(1.1f);
+		Assert.False(effect.heroesEnableEffectPrefab.activeSelf);
+		Assert.True(trans.activeSelf);
+		effect.PlayToHeroEnableEffect(4);
+		EngineHost.Run(2.1f);
+		Assert.False(trans.activeSelf);
+		Assert.False(effect.heroesEnableEffectPrefab.activeSelf);
+	}
+
+	[Fact]
 	public void SoundManagerPlaysSystemEffectAndLoopClips()
 	{
 		EngineHost.Reset();

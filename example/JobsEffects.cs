@@ -291,14 +291,14 @@ public static partial class Jobs
 	}
 
 	/// <summary>
-	/// A hero body with the weapon trail (Basic/Effect_Weapon) and the aura (Fx_Aura) and PlayerTrailEffect.
+	/// A hero body with the weapon trail (Basic/Effect_Weapon), the aura (Fx_Aura) if asked, and PlayerTrailEffect.
 	/// </summary>
-	public static PlayerTrailEffect TrailHero()
+	public static PlayerTrailEffect TrailHero(bool aura = true)
 	{
 		EngineHost.Reset();
 		GameObject hero = new GameObject("Hero");
 		Child(Child(hero, "Basic"), "Effect_Weapon").AddComponent<ParticleSystem>();
-		Child(hero, "Fx_Aura").AddComponent<ParticleSystem>();
+		if (aura) Child(hero, "Fx_Aura").AddComponent<ParticleSystem>();
 		PlayerTrailEffect trail = hero.AddComponent<PlayerTrailEffect>();
 		EngineHost.RunFrame();
 		return trail;

@@ -20,7 +20,9 @@ public class PlayerTrailEffect : MonoBehaviour {
 	}
 
 	public void SetParticleCount(int count) {
-		_fxAura.maxParticles = count;
+		if (_fxAura != null) {
+			_fxAura.maxParticles = count;
+		}
 	}
 	
 	public void StartTrail() {

@@ -154,6 +154,7 @@ public class EffectTests
 		Assert.False(weapon.activeSelf);
 		trail.SetParticleCount(30);
 		Assert.Equal(30, trail.transform.Find("Fx_Aura").GetComponent<ParticleSystem>().maxParticles);
+		Jobs.TrailHero(false).SetParticleCount(30);
 	}
 
 	[Fact]

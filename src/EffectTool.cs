@@ -625,12 +625,13 @@ public class EffectTool : MonoBehaviour
 			// A new file gets the header and the current entry; an existing file gets an append or
 			// a replace depending on whether the name is already present.
 			if (!File.Exists(Application.dataPath + _dataFile)) {
+				string row = GetStreamWriter();
 				FileStream fsGenerate = File.Create(Application.dataPath + _dataFile);	//해당하는 데이터 경로에 csv 파일 생성.
 				StreamWriter writerCreate = new StreamWriter(fsGenerate);
 				// Column order here must match GetStreamWriter and the names read back in
 				// GetSearch.
 				writerCreate.WriteLine("EFFECT_NAME,ATTACK_ANI,UNIT_TYPE,READY_IS_PLAY,READY_EFFECT_PREFAB,READY_START_TIME,READY_ENDTIME,READY_FIRING_TIME,READY_EFFECT_POSITION,READY_AUDIOCLIP,FIRING_IS_PLAY,FIRING_EFFECT_PREFAB,FIRING_START_TIME,FIRING_SPEED,FIRING_EXP_Delay,FIRING_HIGHPOS,FIRING_MOVING_TYPE,FIRING_VELOCITY_TYPE,FIRING_EQUIP_TYPE,FIRING_EFFECT_POSITION,FIRING_AUDIOCLIP,FINISH_IS_PLAY,FINISH_EFFECT_PREFAB,FINISH_DELAY_START,FINISH_ENDTIME,FINISH_EFFECT_POSITION,FINISH_AUDIOCLIP,KEEP_IS_PLAY,KEEP_EFFECT_PREFAB,KEEP_ENDTIME,KEEP_EFFECT_POSITION,KEEP_AUDIOCLIP");
-				writerCreate.WriteLine(GetStreamWriter());
+				writerCreate.WriteLine(row);
 				writerCreate.Close();
 				fsGenerate.Close();
 			}
@@ -686,9 +687,10 @@ public class EffectTool : MonoBehaviour
 	}
 
 	public void AddData() {
+		string row = GetStreamWriter();
 		FileStream fsAdd = File.Open(Application.dataPath + _dataFile, FileMode.Append);	//파일 호올
 		StreamWriter writerAdd = new StreamWriter(fsAdd);
-		writerAdd.WriteLine(GetStreamWriter());
+		writerAdd.WriteLine(row);
 		writerAdd.Close();
 		fsAdd.Close();
 		SetCsvData();
@@ -698,6 +700,9 @@ public class EffectTool : MonoBehaviour
 		if (File.Exists(Application.dataPath + _dataFile)) {
 			string[] lineList = File.ReadAllLines(Application.dataPath + _dataFile);
 			if (lineList.Length > 1) {
+				// The row is built before FileMode.Create truncates the file, so a row that cannot
+				// be built leaves the file as it was.
+				string row = GetStreamWriter();
 				FileStream fs = File.Open(Application.dataPath + _dataFile, FileMode.Create);
 				StreamWriter writer = new StreamWriter(fs);
 				for (int i = 0; i < lineList.Length; ++i) {
@@ -709,7 +714,7 @@ public class EffectTool : MonoBehaviour
 				}
 				// The refreshed list is not rebuilt here, unlike AddData and DeleteEffectData, so
 				// _effectList keeps its old order until SetCsvData runs again.
-				writer.WriteLine(GetStreamWriter());
+				writer.WriteLine(row);
 				writer.Close();
 				fs.Close();
 			}

@@ -70,4 +70,26 @@ public class ToolTests
 			File.WriteAllText(Jobs.ToolDataFile, saved);
 		}
 	}
+
+	[Fact]
+	public void UpdatingWithAPhaseOnAndNoPrefabKeepsTheFile()
+	{
+		EngineHost.Reset();
+		string saved = File.ReadAllText(Jobs.ToolDataFile);
+		try
+		{
+			EffectTool tool = Jobs.ToolScene();
+			Jobs.ToolSearch(tool, "Tool01_skill");
+			tool._ready._effectPrefab = null;
+			Record.Exception(() => tool.SaveEffectData());
+			Assert.Equal(saved, File.ReadAllText(Jobs.ToolDataFile));
+		}
+		finally
+		{
+			// A stream that a failed save left open is let go before the file is put back.
+			System.GC.Collect();
+			System.GC.WaitForPendingFinalizers();
+			File.WriteAllText(Jobs.ToolDataFile, saved);
+		}
+	}
 }

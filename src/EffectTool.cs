@@ -654,10 +654,9 @@ public class EffectTool : MonoBehaviour
 				FileStream fs = File.Open(Application.dataPath + _dataFile, FileMode.Create);
 				StreamWriter writer = new StreamWriter(fs);
 				for (int i = 0; i < lineList.Length; ++i) {
-					// Matching uses Contains on the whole line, so every row whose text includes
-					// _effectName anywhere, including the header or a longer name that contains
-					// it, is dropped.
-					if (!lineList[i].Contains(_effectName)) {
+					// The header is kept, and only the rows whose first cell is _effectName are
+					// dropped.
+					if (i == 0 || lineList[i].Split(',')[0] != _effectName) {
 						writer.WriteLine(lineList[i]);
 					} else {
 						Debug.Log("Name : " + _effectName + " 데이터가 삭제 되었습니다.");
@@ -674,10 +673,9 @@ public class EffectTool : MonoBehaviour
 		FileStream fs;
 		string[] lineList = File.ReadAllLines(Application.dataPath + _dataFile);
 		fs = File.Open(Application.dataPath + _dataFile, FileMode.Open);
-		for (int i = 0; i < lineList.Length; ++i) {
-			// Contains matches any part of any line, so a name that appears inside another row's
-			// fields or inside the header counts as present.
-			if(lineList[i].Contains(_effectName)) {
+		for (int i = 1; i < lineList.Length; ++i) {
+			// Only a row whose first cell is the name counts; the header is skipped.
+			if(lineList[i].Split(',')[0] == _effectName) {
 				fs.Close();
 				return true;
 			}
@@ -706,9 +704,9 @@ public class EffectTool : MonoBehaviour
 				FileStream fs = File.Open(Application.dataPath + _dataFile, FileMode.Create);
 				StreamWriter writer = new StreamWriter(fs);
 				for (int i = 0; i < lineList.Length; ++i) {
-					// Rows containing _effectName are removed and the new row is appended at the
-					// end, so an updated entry moves to the bottom of the file.
-					if (!lineList[i].Contains(_effectName)) {
+					// The header is kept and the rows whose first cell is _effectName are removed;
+					// the new row is appended at the end, so an updated entry moves to the bottom.
+					if (i == 0 || lineList[i].Split(',')[0] != _effectName) {
 						writer.WriteLine(lineList[i]);
 					}
 				}

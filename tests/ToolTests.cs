@@ -92,4 +92,31 @@ public class ToolTests
 			File.WriteAllText(Jobs.ToolDataFile, saved);
 		}
 	}
+
+	[Fact]
+	public void SaveAndDeleteTakeTheWholeNameNotTextInsideOtherRows()
+	{
+		EngineHost.Reset();
+		string saved = File.ReadAllText(Jobs.ToolDataFile);
+		try
+		{
+			string[] lines = File.ReadAllLines(Jobs.ToolDataFile);
+			EffectTool tool = Jobs.ToolScene();
+			Jobs.ToolSearch(tool, "Tool01_skill");
+			tool._effectName = "Slash";
+			tool.SaveEffectData();
+			Assert.Equal(lines, File.ReadAllLines(Jobs.ToolDataFile)[..lines.Length]);
+			Assert.Single(Jobs.ToolRows("Slash"));
+			Assert.Contains("Slash", tool._effectList);
+			tool.DeleteEffectData();
+			Assert.Equal(lines, File.ReadAllLines(Jobs.ToolDataFile));
+			tool._effectName = "";
+			tool.DeleteEffectData();
+			Assert.Equal(lines, File.ReadAllLines(Jobs.ToolDataFile));
+		}
+		finally
+		{
+			File.WriteAllText(Jobs.ToolDataFile, saved);
+		}
+	}
 }

@@ -927,7 +927,7 @@ public class EffectTool : MonoBehaviour
 		switch (enumStr) 
 		{
 		// Saving writes "Basic" for BASIC, but only "Shadow" is listed here, so "Basic" and any
-		// other unknown text such as "Bone_armHub" fall through to the default below.
+		// other unknown text fall through to the default below.
 		case "Shadow" :
 			return EFFECT_POS.BASIC;
 		case "Effect_Body" :
@@ -938,6 +938,8 @@ public class EffectTool : MonoBehaviour
 			return EFFECT_POS.WEAPON_1;
 		case "Effect_Weapon2":
 			return EFFECT_POS.WEAPON_2;
+		case "Bone_armHub":
+			return EFFECT_POS.BONE_0;
 		}
 		return EFFECT_POS.BASIC;
 	}

@@ -119,4 +119,26 @@ public class ToolTests
 			File.WriteAllText(Jobs.ToolDataFile, saved);
 		}
 	}
+
+	[Fact]
+	public void APositionSavedAsBoneZeroReadsBackAsBoneZero()
+	{
+		EngineHost.Reset();
+		string saved = File.ReadAllText(Jobs.ToolDataFile);
+		try
+		{
+			EffectTool tool = Jobs.ToolScene();
+			Jobs.ToolSearch(tool, "Tool01_skill");
+			tool._effectName = "Tool02_skill";
+			tool._keep._effectPosition = EFFECT_POS.BONE_0;
+			tool.SaveEffectData();
+			tool = Jobs.ToolScene();
+			Jobs.ToolSearch(tool, "Tool02_skill");
+			Assert.Equal(EFFECT_POS.BONE_0, tool._keep._effectPosition);
+		}
+		finally
+		{
+			File.WriteAllText(Jobs.ToolDataFile, saved);
+		}
+	}
 }

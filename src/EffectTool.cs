@@ -542,9 +542,9 @@ public class EffectTool : MonoBehaviour
 			}
 				break;
 		}
-		// This runs after every branch of the switch, so KEEP can start once for each phase passed
-		// through while the attack button flag is set.
-		if (_keep._isPlay && _isAttackButton) {
+		// KEEP starts once per attack, with the phase the attack begins at, not again for each
+		// phase the chain passes through.
+		if (_keep._isPlay && _isAttackButton && type == _attributeEffect) {
 			SetEffectKeep();
 		}
 	}

@@ -32,7 +32,7 @@ public class ToolTests
 		Assert.True(Vector3.Distance(tool._player.transform.position, tool._enemy.transform.position) <= 2f);
 		int ready = all.IndexOf("SkillReady(Clone)"), firing = all.IndexOf("MagicBolt(Clone)"), finish = all.IndexOf("SkillBurst(Clone)");
 		Assert.True(ready >= 0 && ready < firing && firing < finish, string.Join(" ", all));
-		Assert.Contains("Heal(Clone)", all);
+		Assert.Single(all, n => n == "Heal(Clone)");
 		Assert.Equal(new[] { "SkillReady(Clone)" }, Jobs.ToolPress("READY", 2.5f, true).Spawned);
 		Assert.Equal(new[] { "MagicBolt(Clone)" }, Jobs.ToolPress("FIRING", 2.5f, true).Spawned);
 		Assert.Equal(new[] { "SkillBurst(Clone)" }, Jobs.ToolPress("FINISH", 2.5f, true).Spawned);

@@ -327,11 +327,12 @@ public class EffectTool : MonoBehaviour
 			tempEffect.transform.SetParent(_occurrenceTrans);
 			tempEffect.transform.localPosition = Vector3.zero;
 			tempEffect.transform.eulerAngles = _player.transform.eulerAngles;
-			tempEffect.transform.GetChild(0).transform.localScale = _player.transform.localScale;
+			if(tempEffect.transform.childCount > 0) {
+				tempEffect.transform.GetChild(0).transform.localScale = _player.transform.localScale;
+			}
 
-			// GetChild(0) is called before the null test on it, so a prefab with no children
-			// throws here; the trail needs at least one child.
-			if(tempEffect.transform.GetChild(0).GetComponent<XWeaponTrail>() != null && tempEffect.transform.GetChild(0) != null) {
+			// A prefab with no children has no first child to scale and no trail to set up.
+			if(tempEffect.transform.childCount > 0 && tempEffect.transform.GetChild(0).GetComponent<XWeaponTrail>() != null) {
 				Transform[] _allData = tempEffect.transform.GetComponentsInChildren<Transform>();
 
 				foreach(Transform Obj in _allData) {
@@ -379,7 +380,7 @@ public class EffectTool : MonoBehaviour
 				tempEffect.transform.SetParent(_occurrenceTrans);
 				tempEffect.transform.localPosition = Vector3.zero;
 				tempEffect.transform.eulerAngles = _player.transform.eulerAngles;
-			if(tempEffect.transform.GetChild(0).GetComponent<XWeaponTrail>() != null && tempEffect.transform.GetChild(0) != null) {
+			if(tempEffect.transform.childCount > 0 && tempEffect.transform.GetChild(0).GetComponent<XWeaponTrail>() != null) {
 				Transform[] _allData = tempEffect.transform.GetComponentsInChildren<Transform>();
 		
 				foreach(Transform Obj in _allData) {

@@ -757,10 +757,9 @@ public class EffectTool : MonoBehaviour
 		string[] lineList = File.ReadAllLines(Application.dataPath + _dataFile);
 		fs = File.Open(Application.dataPath + _dataFile, FileMode.Open);
 
-		for(int i = 0; i < lineList.Length; i++) {
-			// Every line containing the search text is applied in turn, so when several rows
-			// match, the fields end up holding the values read for the last matching line.
-			if(lineList[i].Contains(_searchEffectName)) {
+		for(int i = 1; i < lineList.Length; i++) {
+			// Only a row whose first cell is the search name is applied; the header is skipped.
+			if(lineList[i].Split(',')[0] == _searchEffectName) {
 				_effectName = _searchEffectName;
 				// Values are read through CsvData by _searchEffectName as the row key, not from
 				// lineList[i], so the text found on this line only decides whether a load happens.

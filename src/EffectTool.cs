@@ -118,16 +118,19 @@ public class EffectTool : MonoBehaviour
 		FileStream fs;
 		//한 줄을 읽어야 하기 때문에.
 		string[] lineList = File.ReadAllLines(Application.dataPath + _dataFile);
-		// The stream is opened only to be closed again; the data itself comes from ReadAllLines
-		// above.
+		// The stream is opened only to be closed again, even when a row below throws; the data
+		// itself comes from ReadAllLines above.
 		fs = File.Open(Application.dataPath + _dataFile, FileMode.Open);
-		// List에 적용
-		for (int i = 1; i < lineList.Length; i++) {   //첫번째에 헤더가 한줄이 있기에 1부터 시작.
-			// Each name is the text before the first comma of a data row; a row with no comma
-			// gives IndexOf of -1, and Substring then throws.
-			_effectList.Add(lineList[i].Substring(0, (lineList[i].IndexOf(','))));
+		try {
+			// List에 적용
+			for (int i = 1; i < lineList.Length; i++) {   //첫번째에 헤더가 한줄이 있기에 1부터 시작.
+				// Each name is the text before the first comma of a data row; a row with no comma
+				// gives IndexOf of -1, and Substring then throws.
+				_effectList.Add(lineList[i].Substring(0, (lineList[i].IndexOf(','))));
+			}
+		} finally {
+			fs.Close(); 
 		}
-		fs.Close(); 
 		//기 존재한 Datalist가 있을 경우 지운다. SEARCH의 경우 하나만 있어야 하기에,
 		if(_dataList != null) {
 			// The dictionary filled by ReadData is cleared right away; GetSearch reloads it before

@@ -115,13 +115,13 @@ public class HealerHero : HealerController
     private Vector3 _skillTargetPos;
     private List<UnitBase> SetSkillTarget()
     {
-        List<UnitBase> colliders = null;
+        List<UnitBase> targets = null;
         bool isPlayer = false;
         switch (_skillAttribute._targetType)
         {
             case 2:
-                colliders = new List<UnitBase>();
-                colliders.Add(this);
+                targets = new List<UnitBase>();
+                targets.Add(this);
                 break;
             case 1:
                 // Target type 1 picks the caster's own side and type 0 the opposite side; isPlayer
@@ -144,21 +144,21 @@ public class HealerHero : HealerController
                 case 0:
                     if (_attackTarget != null)
                     {
-                        if (colliders == null) colliders = new List<UnitBase>();
-                        colliders.Add(_attackTarget);
+                        if (targets == null) targets = new List<UnitBase>();
+                        targets.Add(_attackTarget);
                     }
                     break;
                 case 1:// 전방직선
-                    colliders = GetRoundTargetDamage(isPlayer, _myTransform.position, _myTransform.forward, 0, _skillAttribute._range);
+                    targets = GetRoundTargetDamage(isPlayer, _myTransform.position, _myTransform.forward, 0, _skillAttribute._range);
                     break;
                 case 2:// 전방 30도
-                    colliders = GetRoundTargetDamage(isPlayer, _myTransform.position, _myTransform.forward, 30, _skillAttribute._range);
+                    targets = GetRoundTargetDamage(isPlayer, _myTransform.position, _myTransform.forward, 30, _skillAttribute._range);
                     break;
                 case 3:// 전방 60도
-                    colliders = GetRoundTargetDamage(isPlayer, _myTransform.position, _myTransform.forward, 60, _skillAttribute._range);
+                    targets = GetRoundTargetDamage(isPlayer, _myTransform.position, _myTransform.forward, 60, _skillAttribute._range);
                     break;
                 case 4:// 원
-                    colliders = GetRoundTargetDamage(isPlayer, _myTransform.position, _myTransform.forward, 360, _skillAttribute._range);
+                    targets = GetRoundTargetDamage(isPlayer, _myTransform.position, _myTransform.forward, 360, _skillAttribute._range);
                     break;
                 case 5:// 지정한 위치에서 원
                     // If the current attack target is on the wrong side for this skill, the circle
@@ -169,26 +169,26 @@ public class HealerHero : HealerController
                         {
                             if ( _attackTarget._attribute._isPlayer != _attribute._isPlayer)
                             {
-                                colliders = GetRoundTargetDamage(isPlayer, _attackTarget.transform.position, _myTransform.forward, 360, _skillAttribute._range);
+                                targets = GetRoundTargetDamage(isPlayer, _attackTarget.transform.position, _myTransform.forward, 360, _skillAttribute._range);
                             }
                             else
                             {
                                 Vector3 targetPosition = _troop.GetNearestEnemyPosition();
                                 this.position = targetPosition;
-                                colliders = GetRoundTargetDamage(isPlayer, targetPosition, _myTransform.forward, 360, _skillAttribute._range);
+                                targets = GetRoundTargetDamage(isPlayer, targetPosition, _myTransform.forward, 360, _skillAttribute._range);
                             }
                         }
                         else if (_skillAttribute._targetType == 1)
                         {
                             if (_attackTarget._attribute._isPlayer == _attribute._isPlayer)
                             {
-                                colliders = GetRoundTargetDamage(isPlayer, _attackTarget.transform.position, _myTransform.forward, 360, _skillAttribute._range);
+                                targets = GetRoundTargetDamage(isPlayer, _attackTarget.transform.position, _myTransform.forward, 360, _skillAttribute._range);
                             }
                             else
                             {
                                 Vector3 targetPosition = _troop.GetNearestPlayerPosition(_myTransform.position);
                                 this.position = targetPosition;
-                                colliders = GetRoundTargetDamage(isPlayer, targetPosition, _myTransform.forward, 360, _skillAttribute._range);
+                                targets = GetRoundTargetDamage(isPlayer, targetPosition, _myTransform.forward, 360, _skillAttribute._range);
                             }
                         }
                     }
@@ -199,12 +199,12 @@ public class HealerHero : HealerController
                         if (_skillAttribute._targetType == 0)
                         {
                             position = _troop.GetNearestEnemyPosition(_myTransform.position).position;
-                            colliders = GetRoundTargetDamage(!_attribute._isPlayer, position, _myTransform.forward, 360, _skillAttribute._range);
+                            targets = GetRoundTargetDamage(!_attribute._isPlayer, position, _myTransform.forward, 360, _skillAttribute._range);
                         }
                         else if (_skillAttribute._targetType == 1)
                         {
                             position = _troop.GetNearestPlayerPosition(_myTransform.position);
-                            colliders = GetRoundTargetDamage(_attribute._isPlayer, position, _myTransform.forward, 360, _skillAttribute._range);
+                            targets = GetRoundTargetDamage(_attribute._isPlayer, position, _myTransform.forward, 360, _skillAttribute._range);
                         }
                     }
                     break;
@@ -227,7 +227,7 @@ public class HealerHero : HealerController
         {
             _skillTargetPos = position;
         }
-        return colliders;
+        return targets;
     }
     private Vector3 position;
     public virtual List<UnitBase> GetRoundTargetDamage(bool isPlayer, Vector3 position, Vector3 direction, float angle, float radius)

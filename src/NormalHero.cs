@@ -150,7 +150,7 @@ public class NormalHero : UnitBase
         List<UnitBase> damageTarget = null;
         // false selects the "Enemy" layer in GetRoundTargetDamage, so an unknown _targetType
         // searches that layer.
-        bool isSkillSenderPlayer = false;
+        bool isTargetPlayer = false;
         switch (_skillAttribute._targetType)
         {
             case 2:
@@ -158,10 +158,10 @@ public class NormalHero : UnitBase
                 damageTarget.Add(this);
                 break;
             case 1:
-                isSkillSenderPlayer = _attribute._isPlayer;
+                isTargetPlayer = _attribute._isPlayer;
                 break;
             case 0:
-                isSkillSenderPlayer = !_attribute._isPlayer;
+                isTargetPlayer = !_attribute._isPlayer;
                 break;
             default:
                 Debug.Log("no targeType");
@@ -184,19 +184,19 @@ public class NormalHero : UnitBase
                     break;
                 case 1:
                     // Angle 0 is a ray along the facing direction, _range long.
-                    damageTarget = GetRoundTargetDamage(isSkillSenderPlayer, _myTransform.position, _myTransform.forward, 0, _skillAttribute._range);
+                    damageTarget = GetRoundTargetDamage(isTargetPlayer, _myTransform.position, _myTransform.forward, 0, _skillAttribute._range);
                     break;
                 case 2:
                     // 30 degree cone; with the 5 degree margin it accepts units up to 20 degrees
                     // off forward.
-                    damageTarget = GetRoundTargetDamage(isSkillSenderPlayer, _myTransform.position, _myTransform.forward, 30, _skillAttribute._range);
+                    damageTarget = GetRoundTargetDamage(isTargetPlayer, _myTransform.position, _myTransform.forward, 30, _skillAttribute._range);
                     break;
                 case 3:
                     // 60 degree cone, so up to 35 degrees off forward.
-                    damageTarget = GetRoundTargetDamage(isSkillSenderPlayer, _myTransform.position, _myTransform.forward, 60, _skillAttribute._range);
+                    damageTarget = GetRoundTargetDamage(isTargetPlayer, _myTransform.position, _myTransform.forward, 60, _skillAttribute._range);
                     break;
                 case 4:
-                    damageTarget = GetRoundTargetDamage(isSkillSenderPlayer, _myTransform.position, _myTransform.forward, 360, _skillAttribute._range);
+                    damageTarget = GetRoundTargetDamage(isTargetPlayer, _myTransform.position, _myTransform.forward, 360, _skillAttribute._range);
                     break;
                 // A sphere centred on the current target when it is on the searched side,
                 // otherwise on the nearest unit of that side.
@@ -207,24 +207,24 @@ public class NormalHero : UnitBase
                         {
                             if (_attackTarget._attribute._isPlayer != _attribute._isPlayer)
                             {
-                                damageTarget = GetRoundTargetDamage(isSkillSenderPlayer, _attackTarget.transform.position, _myTransform.forward, 360, _skillAttribute._range);
+                                damageTarget = GetRoundTargetDamage(isTargetPlayer, _attackTarget.transform.position, _myTransform.forward, 360, _skillAttribute._range);
                             }
                             else
                             {
                                 Vector3 nearPos = _troop.GetNearestEnemyPosition();
-                                damageTarget = GetRoundTargetDamage(isSkillSenderPlayer, nearPos, _myTransform.forward, 360, _skillAttribute._range);
+                                damageTarget = GetRoundTargetDamage(isTargetPlayer, nearPos, _myTransform.forward, 360, _skillAttribute._range);
                             }
                         }
                         else if (_skillAttribute._targetType == 1)
                         {
                             if (_attackTarget._attribute._isPlayer == _attribute._isPlayer)
                             {
-                                damageTarget = GetRoundTargetDamage(isSkillSenderPlayer, _attackTarget.transform.position, _myTransform.forward, 360, _skillAttribute._range);
+                                damageTarget = GetRoundTargetDamage(isTargetPlayer, _attackTarget.transform.position, _myTransform.forward, 360, _skillAttribute._range);
                             }
                             else
                             {
                                 Vector3 playerPos = _troop.GetNearestPlayerPosition(_myTransform.position);
-                                damageTarget = GetRoundTargetDamage(isSkillSenderPlayer, playerPos, _myTransform.forward, 360, _skillAttribute._range);
+                                damageTarget = GetRoundTargetDamage(isTargetPlayer, playerPos, _myTransform.forward, 360, _skillAttribute._range);
                             }
                         }
                     }

@@ -126,7 +126,7 @@ public class RangeHero : ArcherController
     public virtual List<UnitBase> SetSkillTarget()
     {        
         List<UnitBase> damageTarget = null;
-        bool isSkillSenderPlayer = false;
+        bool isTargetPlayer = false;
         switch (_skillAttribute._targetType)
         {
             case 2:
@@ -134,10 +134,10 @@ public class RangeHero : ArcherController
                 damageTarget.Add(this);
                 break;
             case 1:
-                isSkillSenderPlayer = _attribute._isPlayer;
+                isTargetPlayer = _attribute._isPlayer;
                 break;
             case 0:
-                isSkillSenderPlayer = !_attribute._isPlayer;
+                isTargetPlayer = !_attribute._isPlayer;
                 break;
             default:
                 Debug.Log("no targeType");
@@ -158,16 +158,16 @@ public class RangeHero : ArcherController
                     }
                     break;
                 case 1:
-                    damageTarget = GetRoundTargetDamage(isSkillSenderPlayer, _myTransform.position, _myTransform.forward, 0, _skillAttribute._range);
+                    damageTarget = GetRoundTargetDamage(isTargetPlayer, _myTransform.position, _myTransform.forward, 0, _skillAttribute._range);
                     break;
                 case 2:
-                    damageTarget = GetRoundTargetDamage(isSkillSenderPlayer, _myTransform.position, _myTransform.forward, 30, _skillAttribute._range);
+                    damageTarget = GetRoundTargetDamage(isTargetPlayer, _myTransform.position, _myTransform.forward, 30, _skillAttribute._range);
                     break;
                 case 3:
-                    damageTarget = GetRoundTargetDamage(isSkillSenderPlayer, _myTransform.position, _myTransform.forward, 60, _skillAttribute._range);
+                    damageTarget = GetRoundTargetDamage(isTargetPlayer, _myTransform.position, _myTransform.forward, 60, _skillAttribute._range);
                     break;
                 case 4: //round360
-                    damageTarget = GetRoundTargetDamage(isSkillSenderPlayer, _myTransform.position, _myTransform.forward, 360, _skillAttribute._range);
+                    damageTarget = GetRoundTargetDamage(isTargetPlayer, _myTransform.position, _myTransform.forward, 360, _skillAttribute._range);
                     break;
                 case 5: // select target
                     if (_attackTarget != null)
@@ -176,7 +176,7 @@ public class RangeHero : ArcherController
                         {
                             if (_attackTarget._attribute._isPlayer != _attribute._isPlayer)
                             {
-                                damageTarget = GetRoundTargetDamage(isSkillSenderPlayer, _attackTarget.transform.position, _myTransform.forward, 360, _skillAttribute._range);
+                                damageTarget = GetRoundTargetDamage(isTargetPlayer, _attackTarget.transform.position, _myTransform.forward, 360, _skillAttribute._range);
                             }
                             else
                             {
@@ -184,20 +184,20 @@ public class RangeHero : ArcherController
                                 // Kept so the caster can face this point later when it has no
                                 // target.
                                 position = nearPos;
-                                damageTarget = GetRoundTargetDamage(isSkillSenderPlayer, nearPos, _myTransform.forward, 360, _skillAttribute._range);
+                                damageTarget = GetRoundTargetDamage(isTargetPlayer, nearPos, _myTransform.forward, 360, _skillAttribute._range);
                             }
                         }
                         else if (_skillAttribute._targetType.Equals(1))
                         {
                             if (_attackTarget._attribute._isPlayer == _attribute._isPlayer)
                             {
-                                damageTarget = GetRoundTargetDamage(isSkillSenderPlayer, _attackTarget.transform.position, _myTransform.forward, 360, _skillAttribute._range);
+                                damageTarget = GetRoundTargetDamage(isTargetPlayer, _attackTarget.transform.position, _myTransform.forward, 360, _skillAttribute._range);
                             }
                             else
                             {
                                 Vector3 playerPos = _troop.GetNearestPlayerPosition(_myTransform.position);
                                 position = playerPos;
-                                damageTarget = GetRoundTargetDamage(isSkillSenderPlayer, playerPos, _myTransform.forward, 360, _skillAttribute._range);
+                                damageTarget = GetRoundTargetDamage(isTargetPlayer, playerPos, _myTransform.forward, 360, _skillAttribute._range);
                             }
                         }
                     }

@@ -293,14 +293,14 @@ public class RangeHero : ArcherController
         float[] dTheta = new float[fireCount];
         float firentStartAngle = totalFiringAngle / 2f;
         float angleDiff = totalFiringAngle / (fireCount - 1);
-        float hitDirection = 0f;
+        float hitPosY = 0f;
         Vector3[] eulerAngles = new Vector3[fireCount];
 
-        // Without a target, hitDirection stays 0 and _attackTargetPosition keeps its previous
+        // Without a target, hitPosY stays 0 and _attackTargetPosition keeps its previous
         // value.
         if (_attackTarget != null)
         {
-            hitDirection= _attackTarget.GetComponent<UnitBase>().SearchEffectPos(_skill1_EffectAttribute._finishEffectPosition).position.y;
+            hitPosY= _attackTarget.GetComponent<UnitBase>().SearchEffectPos(_skill1_EffectAttribute._finishEffectPosition).position.y;
             _attackTargetPosition = _attackTarget._damagePosition.position;
         }
         for (int i = 0; i < dTheta.Length; i++)
@@ -310,7 +310,7 @@ public class RangeHero : ArcherController
             eulerAngles[i] = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y + dTheta[i], transform.eulerAngles.z);
             _effectManager.PlayEffect(_skill1_EffectAttribute._firingEffectPrefab,
                 SearchEffectPos(_skill1_EffectAttribute._firingEffectPosition).position,
-                _attackTarget, _attackTargetPosition, _attribute, _skill1_EffectAttribute, hitDirection, eulerAngles[i],
+                _attackTarget, _attackTargetPosition, _attribute, _skill1_EffectAttribute, hitPosY, eulerAngles[i],
                 _skillAttribute, gameObject
                 , _skill1_EffectAttribute._firingAudioClip);
         }
@@ -321,10 +321,10 @@ public class RangeHero : ArcherController
     /// </summary>
     void StraitShot()
     {
-        float hitDirection = 0f;
+        float hitPosY = 0f;
         if (_attackTarget != null)
         {
-            hitDirection = _attackTarget.GetComponent<UnitBase>().SearchEffectPos(_skill1_EffectAttribute._finishEffectPosition).position.y;
+            hitPosY = _attackTarget.GetComponent<UnitBase>().SearchEffectPos(_skill1_EffectAttribute._finishEffectPosition).position.y;
             _attackTargetPosition = _attackTarget._damagePosition.position;
         }
 
@@ -333,7 +333,7 @@ public class RangeHero : ArcherController
         eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, transform.eulerAngles.z);
         _effectManager.PlayEffect(_skill1_EffectAttribute._firingEffectPrefab,
             SearchEffectPos(_skill1_EffectAttribute._firingEffectPosition).position,
-            _attackTarget, _attackTargetPosition, _attribute, _skill1_EffectAttribute, hitDirection, eulerAngles, _skillAttribute, gameObject
+            _attackTarget, _attackTargetPosition, _attribute, _skill1_EffectAttribute, hitPosY, eulerAngles, _skillAttribute, gameObject
             , _skill1_EffectAttribute._firingAudioClip);
     }
 

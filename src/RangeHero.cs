@@ -329,7 +329,6 @@ public class RangeHero : ArcherController
         }
 
         Vector3 eulerAngles;
-        eulerAngles = new Vector3();
         eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, transform.eulerAngles.z);
         _effectManager.PlayEffect(_skill1_EffectAttribute._firingEffectPrefab,
             SearchEffectPos(_skill1_EffectAttribute._firingEffectPosition).position,

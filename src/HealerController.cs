@@ -476,8 +476,7 @@ public class HealerController : UnitBase {
                 (!_attribute._isPlayer && collision.gameObject.layer == LayerMask.NameToLayer("Player"))
             )
         {
-            UnitBase unitBase = collision.gameObject.GetComponent<UnitBase>();
-            _contactEnemy.Add(unitBase);
+            _contactEnemy.Add(collision.gameObject.GetComponent<UnitBase>());
         }
     }
 
@@ -488,8 +487,7 @@ public class HealerController : UnitBase {
                 (!_attribute._isPlayer && collision.gameObject.layer == LayerMask.NameToLayer("Player"))
             )
         {
-            UnitBase unitBase = collision.gameObject.GetComponent<UnitBase>();
-            _contactEnemy.Remove(unitBase);
+            _contactEnemy.Remove(collision.gameObject.GetComponent<UnitBase>());
         }
     }
 

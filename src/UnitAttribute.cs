@@ -238,7 +238,7 @@ public class UnitAttribute
         this.NowCri = 0.0;
         this.NowCriRate = 0.0;
         this.NowLvUpCost = 0.0;
-        int num = MonoSingleton<UserDataManager>.Instance.GetHeroBuff(this._idSeqCode - 1).race;
+        int heroRace = MonoSingleton<UserDataManager>.Instance.GetHeroBuff(this._idSeqCode - 1).race;
         // The loop scans heroes in table order and stops at the first whose ACTIVE value is not
         // "2", so only the leading run of active heroes adds buffs. Heroes whose row at USER_ROW
         // 23+i is not "0" are skipped.
@@ -253,7 +253,7 @@ public class UnitAttribute
                 continue;
             }
             // The race of this hero, not of hero i, picks which per-race buff array is summed from
-            // every contributing hero. num remembers that race so the matching relic slot can be
+            // every contributing hero. heroRace remembers that race so the matching relic slot can be
             // chosen below.
             if (MonoSingleton<UserDataManager>.Instance.GetHeroBuff(this._idSeqCode - 1).race == 1)
             {
@@ -262,7 +262,7 @@ public class UnitAttribute
                 this.NowCri += MonoSingleton<UserDataManager>.Instance.GetHeroBuff(i).humanValue[2];
                 this.NowCriRate += MonoSingleton<UserDataManager>.Instance.GetHeroBuff(i).humanValue[3];
                 this.NowLvUpCost += MonoSingleton<UserDataManager>.Instance.GetHeroBuff(i).humanValue[8];
-                num = 1;
+                heroRace = 1;
             }
             else if (MonoSingleton<UserDataManager>.Instance.GetHeroBuff(this._idSeqCode - 1).race == 2)
             {
@@ -271,7 +271,7 @@ public class UnitAttribute
                 this.NowCri += MonoSingleton<UserDataManager>.Instance.GetHeroBuff(i).noachiaValue[2];
                 this.NowCriRate += MonoSingleton<UserDataManager>.Instance.GetHeroBuff(i).noachiaValue[3];
                 this.NowLvUpCost += MonoSingleton<UserDataManager>.Instance.GetHeroBuff(i).noachiaValue[8];
-                num = 2;
+                heroRace = 2;
             }
             else if (MonoSingleton<UserDataManager>.Instance.GetHeroBuff(this._idSeqCode - 1).race == 3)
             {
@@ -280,15 +280,15 @@ public class UnitAttribute
                 this.NowCri += MonoSingleton<UserDataManager>.Instance.GetHeroBuff(i).amaneValue[2];
                 this.NowCriRate += MonoSingleton<UserDataManager>.Instance.GetHeroBuff(i).amaneValue[3];
                 this.NowLvUpCost += MonoSingleton<UserDataManager>.Instance.GetHeroBuff(i).amaneValue[8];
-                num = 3;
+                heroRace = 3;
             }
         }
         // Relic arrays hold the all-race bonus at index 1 and race r at index r+1.
-        this.NowAtk += MonoSingleton<dataScr>.Instance.relicOption._Attack[num + 1] + MonoSingleton<dataScr>.Instance.relicOption._Attack[1];
-        this.NowHp += MonoSingleton<dataScr>.Instance.relicOption._Hp[num + 1] + MonoSingleton<dataScr>.Instance.relicOption._Hp[1];
-        this.NowLvUpCost += MonoSingleton<dataScr>.Instance.relicOption._LvGold[num + 1] + MonoSingleton<dataScr>.Instance.relicOption._LvGold[1];
-        this.NowCri += MonoSingleton<dataScr>.Instance.relicOption._Cri[num + 1] + MonoSingleton<dataScr>.Instance.relicOption._Cri[1];
-        this.NowCriRate += MonoSingleton<dataScr>.Instance.relicOption._Crirate[num + 1] + MonoSingleton<dataScr>.Instance.relicOption._Crirate[1];
+        this.NowAtk += MonoSingleton<dataScr>.Instance.relicOption._Attack[heroRace + 1] + MonoSingleton<dataScr>.Instance.relicOption._Attack[1];
+        this.NowHp += MonoSingleton<dataScr>.Instance.relicOption._Hp[heroRace + 1] + MonoSingleton<dataScr>.Instance.relicOption._Hp[1];
+        this.NowLvUpCost += MonoSingleton<dataScr>.Instance.relicOption._LvGold[heroRace + 1] + MonoSingleton<dataScr>.Instance.relicOption._LvGold[1];
+        this.NowCri += MonoSingleton<dataScr>.Instance.relicOption._Cri[heroRace + 1] + MonoSingleton<dataScr>.Instance.relicOption._Cri[1];
+        this.NowCriRate += MonoSingleton<dataScr>.Instance.relicOption._Crirate[heroRace + 1] + MonoSingleton<dataScr>.Instance.relicOption._Crirate[1];
         this.theAtk = MonoSingleton<UserDataManager>.Instance.GetHeroBuff(this._idSeqCode - 1).buffValues[1];
         this.theHp = MonoSingleton<UserDataManager>.Instance.GetHeroBuff(this._idSeqCode - 1).buffValues[0];
         this.theCri = MonoSingleton<UserDataManager>.Instance.GetHeroBuff(this._idSeqCode - 1).buffValues[2];
@@ -351,30 +351,30 @@ public class UnitAttribute
         {
             this.enemyAttack = MonoSingleton<BasicCalculator>.Instance.EnemyAPIncreaseCalculator((int)this.doubleStage, false);
         }
-        double num = 0.0;
+        double hpCut = 0.0;
         for (int i = 0; i < MonoSingleton<dataScr>.Instance.getGameDataTable(DATA_TABLE.HEROES).Rows.Count; i++)
         {
             // Buff index 22 applies to all enemies, 20 to bosses and 21 to normal enemies. They
             // are summed in basis points and then reduce HP by division.
-            num += MonoSingleton<UserDataManager>.Instance.GetHeroBuff(i).tapValue[22];
+            hpCut += MonoSingleton<UserDataManager>.Instance.GetHeroBuff(i).tapValue[22];
         }
-        num += MonoSingleton<dataScr>.Instance.relicOption._AllEnemyHp[0];
+        hpCut += MonoSingleton<dataScr>.Instance.relicOption._AllEnemyHp[0];
         if (this.doubleWave == 10.0)
         {
             for (int j = 0; j < MonoSingleton<dataScr>.Instance.getGameDataTable(DATA_TABLE.HEROES).Rows.Count; j++)
             {
-                num += MonoSingleton<UserDataManager>.Instance.GetHeroBuff(j).tapValue[20];
+                hpCut += MonoSingleton<UserDataManager>.Instance.GetHeroBuff(j).tapValue[20];
             }
-            num += MonoSingleton<dataScr>.Instance.relicOption._BossEnemyHp[0];
+            hpCut += MonoSingleton<dataScr>.Instance.relicOption._BossEnemyHp[0];
             this.isBoss = true;
         }
         else
         {
             for (int k = 0; k < MonoSingleton<dataScr>.Instance.getGameDataTable(DATA_TABLE.HEROES).Rows.Count; k++)
             {
-                num += MonoSingleton<UserDataManager>.Instance.GetHeroBuff(k).tapValue[21];
+                hpCut += MonoSingleton<UserDataManager>.Instance.GetHeroBuff(k).tapValue[21];
             }
-            num += MonoSingleton<dataScr>.Instance.relicOption._NormalEnemyHp[0];
+            hpCut += MonoSingleton<dataScr>.Instance.relicOption._NormalEnemyHp[0];
             this.isBoss = false;
         }
         this.rweGold = MonoSingleton<UserDataManager>.Instance.getRewardGold(0.0, 0.0, false);
@@ -383,8 +383,8 @@ public class UnitAttribute
         {
             this.rweGold = 0.0;
         }
-        this.enemyHp /= 1.0 + num * 0.0001;
-        this.enemyHpCut = num;
+        this.enemyHp /= 1.0 + hpCut * 0.0001;
+        this.enemyHpCut = hpCut;
         // Gold monsters replace both reward and HP, so the HP reduction applied above is discarded
         // for them.
         if (MonoSingleton<UserDataManager>.Instance.stageMan.isGoldMonster)
@@ -412,42 +412,42 @@ public class UnitAttribute
     public void setReEnemyHp()
     {
         // Captured before any change, so HP keeps this ratio of the rescaled pool.
-        double num = this._hp / this._totalHp;
-        double num2 = 0.0;
+        double healthRate = this._hp / this._totalHp;
+        double hpCut = 0.0;
         for (int i = 0; i < MonoSingleton<dataScr>.Instance.getGameDataTable(DATA_TABLE.HEROES).Rows.Count; i++)
         {
-            num2 += MonoSingleton<UserDataManager>.Instance.GetHeroBuff(i).tapValue[22];
+            hpCut += MonoSingleton<UserDataManager>.Instance.GetHeroBuff(i).tapValue[22];
         }
-        num2 += MonoSingleton<dataScr>.Instance.relicOption._AllEnemyHp[0];
+        hpCut += MonoSingleton<dataScr>.Instance.relicOption._AllEnemyHp[0];
         if (this.doubleWave == 10.0)
         {
             for (int j = 0; j < MonoSingleton<dataScr>.Instance.getGameDataTable(DATA_TABLE.HEROES).Rows.Count; j++)
             {
-                num2 += MonoSingleton<UserDataManager>.Instance.GetHeroBuff(j).tapValue[20];
+                hpCut += MonoSingleton<UserDataManager>.Instance.GetHeroBuff(j).tapValue[20];
             }
-            num2 += MonoSingleton<dataScr>.Instance.relicOption._BossEnemyHp[0];
+            hpCut += MonoSingleton<dataScr>.Instance.relicOption._BossEnemyHp[0];
             this.isBoss = true;
         }
         else
         {
             for (int k = 0; k < MonoSingleton<dataScr>.Instance.getGameDataTable(DATA_TABLE.HEROES).Rows.Count; k++)
             {
-                num2 += MonoSingleton<UserDataManager>.Instance.GetHeroBuff(k).tapValue[21];
+                hpCut += MonoSingleton<UserDataManager>.Instance.GetHeroBuff(k).tapValue[21];
             }
-            num2 += MonoSingleton<dataScr>.Instance.relicOption._NormalEnemyHp[0];
+            hpCut += MonoSingleton<dataScr>.Instance.relicOption._NormalEnemyHp[0];
             this.isBoss = false;
         }
         // Only the change since the last cut applies: enemyHp already holds that cut.
-        this.enemyHp *= (1.0 + this.enemyHpCut * 0.0001) / (1.0 + num2 * 0.0001);
-        this.enemyHpCut = num2;
-        double num3 = this._hp - this.enemyHp * num;
-        this._hp -= ((num3 >= 0.0) ? num3 : 0.0);
+        this.enemyHp *= (1.0 + this.enemyHpCut * 0.0001) / (1.0 + hpCut * 0.0001);
+        this.enemyHpCut = hpCut;
+        double lostHp = this._hp - this.enemyHp * healthRate;
+        this._hp -= ((lostHp >= 0.0) ? lostHp : 0.0);
         this._totalHp = this.enemyHp;
         if (this._hp <= 0.0)
         {
             this._hp = 1.0;
         }
-        MonoSingleton<UIBattlePage>.Instance.SetUIDamage((num3 >= 0.0) ? num3 : 0.0);
+        MonoSingleton<UIBattlePage>.Instance.SetUIDamage((lostHp >= 0.0) ? lostHp : 0.0);
         MonoSingleton<UserDataManager>.Instance.GetUIIngamePanel().setBossHp(Constant.Constant.GetTextUnit(this._hp, false));
     }
 }

@@ -241,14 +241,14 @@ public class UnitAttribute
         int heroRace = MonoSingleton<UserDataManager>.Instance.GetHeroBuff(this._idSeqCode - 1).race;
         // The loop scans heroes in table order and stops at the first whose ACTIVE value is not
         // "2", so only the leading run of active heroes adds buffs. Heroes whose row at USER_ROW
-        // 23+i is not "0" are skipped.
+        // HERO_BUFF_1 + i is not "0" are skipped.
         for (int i = 0; i < MonoSingleton<dataScr>.Instance.getGameDataTable(DATA_TABLE.HEROES).Rows.Count; i++)
         {
             if (MonoSingleton<dataScr>.Instance.getUserData(USER_ROW.HERO, USER_COLUMN.ACTIVE, i + 1) != "2")
             {
                 break;
             }
-            if (MonoSingleton<dataScr>.Instance.getUserData((USER_ROW)(23 + i), USER_COLUMN.VALUE, 1) != "0")
+            if (MonoSingleton<dataScr>.Instance.getUserData(USER_ROW.HERO_BUFF_1 + i, USER_COLUMN.VALUE, 1) != "0")
             {
                 continue;
             }

@@ -126,7 +126,7 @@ public class UnitAttribute
 
     private double currentLv;
 
-    private int doubleCurrentLv;
+    private int intCurrentLv;
 
     private string strCurrentLv = string.Empty;
 
@@ -229,10 +229,10 @@ public class UnitAttribute
         this.strCurrentLv = this.currentLv.ToString();
         // The level is stored as a double and converted through its string form. int.Parse throws
         // if the value has a fractional part or exponent notation.
-        this.doubleCurrentLv = int.Parse(this.strCurrentLv);
-        this.power0 = MonoSingleton<BasicCalculator>.Instance.GetHeroAP(this._idSeqCode, this.doubleCurrentLv);
-        this.power1 = MonoSingleton<BasicCalculator>.Instance.GetHeroAP(this._idSeqCode, this.doubleCurrentLv + 1);
-        this.cost = MonoSingleton<BasicCalculator>.Instance.GetHeroCost(this._idSeqCode, this.doubleCurrentLv);
+        this.intCurrentLv = int.Parse(this.strCurrentLv);
+        this.power0 = MonoSingleton<BasicCalculator>.Instance.GetHeroAP(this._idSeqCode, this.intCurrentLv);
+        this.power1 = MonoSingleton<BasicCalculator>.Instance.GetHeroAP(this._idSeqCode, this.intCurrentLv + 1);
+        this.cost = MonoSingleton<BasicCalculator>.Instance.GetHeroCost(this._idSeqCode, this.intCurrentLv);
         this.NowAtk = 0.0;
         this.NowHp = 0.0;
         this.NowCri = 0.0;

@@ -55,11 +55,11 @@ public class Item : MonoBehaviour
     /// </summary>
     public void Init(Vector3 position, double value, bool final = false)
     {
-        EffectScale component = base.GetComponent<EffectScale>();
+        EffectScale effectScale = base.GetComponent<EffectScale>();
         // Removes any EffectScale left by an earlier use so it does not affect the coin this time.
-        if (component != null)
+        if (effectScale != null)
         {
-            UnityEngine.Object.Destroy(component);
+            UnityEngine.Object.Destroy(effectScale);
         }
         this.startPosition = position;
         this._collider = base.GetComponent<Collider>();
@@ -84,14 +84,14 @@ public class Item : MonoBehaviour
                 return;
             }
             this._anm.SetTrigger(Constant.Constant._coin2code);
-            TweenPosition component3 = base.gameObject.GetComponent<TweenPosition>();
-            component3.delay = UnityEngine.Random.Range(0.1f, 0.5f);
-            component3.duration = 1f;
-            component3.from = base.transform.localPosition;
-            component3.to = new Vector3(39.11f, 16f, 24.13f);
-            component3.ResetToBeginning();
-            component3.enabled = true;
-            component3.SetOnFinished(delegate
+            TweenPosition tweenPosition = base.gameObject.GetComponent<TweenPosition>();
+            tweenPosition.delay = UnityEngine.Random.Range(0.1f, 0.5f);
+            tweenPosition.duration = 1f;
+            tweenPosition.from = base.transform.localPosition;
+            tweenPosition.to = new Vector3(39.11f, 16f, 24.13f);
+            tweenPosition.ResetToBeginning();
+            tweenPosition.enabled = true;
+            tweenPosition.SetOnFinished(delegate
             {
                 this.touched = false;
                 this._flowTime = 0f;
@@ -129,14 +129,14 @@ public class Item : MonoBehaviour
             return;
         }
         this._anm.SetTrigger(Constant.Constant._coin2code);
-        TweenPosition component = base.gameObject.GetComponent<TweenPosition>();
-        component.delay = UnityEngine.Random.Range(0.1f, 0.5f);
-        component.duration = 1f;
-        component.from = base.transform.localPosition;
-        component.to = new Vector3(39.11f, 16f, 24.13f);
-        component.ResetToBeginning();
-        component.enabled = true;
-        component.SetOnFinished(delegate
+        TweenPosition tweenPosition = base.gameObject.GetComponent<TweenPosition>();
+        tweenPosition.delay = UnityEngine.Random.Range(0.1f, 0.5f);
+        tweenPosition.duration = 1f;
+        tweenPosition.from = base.transform.localPosition;
+        tweenPosition.to = new Vector3(39.11f, 16f, 24.13f);
+        tweenPosition.ResetToBeginning();
+        tweenPosition.enabled = true;
+        tweenPosition.SetOnFinished(delegate
         {
             this.touched = false;
             this._flowTime = 0f;
@@ -164,8 +164,8 @@ public class Item : MonoBehaviour
 
     private void CreateTextLabel()
     {
-        GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this._coinLabel);
-        gameObject.transform.SetParent(MonoSingleton<UIManager>.Instance.transform);
-        gameObject.GetComponent<TestLabel>().SetCoinLabel(this._value, base.gameObject, 1.5f);
+        GameObject label = UnityEngine.Object.Instantiate<GameObject>(this._coinLabel);
+        label.transform.SetParent(MonoSingleton<UIManager>.Instance.transform);
+        label.GetComponent<TestLabel>().SetCoinLabel(this._value, base.gameObject, 1.5f);
     }
 }

@@ -324,7 +324,7 @@ public class EffectTool : MonoBehaviour
 		if(_ready._effectPrefab == null) {
 			Debug.Log("_ready._effectPrefab이 없습니다.");
 		} else {
-			GameObject tempEffect = Instantiate(_ready._effectPrefab) as GameObject; 
+			GameObject tempEffect = Instantiate(_ready._effectPrefab); 
 			AttackWriteStr(_ready._effectPosition);
 			SetEffectPos(SetTargetSwich(_ready._effectTarget));
 			tempEffect.transform.SetParent(_occurrenceTrans);
@@ -377,7 +377,7 @@ public class EffectTool : MonoBehaviour
 			}else if (_firing._movingType == MOVE_TYPE.RADIAL) {
 				ShotRadiarBall();
 			} else if (_firing._effectEquipType == EFFECT_EQUIP_TYPE.WEAPON_TRAIL) {
-				GameObject tempEffect = Instantiate(_firing._effectPrefab) as GameObject;
+				GameObject tempEffect = Instantiate(_firing._effectPrefab);
 				AttackWriteStr(_firing._effectPosition);
 				SetEffectPos(SetTargetSwich(_ready._effectTarget));
 				tempEffect.transform.SetParent(_occurrenceTrans);
@@ -397,7 +397,7 @@ public class EffectTool : MonoBehaviour
 				Transform hitPosY = _enemy.GetComponent<DummyUnitBase>().FindTransform(_enemy.transform, StrReturnPos(_finish._effectPosition));
 				tempEffect.AddComponent<EffectObject>().Init(_player, _occurrenceTrans, SetTargetSwich(_firing._effectTarget).transform.position, _firing._effectSpeed, _firing._highPosY, _firing._expDelay, _firing._velocityType, _firing._movingType, hitPosY.transform.position.y);
 			} else if (_firing._effectEquipType == EFFECT_EQUIP_TYPE.HEAL) {
-				GameObject tempEffect = Instantiate(_firing._effectPrefab) as GameObject; 
+				GameObject tempEffect = Instantiate(_firing._effectPrefab); 
 				AttackWriteStr(_firing._effectPosition);
 				SetEffectPos(SetTargetSwich(_firing._effectTarget));
 				// localPosition is set while the object has no parent, so it acts as a world
@@ -410,14 +410,14 @@ public class EffectTool : MonoBehaviour
 					tempEffect.AddComponent<EffectObject>().Init(_enemy, _occurrenceTrans, SetTargetSwich(_firing._effectTarget).transform.position, _firing._effectSpeed, _firing._highPosY, _firing._expDelay, _firing._velocityType, _firing._movingType, hitPosY.transform.position.y);
 				}
 			} else if (_firing._effectEquipType == EFFECT_EQUIP_TYPE.FIRING) {
-				GameObject tempEffect = Instantiate(_firing._effectPrefab) as GameObject;
+				GameObject tempEffect = Instantiate(_firing._effectPrefab);
 				AttackWriteStr(_firing._effectPosition);
 				SetEffectPos(SetTargetSwich(_ready._effectTarget));
 				tempEffect.transform.localPosition = _occurrenceTrans.position;
 				Transform hitPosY = _enemy.GetComponent<DummyUnitBase>().FindTransform(_enemy.transform, StrReturnPos(_finish._effectPosition));
 				tempEffect.AddComponent<EffectObject>().Init(_player, _occurrenceTrans, SetTargetSwich(_firing._effectTarget).transform.position, _firing._effectSpeed, _firing._highPosY, _firing._expDelay, _firing._velocityType, _firing._movingType, hitPosY.transform.position.y);
 			} else if (_firing._effectEquipType == EFFECT_EQUIP_TYPE.PROMPT_MASIC || _firing._effectEquipType == EFFECT_EQUIP_TYPE.DURATION_MASIC) {
-				GameObject tempEffect = Instantiate(_firing._effectPrefab) as GameObject; 
+				GameObject tempEffect = Instantiate(_firing._effectPrefab); 
 				AttackWriteStr(_firing._effectPosition);
 				SetEffectPos(SetTargetSwich(_firing._effectTarget));
 				tempEffect.transform.localPosition = _occurrenceTrans.position;
@@ -438,7 +438,7 @@ public class EffectTool : MonoBehaviour
 		if(_finish._effectPrefab == null) {
 			Debug.Log("_finish._effectPrefab이 없습니다.");
 		} else {
-			GameObject tempEffect = Instantiate(_finish._effectPrefab) as GameObject; 
+			GameObject tempEffect = Instantiate(_finish._effectPrefab); 
 			AttackWriteStr(_finish._effectPosition);
 			SetEffectPos(SetTargetSwich(_finish._effectTarget));
 			tempEffect.transform.SetParent(_occurrenceTrans);
@@ -456,7 +456,7 @@ public class EffectTool : MonoBehaviour
 		if(_keep._effectPrefab == null) {
 			Debug.Log("_keep._effectPrefab이 없습니다.");
 		} else {
-			GameObject tempEffect = Instantiate(_keep._effectPrefab) as GameObject; 
+			GameObject tempEffect = Instantiate(_keep._effectPrefab); 
 			AttackWriteStr(_keep._effectPosition);
 			SetEffectPos(SetTargetSwich(_keep._effectTarget));
 			tempEffect.transform.SetParent(_occurrenceTrans);

@@ -336,11 +336,11 @@ public class EffectTool : MonoBehaviour
 
 			// A prefab with no children has no first child to scale and no trail to set up.
 			if(tempEffect.transform.childCount > 0 && tempEffect.transform.GetChild(0).GetComponent<XWeaponTrail>() != null) {
-				Transform[] _allData = tempEffect.transform.GetComponentsInChildren<Transform>();
+				Transform[] allTransforms = tempEffect.transform.GetComponentsInChildren<Transform>();
 
-				foreach(Transform Obj in _allData) {
-					if(Obj.GetComponent<XWeaponTrail>() != null) {
-						Obj.GetComponent<XWeaponTrail>().SetInit();
+				foreach(Transform trans in allTransforms) {
+					if(trans.GetComponent<XWeaponTrail>() != null) {
+						trans.GetComponent<XWeaponTrail>().SetInit();
 					}
 				}
 		}
@@ -384,18 +384,18 @@ public class EffectTool : MonoBehaviour
 				tempEffect.transform.localPosition = Vector3.zero;
 				tempEffect.transform.eulerAngles = _player.transform.eulerAngles;
 			if(tempEffect.transform.childCount > 0 && tempEffect.transform.GetChild(0).GetComponent<XWeaponTrail>() != null) {
-				Transform[] _allData = tempEffect.transform.GetComponentsInChildren<Transform>();
+				Transform[] allTransforms = tempEffect.transform.GetComponentsInChildren<Transform>();
 		
-				foreach(Transform Obj in _allData) {
-					if(Obj.GetComponent<XWeaponTrail>() != null) {
-						Obj.GetComponent<XWeaponTrail>().SetInit();
+				foreach(Transform trans in allTransforms) {
+					if(trans.GetComponent<XWeaponTrail>() != null) {
+						trans.GetComponent<XWeaponTrail>().SetInit();
 					}
 				}
 			}
 				// The hit height comes from the enemy bone named by the FINISH position, whichever
 				// target FIRING uses.
-				Transform hitPosY = _enemy.GetComponent<DummyUnitBase>().FindTransform(_enemy.transform, StrReturnPos(_finish._effectPosition));
-				tempEffect.AddComponent<EffectObject>().Init(_player, _occurrenceTrans, SetTargetSwich(_firing._effectTarget).transform.position, _firing._effectSpeed, _firing._highPosY, _firing._expDelay, _firing._velocityType, _firing._movingType, hitPosY.transform.position.y);
+				Transform hitBone = _enemy.GetComponent<DummyUnitBase>().FindTransform(_enemy.transform, StrReturnPos(_finish._effectPosition));
+				tempEffect.AddComponent<EffectObject>().Init(_player, _occurrenceTrans, SetTargetSwich(_firing._effectTarget).transform.position, _firing._effectSpeed, _firing._highPosY, _firing._expDelay, _firing._velocityType, _firing._movingType, hitBone.transform.position.y);
 			} else if (_firing._effectEquipType == EFFECT_EQUIP_TYPE.HEAL) {
 				GameObject tempEffect = Instantiate(_firing._effectPrefab); 
 				AttackWriteStr(_firing._effectPosition);
@@ -403,26 +403,26 @@ public class EffectTool : MonoBehaviour
 				// localPosition is set while the object has no parent, so it acts as a world
 				// position at the spawn point.
 				tempEffect.transform.localPosition = _occurrenceTrans.position;
-				Transform hitPosY = _enemy.GetComponent<DummyUnitBase>().FindTransform(_enemy.transform, StrReturnPos(_finish._effectPosition));
+				Transform hitBone = _enemy.GetComponent<DummyUnitBase>().FindTransform(_enemy.transform, StrReturnPos(_finish._effectPosition));
 				if (_firing._effectTarget == EFFECT_TARGET.PLAYER) {
-					tempEffect.AddComponent<EffectObject>().Init(_player, _occurrenceTrans, SetTargetSwich(_firing._effectTarget).transform.position, _firing._effectSpeed, _firing._highPosY, _firing._expDelay, _firing._velocityType, _firing._movingType, hitPosY.transform.position.y);
+					tempEffect.AddComponent<EffectObject>().Init(_player, _occurrenceTrans, SetTargetSwich(_firing._effectTarget).transform.position, _firing._effectSpeed, _firing._highPosY, _firing._expDelay, _firing._velocityType, _firing._movingType, hitBone.transform.position.y);
 				} else {
-					tempEffect.AddComponent<EffectObject>().Init(_enemy, _occurrenceTrans, SetTargetSwich(_firing._effectTarget).transform.position, _firing._effectSpeed, _firing._highPosY, _firing._expDelay, _firing._velocityType, _firing._movingType, hitPosY.transform.position.y);
+					tempEffect.AddComponent<EffectObject>().Init(_enemy, _occurrenceTrans, SetTargetSwich(_firing._effectTarget).transform.position, _firing._effectSpeed, _firing._highPosY, _firing._expDelay, _firing._velocityType, _firing._movingType, hitBone.transform.position.y);
 				}
 			} else if (_firing._effectEquipType == EFFECT_EQUIP_TYPE.FIRING) {
 				GameObject tempEffect = Instantiate(_firing._effectPrefab);
 				AttackWriteStr(_firing._effectPosition);
 				SetEffectPos(SetTargetSwich(_ready._effectTarget));
 				tempEffect.transform.localPosition = _occurrenceTrans.position;
-				Transform hitPosY = _enemy.GetComponent<DummyUnitBase>().FindTransform(_enemy.transform, StrReturnPos(_finish._effectPosition));
-				tempEffect.AddComponent<EffectObject>().Init(_player, _occurrenceTrans, SetTargetSwich(_firing._effectTarget).transform.position, _firing._effectSpeed, _firing._highPosY, _firing._expDelay, _firing._velocityType, _firing._movingType, hitPosY.transform.position.y);
+				Transform hitBone = _enemy.GetComponent<DummyUnitBase>().FindTransform(_enemy.transform, StrReturnPos(_finish._effectPosition));
+				tempEffect.AddComponent<EffectObject>().Init(_player, _occurrenceTrans, SetTargetSwich(_firing._effectTarget).transform.position, _firing._effectSpeed, _firing._highPosY, _firing._expDelay, _firing._velocityType, _firing._movingType, hitBone.transform.position.y);
 			} else if (_firing._effectEquipType == EFFECT_EQUIP_TYPE.PROMPT_MASIC || _firing._effectEquipType == EFFECT_EQUIP_TYPE.DURATION_MASIC) {
 				GameObject tempEffect = Instantiate(_firing._effectPrefab); 
 				AttackWriteStr(_firing._effectPosition);
 				SetEffectPos(SetTargetSwich(_firing._effectTarget));
 				tempEffect.transform.localPosition = _occurrenceTrans.position;
-				Transform hitPosY = _enemy.GetComponent<DummyUnitBase>().FindTransform(_enemy.transform, StrReturnPos(_finish._effectPosition));
-				tempEffect.AddComponent<EffectObject>().Init(_player, _occurrenceTrans, SetTargetSwich(_firing._effectTarget).transform.position, _firing._effectSpeed, _firing._highPosY, _firing._expDelay, _firing._velocityType, _firing._movingType, hitPosY.transform.position.y);
+				Transform hitBone = _enemy.GetComponent<DummyUnitBase>().FindTransform(_enemy.transform, StrReturnPos(_finish._effectPosition));
+				tempEffect.AddComponent<EffectObject>().Init(_player, _occurrenceTrans, SetTargetSwich(_firing._effectTarget).transform.position, _firing._effectSpeed, _firing._highPosY, _firing._expDelay, _firing._velocityType, _firing._movingType, hitBone.transform.position.y);
 			}
 			
 			if (_isAttackButton) {
@@ -1051,23 +1051,23 @@ public class EffectTool : MonoBehaviour
 		float[] thetaList = new float[_fireCount];
 		GameObject[] effectList = new GameObject[_fireCount];
 		Vector3[] enemyPosList = new Vector3[_fireCount];
-		float height = thetaR / 2;
+		float startTheta = thetaR / 2;
 		// With the default _fireCount of 3 and _theta of 10, thetaR is 30, the fan starts at +15
 		// degrees and steps by 15, giving yaw offsets of +15, 0 and -15; a _fireCount of 1 would
 		// divide by zero here.
-		float heightDivisionR = thetaR / (_fireCount - 1);
+		float thetaStep = thetaR / (_fireCount - 1);
 		AttackWriteStr(_firing._effectPosition);
 		SetEffectPos(SetTargetSwich(_ready._effectTarget));
-		Transform hitPosY = _enemy.GetComponent<DummyUnitBase>().FindTransform(_enemy.transform, StrReturnPos(_finish._effectPosition));
+		Transform hitBone = _enemy.GetComponent<DummyUnitBase>().FindTransform(_enemy.transform, StrReturnPos(_finish._effectPosition));
 
 		for (int i = 0; i < thetaList.Length; i++ ) {
-			thetaList[i] = height - i * heightDivisionR; 
+			thetaList[i] = startTheta - i * thetaStep; 
 			effectList[i] = Instantiate(_firing._effectPrefab, _player.transform.position, Quaternion.identity) as GameObject;
 			effectList[i].transform.eulerAngles = new Vector3(_player.transform.eulerAngles.x, _player.transform.eulerAngles.y +thetaList[i], _player.transform.eulerAngles.z);
 			effectList[i].transform.localPosition = _occurrenceTrans.position;
 			enemyPosList[i] = SetTargetSwich(_ready._effectTarget).transform.position + (effectList[i].transform.forward) * (Vector3.Distance(_player.transform.position, _enemy.transform.position));
 			effectList[i].AddComponent<EffectObject>().Init(_player, _occurrenceTrans, enemyPosList[i], _firing._effectSpeed, _firing._highPosY, _firing._expDelay, 
-																				_firing._velocityType, _firing._movingType, hitPosY.transform.position.y);
+																				_firing._velocityType, _firing._movingType, hitBone.transform.position.y);
 		}
 	}
 

@@ -902,13 +902,13 @@ public class EffectTool : MonoBehaviour
 		return data;
 	}
 
-	private string CheckNull(AudioClip audioClipName) {
-		if(audioClipName == null) {
+	private string CheckNull(AudioClip audioClip) {
+		if(audioClip == null) {
 			// The literal "null" is what LoadAudioClip checks for, so an empty clip survives a
 			// save and load round trip as null.
 			return "null";
 		} else {
-			return audioClipName.name;
+			return audioClip.name;
 		}
 	}
 
@@ -1026,10 +1026,10 @@ public class EffectTool : MonoBehaviour
 		return false;
 	}
 
-	private GameObject LoadPrefab(string _effectObj) {
+	private GameObject LoadPrefab(string prefabName) {
 		// Returns null when no prefab with that name exists under Resources/Effects, and the phase
 		// then logs a missing prefab when played.
-		return Resources.Load(_effectPrefabDataPath + _effectObj) as GameObject;
+		return Resources.Load(_effectPrefabDataPath + prefabName) as GameObject;
 	}
 
 	private AudioClip LoadAudioClip(string audioName) {

@@ -4,27 +4,27 @@ public class cameraAspect : MonoBehaviour
 {
 	private void Start()
 	{
-		float num = 1.77777779f;
-		float num2 = (float)Screen.width / (float)Screen.height;
-		float num3 = num2 / num;
-		Camera component = base.GetComponent<Camera>();
-		if (num3 < 1f)
+		float targetAspect = 1.77777779f;
+		float windowAspect = (float)Screen.width / (float)Screen.height;
+		float scaleHeight = windowAspect / targetAspect;
+		Camera camera = base.GetComponent<Camera>();
+		if (scaleHeight < 1f)
 		{
-			Rect rect = component.rect;
+			Rect rect = camera.rect;
 			rect.width = 1f;
-			rect.height = num3;
+			rect.height = scaleHeight;
 			rect.x = 0f;
-			rect.y = (1f - num3) / 2f;
-			component.rect = rect;
+			rect.y = (1f - scaleHeight) / 2f;
+			camera.rect = rect;
 			return;
 		}
-		float num4 = 1f / num3;
-		Rect rect2 = component.rect;
-		rect2.width = num4;
+		float scaleWidth = 1f / scaleHeight;
+		Rect rect2 = camera.rect;
+		rect2.width = scaleWidth;
 		rect2.height = 1f;
-		rect2.x = (1f - num4) / 2f;
+		rect2.x = (1f - scaleWidth) / 2f;
 		rect2.y = 0f;
-		component.rect = rect2;
+		camera.rect = rect2;
 	}
 
 	private void Update()

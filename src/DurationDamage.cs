@@ -48,13 +48,13 @@ public class DurationDamage : PlayOneEffect
    
     IEnumerator DotDamage(float limitTime)
     {
-        float startTime = 0f;
+        float elapsedTime = 0f;
         yield return new WaitForSeconds(0f);
         // Ticks happen every _delayAttackTime seconds. Limit 3 with delay 1 gives three ticks. A
         // delay of 0 or less never reaches the limit.
-        while (startTime < limitTime)
+        while (elapsedTime < limitTime)
         {
-            startTime += _delayAttackTime;
+            elapsedTime += _delayAttackTime;
             EnemyScan();
             yield return new WaitForSeconds(_delayAttackTime);
         }

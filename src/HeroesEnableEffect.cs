@@ -179,7 +179,7 @@ public class HeroesEnableEffect : MonoSingleton<HeroesEnableEffect>
 
     IEnumerator AllHeroesTranscendPlayTest()
     {
-        for(int  i = 0; i < 12; i++)
+        for(int  i = 0; i < heroesNum; i++)
         {
             for(int j = 0; j < 4; j++)
             {

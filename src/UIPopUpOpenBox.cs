@@ -103,7 +103,7 @@ public class UIPopUpOpenBox : MonoSingleton<UIPopUpOpenBox> {
 				// guaranteed at least one such slot when the flags were filled.
 				do
 				{
-					_randNum = Random.Range (0, (int)(MonoSingleton<dataScr>.Instance.getGameDataTable(DATA_TABLE.HEROES).Rows.Count * 3) );
+					_randNum = Random.Range (0, MonoSingleton<dataScr>.Instance.getGameDataTable(DATA_TABLE.HEROES).Rows.Count * 3 );
 				}
 				while (_isItemMaxLv [_randNum] == true);
 
@@ -130,25 +130,25 @@ public class UIPopUpOpenBox : MonoSingleton<UIPopUpOpenBox> {
 				_spriteEquipHero.spriteName = Useval.ToString();
 				
 				//select hero by index
-				string strItem = MonoSingleton<dataScr>.Instance.getGameData ( DATA_TABLE.EQUIPMENT , 1 , (int)(_randNum + 1) );
+				string strItem = MonoSingleton<dataScr>.Instance.getGameData ( DATA_TABLE.EQUIPMENT , 1 , _randNum + 1 );
 				int itemHowMuchUpgrade = 0;
 				string IdString = string.Empty;
 				bool isCharge = false;
 				// Finds the user's equip row whose id matches the rolled item and raises its level
 				// by one only if still below the table max.
-				for(int i = 0; i < (int)(MonoSingleton<dataScr>.Instance.getGameDataTable(DATA_TABLE.HEROES).Rows.Count * 3); i++)
+				for(int i = 0; i < MonoSingleton<dataScr>.Instance.getGameDataTable(DATA_TABLE.HEROES).Rows.Count * 3; i++)
 				{
-					IdString = MonoSingleton<dataScr>.Instance.getUserData(USER_ROW.HERO_EQUIP , USER_COLUMN.VALUE2 , (int)(i + 1));
+					IdString = MonoSingleton<dataScr>.Instance.getUserData(USER_ROW.HERO_EQUIP , USER_COLUMN.VALUE2 , i + 1);
 					if (strItem == IdString)
 					{
-						if(MonoSingleton<dataScr>.Instance.getUserDataDouble( USER_ROW.HERO_EQUIP , USER_COLUMN.VALUE , (int)(i + 1) ) 
-							< MonoSingleton<dataScr>.Instance.getGameDataDouble( DATA_TABLE.EQUIPMENT , 10 , (int)(i + 1)))
+						if(MonoSingleton<dataScr>.Instance.getUserDataDouble( USER_ROW.HERO_EQUIP , USER_COLUMN.VALUE , i + 1 ) 
+							< MonoSingleton<dataScr>.Instance.getGameDataDouble( DATA_TABLE.EQUIPMENT , 10 , i + 1))
 						{
-							double itemLvCount = MonoSingleton<dataScr>.Instance.getUserDataDouble( USER_ROW.HERO_EQUIP , USER_COLUMN.VALUE , (int)(i + 1) );
-							MonoSingleton<dataScr>.Instance.setUserData (USER_ROW.HERO_EQUIP, USER_COLUMN.VALUE, (itemLvCount + 1).ToString (), (int)i + 1);
+							double itemLvCount = MonoSingleton<dataScr>.Instance.getUserDataDouble( USER_ROW.HERO_EQUIP , USER_COLUMN.VALUE , i + 1 );
+							MonoSingleton<dataScr>.Instance.setUserData (USER_ROW.HERO_EQUIP, USER_COLUMN.VALUE, (itemLvCount + 1).ToString (), i + 1);
 							// Marks the upgraded slot active with the value "2".
-							MonoSingleton<dataScr>.Instance.setUserData (USER_ROW.HERO_EQUIP, USER_COLUMN.ACTIVE, "2", (int)i + 1);
-							itemHowMuchUpgrade = (int)(i + 1);
+							MonoSingleton<dataScr>.Instance.setUserData (USER_ROW.HERO_EQUIP, USER_COLUMN.ACTIVE, "2", i + 1);
+							itemHowMuchUpgrade = i + 1;
 							
 							isCharge = true;
 							break;
@@ -177,11 +177,11 @@ public class UIPopUpOpenBox : MonoSingleton<UIPopUpOpenBox> {
 
 				// Shows old and new level, e.g. "Lv.4 -> Lv.5" after raising 4 to 5.
 				_labelLv.text = "Lv." + (MonoSingleton<dataScr>.Instance.getUserDataDouble( USER_ROW.HERO_EQUIP , USER_COLUMN.VALUE , itemHowMuchUpgrade ) - 1).ToString() + " -> " + "Lv." + MonoSingleton<dataScr>.Instance.getUserDataDouble( USER_ROW.HERO_EQUIP , USER_COLUMN.VALUE , itemHowMuchUpgrade ).ToString() ;
-				_labelHeroName.text = MonoSingleton<dataScr>.Instance.getLanguageGameData( DATA_TABLE.EQUIPMENT , 5 , (int)(_randNum + 1) );
+				_labelHeroName.text = MonoSingleton<dataScr>.Instance.getLanguageGameData( DATA_TABLE.EQUIPMENT , 5 , _randNum + 1 );
 				// Shows all three items of the same hero, which are rows heroIndex*3+1 to +3.
-				_spriteWeapon.spriteName = MonoSingleton<dataScr>.Instance.getGameData ( DATA_TABLE.EQUIPMENT , 2 , (int)(heroIndex * 3 + 1) );
-				_spriteArmor.spriteName = MonoSingleton<dataScr>.Instance.getGameData ( DATA_TABLE.EQUIPMENT , 2 , (int)(heroIndex * 3 + 2) );
-				_spriteAccessory.spriteName = MonoSingleton<dataScr>.Instance.getGameData ( DATA_TABLE.EQUIPMENT , 2 , (int)(heroIndex * 3 + 3) );
+				_spriteWeapon.spriteName = MonoSingleton<dataScr>.Instance.getGameData ( DATA_TABLE.EQUIPMENT , 2 , heroIndex * 3 + 1 );
+				_spriteArmor.spriteName = MonoSingleton<dataScr>.Instance.getGameData ( DATA_TABLE.EQUIPMENT , 2 , heroIndex * 3 + 2 );
+				_spriteAccessory.spriteName = MonoSingleton<dataScr>.Instance.getGameData ( DATA_TABLE.EQUIPMENT , 2 , heroIndex * 3 + 3 );
 				_labelUpGradeLv.text = MonoSingleton<dataScr>.Instance.getUserData( USER_ROW.HERO_EQUIP , USER_COLUMN.VALUE , itemHowMuchUpgrade );
 				
 				//select upgrade information
@@ -359,7 +359,7 @@ public class UIPopUpOpenBox : MonoSingleton<UIPopUpOpenBox> {
 						_equips[i].transform.GetChild(1).gameObject.SetActive(false);
 					}
 					
-					if(MonoSingleton<dataScr>.Instance.getUserDataDouble( USER_ROW.HERO_EQUIP , USER_COLUMN.VALUE , (int)(heroIndex * 3 + i + 1) ) > 0)
+					if(MonoSingleton<dataScr>.Instance.getUserDataDouble( USER_ROW.HERO_EQUIP , USER_COLUMN.VALUE , heroIndex * 3 + i + 1 ) > 0)
 					{
 						_equips[i].GetComponent<UISprite>().enabled = true;
 					}

@@ -122,16 +122,16 @@ public class UIPopUpOpenBox : MonoSingleton<UIPopUpOpenBox> {
 				// Looks up the hero row by the name stored on the equipment row; the first match
 				// gives the hero icon.
 				List<DataRow> heroRows = MonoSingleton<dataScr>.Instance.getGameDataQuery ("select * from " + MonoSingleton<dataScr>.Instance.DATA_TABLE_STRING [2] + " where " +  MonoSingleton<dataScr>.Instance.getGameDataTable(DATA_TABLE.HEROES).Columns[1] + "='" + strHero + "'");
-				object Useval;
-				if(!heroRows[0].TryGetValue(MonoSingleton<dataScr>.Instance.getGameDataTable(DATA_TABLE.HEROES).Columns[3], out Useval))
+				object heroIcon;
+				if(!heroRows[0].TryGetValue(MonoSingleton<dataScr>.Instance.getGameDataTable(DATA_TABLE.HEROES).Columns[3], out heroIcon))
 				{
 					Debug.LogError("icon not found");
 				}
-				_spriteEquipHero.spriteName = Useval.ToString();
+				_spriteEquipHero.spriteName = heroIcon.ToString();
 				
 				//select hero by index
 				string strItem = MonoSingleton<dataScr>.Instance.getGameData ( DATA_TABLE.EQUIPMENT , 1 , _randNum + 1 );
-				int itemHowMuchUpgrade = 0;
+				int itemSeq = 0;
 				string IdString = string.Empty;
 				bool isCharge = false;
 				// Finds the user's equip row whose id matches the rolled item and raises its level
@@ -148,7 +148,7 @@ public class UIPopUpOpenBox : MonoSingleton<UIPopUpOpenBox> {
 							MonoSingleton<dataScr>.Instance.setUserData (USER_ROW.HERO_EQUIP, USER_COLUMN.VALUE, (itemLvCount + 1).ToString (), i + 1);
 							// Marks the upgraded slot active with the value "2".
 							MonoSingleton<dataScr>.Instance.setUserData (USER_ROW.HERO_EQUIP, USER_COLUMN.ACTIVE, "2", i + 1);
-							itemHowMuchUpgrade = i + 1;
+							itemSeq = i + 1;
 							
 							isCharge = true;
 							break;
@@ -160,7 +160,7 @@ public class UIPopUpOpenBox : MonoSingleton<UIPopUpOpenBox> {
 				// at this point and only logs are written.
 				if(!isCharge)
 				{
-					Debug.Log("itemSeq=" + itemHowMuchUpgrade );
+					Debug.Log("itemSeq=" + itemSeq );
 					Debug.Log("eqString=" + strItem );
 					Debug.Log("idString=" + IdString );
 					return;
@@ -170,19 +170,19 @@ public class UIPopUpOpenBox : MonoSingleton<UIPopUpOpenBox> {
 				
 				_nowStage = MonoSingleton<UserDataManager>.Instance.GetUIIngamePanel().GetStageNum();
 				
-				_labelUpGradeLv.text = MonoSingleton<dataScr>.Instance.getUserData( USER_ROW.HERO_EQUIP , USER_COLUMN.VALUE , itemHowMuchUpgrade );
+				_labelUpGradeLv.text = MonoSingleton<dataScr>.Instance.getUserData( USER_ROW.HERO_EQUIP , USER_COLUMN.VALUE , itemSeq );
 				// Adds the box price to the running total of topaz used.
 				MonoSingleton<dataScr>.Instance.setUserData( USER_ROW.TOTAL_TOPAZ_USE , USER_COLUMN.VALUE ,
 			                                     ( MonoSingleton<dataScr>.Instance.getUserDataDouble( USER_ROW.TOTAL_TOPAZ_USE , USER_COLUMN.VALUE , 1 ) + MonoSingleton<dataScr>.Instance.getGameDataDouble(DATA_TABLE.FORMULA , 1 , 53 ) ).ToString() , 1 );
 
 				// Shows old and new level, e.g. "Lv.4 -> Lv.5" after raising 4 to 5.
-				_labelLv.text = "Lv." + (MonoSingleton<dataScr>.Instance.getUserDataDouble( USER_ROW.HERO_EQUIP , USER_COLUMN.VALUE , itemHowMuchUpgrade ) - 1).ToString() + " -> " + "Lv." + MonoSingleton<dataScr>.Instance.getUserDataDouble( USER_ROW.HERO_EQUIP , USER_COLUMN.VALUE , itemHowMuchUpgrade ).ToString() ;
+				_labelLv.text = "Lv." + (MonoSingleton<dataScr>.Instance.getUserDataDouble( USER_ROW.HERO_EQUIP , USER_COLUMN.VALUE , itemSeq ) - 1).ToString() + " -> " + "Lv." + MonoSingleton<dataScr>.Instance.getUserDataDouble( USER_ROW.HERO_EQUIP , USER_COLUMN.VALUE , itemSeq ).ToString() ;
 				_labelHeroName.text = MonoSingleton<dataScr>.Instance.getLanguageGameData( DATA_TABLE.EQUIPMENT , 5 , _randNum + 1 );
 				// Shows all three items of the same hero, which are rows heroIndex*3+1 to +3.
 				_spriteWeapon.spriteName = MonoSingleton<dataScr>.Instance.getGameData ( DATA_TABLE.EQUIPMENT , 2 , heroIndex * 3 + 1 );
 				_spriteArmor.spriteName = MonoSingleton<dataScr>.Instance.getGameData ( DATA_TABLE.EQUIPMENT , 2 , heroIndex * 3 + 2 );
 				_spriteAccessory.spriteName = MonoSingleton<dataScr>.Instance.getGameData ( DATA_TABLE.EQUIPMENT , 2 , heroIndex * 3 + 3 );
-				_labelUpGradeLv.text = MonoSingleton<dataScr>.Instance.getUserData( USER_ROW.HERO_EQUIP , USER_COLUMN.VALUE , itemHowMuchUpgrade );
+				_labelUpGradeLv.text = MonoSingleton<dataScr>.Instance.getUserData( USER_ROW.HERO_EQUIP , USER_COLUMN.VALUE , itemSeq );
 				
 				//select upgrade information
 				List<DataRow> itemRows = MonoSingleton<dataScr>.Instance.getGameDataQuery ("select * from " + MonoSingleton<dataScr>.Instance.DATA_TABLE_STRING [10] + " where " +  MonoSingleton<dataScr>.Instance.getGameDataTable(DATA_TABLE.EQUIPMENT).Columns[1] + "='" + strItem + "'");
@@ -322,8 +322,8 @@ public class UIPopUpOpenBox : MonoSingleton<UIPopUpOpenBox> {
 				
 				// Option value is base plus per-level step times current level, e.g. 50 + 10*5 =
 				// 100.
-				double resultValue_1 = valueInt1 + (levelInt1 * MonoSingleton<dataScr>.Instance.getUserDataDouble(USER_ROW.HERO_EQUIP, USER_COLUMN.VALUE, itemHowMuchUpgrade));
-				double resultValue_2 = valueInt2 + (levelInt2 * MonoSingleton<dataScr>.Instance.getUserDataDouble(USER_ROW.HERO_EQUIP, USER_COLUMN.VALUE, itemHowMuchUpgrade));
+				double resultValue_1 = valueInt1 + (levelInt1 * MonoSingleton<dataScr>.Instance.getUserDataDouble(USER_ROW.HERO_EQUIP, USER_COLUMN.VALUE, itemSeq));
+				double resultValue_2 = valueInt2 + (levelInt2 * MonoSingleton<dataScr>.Instance.getUserDataDouble(USER_ROW.HERO_EQUIP, USER_COLUMN.VALUE, itemSeq));
 				
 				// Stat type 6 is scaled by 1000, all others by 100, so 100 shows as 0.1 or 1.
 				int divide_1 = ( stateNo_1.ToString() == "6" ? 1000 : 100 );

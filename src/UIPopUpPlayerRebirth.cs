@@ -22,9 +22,9 @@ public class UIPopUpPlayerRebirth : MonoSingleton<UIPopUpPlayerRebirth>
 		this._labeltotal = base.transform.FindChild("LabelTotal").GetComponent<UILabel>();
 		this._upgradeButton = base.transform.FindChild("UpGradeButton").GetComponent<UIButton>();
 		this._doubleUpgradeButton = base.transform.FindChild("DoubleUpGradeButton").GetComponent<UIButton>();
-		this._labelCostValue = ((UIButton)this._doubleUpgradeButton).gameObject.transform.FindChild("Label_Cost").GetComponent<UILabel>();
-		this._labelRewardValue = ((UIButton)this._doubleUpgradeButton).gameObject.transform.FindChild("Label_Reward").GetComponent<UILabel>();
-		this._doubleIcon = ((UIButton)this._doubleUpgradeButton).gameObject.transform.FindChild("Sprite_x2Icon").GetComponent<UISprite>();
+		this._labelCostValue = this._doubleUpgradeButton.gameObject.transform.FindChild("Label_Cost").GetComponent<UILabel>();
+		this._labelRewardValue = this._doubleUpgradeButton.gameObject.transform.FindChild("Label_Reward").GetComponent<UILabel>();
+		this._doubleIcon = this._doubleUpgradeButton.gameObject.transform.FindChild("Sprite_x2Icon").GetComponent<UISprite>();
 	}
 
 	// Token: 0x060006A4 RID: 1700 RVA: 0x0004E8AF File Offset: 0x0004CAAF
@@ -32,7 +32,7 @@ public class UIPopUpPlayerRebirth : MonoSingleton<UIPopUpPlayerRebirth>
 	{
 		// Setting rebirth to true disables the normal upgrade button's collider; false enables it.
 		this.rebirth = init;
-		((UIButton)this._upgradeButton).GetComponent<BoxCollider>().enabled = !init;
+		this._upgradeButton.GetComponent<BoxCollider>().enabled = !init;
 	}
 
 	// Token: 0x060006A5 RID: 1701 RVA: 0x0004E8D0 File Offset: 0x0004CAD0
@@ -57,26 +57,26 @@ public class UIPopUpPlayerRebirth : MonoSingleton<UIPopUpPlayerRebirth>
 		// button is greyed and cannot be clicked.
 		if (MonoSingleton<dataScr>.Instance.getUserDataDouble(USER_ROW.LV, USER_COLUMN.VALUE, 1) >= MonoSingleton<dataScr>.Instance.getGameDataDouble(DATA_TABLE.FORMULA, 1, 59))
 		{
-			((UIButton)this._upgradeButton).GetComponent<BoxCollider>().enabled = true;
+			this._upgradeButton.GetComponent<BoxCollider>().enabled = true;
 			this._upgradeButton.normalSprite = this._activeButton;
 		}
 		else
 		{
-			((UIButton)this._upgradeButton).GetComponent<BoxCollider>().enabled = false;
+			this._upgradeButton.GetComponent<BoxCollider>().enabled = false;
 			this._upgradeButton.normalSprite = this._hideButton;
 		}
 		// The doubled rebirth costs FORMULA 43 jewels and is only clickable when the balance
 		// covers it.
 		double gameDataDouble = MonoSingleton<dataScr>.Instance.getGameDataDouble(DATA_TABLE.FORMULA, 1, 43);
-		if ((double)MonoSingleton<UserDataManager>.Instance.GetJewel() >= gameDataDouble)
+		if (MonoSingleton<UserDataManager>.Instance.GetJewel() >= gameDataDouble)
 		{
-			((UIButton)this._doubleUpgradeButton).GetComponent<BoxCollider>().enabled = true;
+			this._doubleUpgradeButton.GetComponent<BoxCollider>().enabled = true;
 			this._doubleUpgradeButton.normalSprite = this._activeButton;
 			this._doubleIcon.spriteName = "x2_on";
 		}
 		else
 		{
-			((UIButton)this._doubleUpgradeButton).GetComponent<BoxCollider>().enabled = false;
+			this._doubleUpgradeButton.GetComponent<BoxCollider>().enabled = false;
 			this._doubleUpgradeButton.normalSprite = this._hideButton;
 			this._doubleIcon.spriteName = "x2_off 1";
 		}

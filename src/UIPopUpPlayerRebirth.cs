@@ -28,11 +28,11 @@ public class UIPopUpPlayerRebirth : MonoSingleton<UIPopUpPlayerRebirth>
 	}
 
 	// Token: 0x060006A4 RID: 1700 RVA: 0x0004E8AF File Offset: 0x0004CAAF
-	public void rebirthActive(bool init)
+	public void rebirthActive(bool isRebirth)
 	{
 		// Setting rebirth to true disables the normal upgrade button's collider; false enables it.
-		this.rebirth = init;
-		this._upgradeButton.GetComponent<BoxCollider>().enabled = !init;
+		this.rebirth = isRebirth;
+		this._upgradeButton.GetComponent<BoxCollider>().enabled = !isRebirth;
 	}
 
 	// Token: 0x060006A5 RID: 1701 RVA: 0x0004E8D0 File Offset: 0x0004CAD0
@@ -67,8 +67,8 @@ public class UIPopUpPlayerRebirth : MonoSingleton<UIPopUpPlayerRebirth>
 		}
 		// The doubled rebirth costs FORMULA 43 jewels and is only clickable when the balance
 		// covers it.
-		double gameDataDouble = MonoSingleton<dataScr>.Instance.getGameDataDouble(DATA_TABLE.FORMULA, 1, 43);
-		if (MonoSingleton<UserDataManager>.Instance.GetJewel() >= gameDataDouble)
+		double doubleCost = MonoSingleton<dataScr>.Instance.getGameDataDouble(DATA_TABLE.FORMULA, 1, 43);
+		if (MonoSingleton<UserDataManager>.Instance.GetJewel() >= doubleCost)
 		{
 			this._doubleUpgradeButton.GetComponent<BoxCollider>().enabled = true;
 			this._doubleUpgradeButton.normalSprite = this._activeButton;
@@ -80,12 +80,12 @@ public class UIPopUpPlayerRebirth : MonoSingleton<UIPopUpPlayerRebirth>
 			this._doubleUpgradeButton.normalSprite = this._hideButton;
 			this._doubleIcon.spriteName = "x2_off 1";
 		}
-		this._labelCostValue.text = gameDataDouble.ToString();
+		this._labelCostValue.text = doubleCost.ToString();
 		// The doubled reward is shown as twice the total. For example, a total of "1500" shows as
 		// the unit text of 3000.
-		double num = Convert.ToDouble(total);
-		num *= 2.0;
-		this._labelRewardValue.text = global::Constant.Constant.GetTextUnit(num, false);
+		double doubleReward = Convert.ToDouble(total);
+		doubleReward *= 2.0;
+		this._labelRewardValue.text = global::Constant.Constant.GetTextUnit(doubleReward, false);
 	}
 
 	// Token: 0x060006A6 RID: 1702 RVA: 0x0004EBBC File Offset: 0x0004CDBC

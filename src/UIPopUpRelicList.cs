@@ -112,7 +112,7 @@ public class UIPopUpRelicList : MonoSingleton<UIPopUpRelicList>
 				this._relicPopUpChild._gameObjectButton.transform.GetChild(3).gameObject.SetActive(false);
 			}
 		}
-		else if ((double)MonoSingleton<UserDataManager>.Instance.GetJewel() < MonoSingleton<dataScr>.Instance.getGameDataDouble(DATA_TABLE.FORMULA, 1, 54) || strRelicInfo.Length == 0)
+		else if (MonoSingleton<UserDataManager>.Instance.GetJewel() < MonoSingleton<dataScr>.Instance.getGameDataDouble(DATA_TABLE.FORMULA, 1, 54) || strRelicInfo.Length == 0)
 		{
 			this._relicPopUpChild._gameObjectButton.GetComponent<Collider>().enabled = false;
 			this._relicPopUpChild._gameObjectButton.transform.GetChild(3).gameObject.SetActive(true);

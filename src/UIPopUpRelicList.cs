@@ -314,24 +314,20 @@ public class UIPopUpRelicList : MonoSingleton<UIPopUpRelicList>
 		{
 			if (num2 > 9f)
 			{
-				string text = num.ToString() + ":" + num2.ToString();
-				this._relicPopUpChild._labelRefreshTime.text = text;
+				this._relicPopUpChild._labelRefreshTime.text = num.ToString() + ":" + num2.ToString();
 			}
 			else
 			{
-				string text2 = num.ToString() + ":0" + num2.ToString();
-				this._relicPopUpChild._labelRefreshTime.text = text2;
+				this._relicPopUpChild._labelRefreshTime.text = num.ToString() + ":0" + num2.ToString();
 			}
 		}
 		else if (num2 > 9f)
 		{
-			string text3 = "0" + num.ToString() + ":" + num2.ToString();
-			this._relicPopUpChild._labelRefreshTime.text = text3;
+			this._relicPopUpChild._labelRefreshTime.text = "0" + num.ToString() + ":" + num2.ToString();
 		}
 		else
 		{
-			string text4 = "0" + num.ToString() + ":0" + num2.ToString();
-			this._relicPopUpChild._labelRefreshTime.text = text4;
+			this._relicPopUpChild._labelRefreshTime.text = "0" + num.ToString() + ":0" + num2.ToString();
 		}
 	}
 

@@ -178,32 +178,32 @@ public class UIPopUpRelicList : MonoSingleton<UIPopUpRelicList>
 			// button knows its own entry in _strRelicInfo.
 			this._relicPopUpChild._relic[i]._buttonScript.onClick.Add(new EventDelegate(delegate(string s)
 			{
-				int num = int.Parse(s);
-				int num2 = int.Parse(MonoSingleton<dataScr>.Instance.getUserData(USER_ROW.RELICS, USER_COLUMN.VALUE, this._strRelicInfo[num].idSeqCode));
+				int slot = int.Parse(s);
+				int relicLevel = int.Parse(MonoSingleton<dataScr>.Instance.getUserData(USER_ROW.RELICS, USER_COLUMN.VALUE, this._strRelicInfo[slot].idSeqCode));
 				// The unlock price is itemCostUnlock times the FORMULA 57 multiplier. GetRelicBuff
 				// is zero-based while idSeqCode is one-based, which is why 1 is subtracted.
-				double num3 = MonoSingleton<UserDataManager>.Instance.GetRelicBuff(this._strRelicInfo[num].idSeqCode - 1).itemCostUnlock * MonoSingleton<dataScr>.Instance.getGameDataDouble(DATA_TABLE.FORMULA, 1, 57);
-				this._strRelicInfo[num]._LvCost = num3.ToString();
-				this._strRelicInfo[num]._needUpgradeValue = num3.ToString();
+				double unlockCost = MonoSingleton<UserDataManager>.Instance.GetRelicBuff(this._strRelicInfo[slot].idSeqCode - 1).itemCostUnlock * MonoSingleton<dataScr>.Instance.getGameDataDouble(DATA_TABLE.FORMULA, 1, 57);
+				this._strRelicInfo[slot]._LvCost = unlockCost.ToString();
+				this._strRelicInfo[slot]._needUpgradeValue = unlockCost.ToString();
 				// Marks the relic as owned (ACTIVE "2", level 1) before its buff and the inventory
 				// cell are built, because both read these values back.
-				MonoSingleton<dataScr>.Instance.setUserData(USER_ROW.RELICS, USER_COLUMN.ACTIVE, "2", this._strRelicInfo[num].idSeqCode);
-				MonoSingleton<dataScr>.Instance.setUserData(USER_ROW.RELICS, USER_COLUMN.VALUE, "1", this._strRelicInfo[num].idSeqCode);
-				MonoSingleton<UserDataManager>.Instance.SetRelicBuff(this._strRelicInfo[num].idSeqCode);
+				MonoSingleton<dataScr>.Instance.setUserData(USER_ROW.RELICS, USER_COLUMN.ACTIVE, "2", this._strRelicInfo[slot].idSeqCode);
+				MonoSingleton<dataScr>.Instance.setUserData(USER_ROW.RELICS, USER_COLUMN.VALUE, "1", this._strRelicInfo[slot].idSeqCode);
+				MonoSingleton<UserDataManager>.Instance.SetRelicBuff(this._strRelicInfo[slot].idSeqCode);
 				itemCellData itemCellData = new itemCellData();
 				// The new cell goes at the current end of the relic grid.
 				itemCellData.Index = MonoSingleton<UserDataManager>.Instance.relicGrid.MaxCellData;
-				itemCellData.Id = this._strRelicInfo[num].idSeqCode.ToString();
-				itemCellData.name = MonoSingleton<dataScr>.Instance.getLanguageGameData(DATA_TABLE.RELICS, 6, this._strRelicInfo[num].idSeqCode);
-				itemCellData.imgName = MonoSingleton<dataScr>.Instance.getGameData(DATA_TABLE.RELICS, 2, this._strRelicInfo[num].idSeqCode);
-				itemCellData.level = MonoSingleton<dataScr>.Instance.getUserDataDouble(USER_ROW.RELICS, USER_COLUMN.VALUE, this._strRelicInfo[num].idSeqCode).ToString();
+				itemCellData.Id = this._strRelicInfo[slot].idSeqCode.ToString();
+				itemCellData.name = MonoSingleton<dataScr>.Instance.getLanguageGameData(DATA_TABLE.RELICS, 6, this._strRelicInfo[slot].idSeqCode);
+				itemCellData.imgName = MonoSingleton<dataScr>.Instance.getGameData(DATA_TABLE.RELICS, 2, this._strRelicInfo[slot].idSeqCode);
+				itemCellData.level = MonoSingleton<dataScr>.Instance.getUserDataDouble(USER_ROW.RELICS, USER_COLUMN.VALUE, this._strRelicInfo[slot].idSeqCode).ToString();
 				itemCellData.cost = new string[1];
-				itemCellData.cost[0] = MonoSingleton<BasicCalculator>.Instance.GetRelicCost(this._strRelicInfo[num].idSeqCode, double.Parse(itemCellData.level)).ToString();
+				itemCellData.cost[0] = MonoSingleton<BasicCalculator>.Instance.GetRelicCost(this._strRelicInfo[slot].idSeqCode, double.Parse(itemCellData.level)).ToString();
 				itemCellData.desc = new string[2];
 				// A zero option value is left out, so the text shows only the option string.
 				// Values are stored as hundredths, so 250 shows as "2.5".
-				itemCellData.desc[0] = new StringBuilder(((MonoSingleton<UserDataManager>.Instance.GetRelicBuff(this._strRelicInfo[num].idSeqCode - 1).item_1_opt_realValues / 100f != 0f) ? (MonoSingleton<UserDataManager>.Instance.GetRelicBuff(this._strRelicInfo[num].idSeqCode - 1).item_1_opt_realValues / 100f).ToString() : string.Empty)).Append(MonoSingleton<UserDataManager>.Instance.GetRelicBuff(this._strRelicInfo[num].idSeqCode - 1).item_1_opt_strings.ToString()).ToString();
-				itemCellData.desc[1] = new StringBuilder(((MonoSingleton<UserDataManager>.Instance.GetRelicBuff(this._strRelicInfo[num].idSeqCode - 1).item_2_opt_realValues / 100f != 0f) ? (MonoSingleton<UserDataManager>.Instance.GetRelicBuff(this._strRelicInfo[num].idSeqCode - 1).item_2_opt_realValues / 100f).ToString() : string.Empty)).Append(MonoSingleton<UserDataManager>.Instance.GetRelicBuff(this._strRelicInfo[num].idSeqCode - 1).item_2_opt_strings.ToString()).ToString();
+				itemCellData.desc[0] = new StringBuilder(((MonoSingleton<UserDataManager>.Instance.GetRelicBuff(this._strRelicInfo[slot].idSeqCode - 1).item_1_opt_realValues / 100f != 0f) ? (MonoSingleton<UserDataManager>.Instance.GetRelicBuff(this._strRelicInfo[slot].idSeqCode - 1).item_1_opt_realValues / 100f).ToString() : string.Empty)).Append(MonoSingleton<UserDataManager>.Instance.GetRelicBuff(this._strRelicInfo[slot].idSeqCode - 1).item_1_opt_strings.ToString()).ToString();
+				itemCellData.desc[1] = new StringBuilder(((MonoSingleton<UserDataManager>.Instance.GetRelicBuff(this._strRelicInfo[slot].idSeqCode - 1).item_2_opt_realValues / 100f != 0f) ? (MonoSingleton<UserDataManager>.Instance.GetRelicBuff(this._strRelicInfo[slot].idSeqCode - 1).item_2_opt_realValues / 100f).ToString() : string.Empty)).Append(MonoSingleton<UserDataManager>.Instance.GetRelicBuff(this._strRelicInfo[slot].idSeqCode - 1).item_2_opt_strings.ToString()).ToString();
 				itemCellData.grid = MonoSingleton<UserDataManager>.Instance.relicGrid;
 				MonoSingleton<UserDataManager>.Instance.relicGrid.AddItem(itemCellData, true);
 				MonoSingleton<UserDataManager>.Instance.relicGrid.UpdateAllCellData();
@@ -213,11 +213,11 @@ public class UIPopUpRelicList : MonoSingleton<UIPopUpRelicList>
 					MonoSingleton<UserDataManager>.Instance.relicGrid.SetPostion(MonoSingleton<UserDataManager>.Instance.relicGrid.MaxCellData);
 				}
 				MonoSingleton<UserDataManager>.Instance.updateUnitPower(0, true);
-				this._relicPopUpChild._relic[num]._gameObjectCover.SetActive(true);
-				this._relicPopUpChild._relic[num]._buttonCollider.enabled = false;
+				this._relicPopUpChild._relic[slot]._gameObjectCover.SetActive(true);
+				this._relicPopUpChild._relic[slot]._buttonCollider.enabled = false;
 				// Garnet is spent only after the relic is granted, and the count label is
 				// refreshed right away.
-				MonoSingleton<UserDataManager>.Instance.useGarnet(num3);
+				MonoSingleton<UserDataManager>.Instance.useGarnet(unlockCost);
 				this._relicPopUpChild._labelRelicCount.text = global::Constant.Constant.GetTextUnit(MonoSingleton<UserDataManager>.Instance.getGarnet(), false);
 				this.totalRemainCount--;
 				// The list is redrawn and the slot covers are re-checked against the lower garnet
@@ -269,8 +269,8 @@ public class UIPopUpRelicList : MonoSingleton<UIPopUpRelicList>
 			}
 			else
 			{
-				double num = double.Parse(this._strRelicInfo[i]._needUpgradeValue);
-				if (garnet >= num)
+				double cost = double.Parse(this._strRelicInfo[i]._needUpgradeValue);
+				if (garnet >= cost)
 				{
 					this._relicPopUpChild._relic[i]._gameObjectCover.SetActive(false);
 					this._relicPopUpChild._relic[i]._buttonCollider.enabled = true;
@@ -308,26 +308,26 @@ public class UIPopUpRelicList : MonoSingleton<UIPopUpRelicList>
 		// Splits seconds into minutes and remainder, each padded to two digits with a leading
 		// zero. For example, 125.5 shows as "02:5.5". The remainder keeps its fraction, so it is
 		// not a whole number.
-		int num = (int)time / 60;
-		float num2 = time % 60f;
-		if (num > 9)
+		int minutes = (int)time / 60;
+		float seconds = time % 60f;
+		if (minutes > 9)
 		{
-			if (num2 > 9f)
+			if (seconds > 9f)
 			{
-				this._relicPopUpChild._labelRefreshTime.text = num.ToString() + ":" + num2.ToString();
+				this._relicPopUpChild._labelRefreshTime.text = minutes.ToString() + ":" + seconds.ToString();
 			}
 			else
 			{
-				this._relicPopUpChild._labelRefreshTime.text = num.ToString() + ":0" + num2.ToString();
+				this._relicPopUpChild._labelRefreshTime.text = minutes.ToString() + ":0" + seconds.ToString();
 			}
 		}
-		else if (num2 > 9f)
+		else if (seconds > 9f)
 		{
-			this._relicPopUpChild._labelRefreshTime.text = "0" + num.ToString() + ":" + num2.ToString();
+			this._relicPopUpChild._labelRefreshTime.text = "0" + minutes.ToString() + ":" + seconds.ToString();
 		}
 		else
 		{
-			this._relicPopUpChild._labelRefreshTime.text = "0" + num.ToString() + ":0" + num2.ToString();
+			this._relicPopUpChild._labelRefreshTime.text = "0" + minutes.ToString() + ":0" + seconds.ToString();
 		}
 	}
 

@@ -24,9 +24,9 @@ public class UIPopUpHeroInfo : MonoSingleton<UIPopUpHeroInfo> {
 	void Awake() {
 		SetChild();
 		// Passing true includes inactive children, so labels on hidden tabs also get the outline.
-		UILabel[] ll = transform.GetComponentsInChildren<UILabel>(true);
-		foreach(UILabel l in ll) {
-			l.effectStyle = UILabel.Effect.Outline;
+		UILabel[] labels = transform.GetComponentsInChildren<UILabel>(true);
+		foreach(UILabel label in labels) {
+			label.effectStyle = UILabel.Effect.Outline;
 		}
 	}
 

@@ -34,10 +34,9 @@ public class UIPopUpHeroInfo : MonoSingleton<UIPopUpHeroInfo> {
 	/// 창을 닫는다.
 	/// </summary>
 	public void Close() {
-		GameObject go = this.gameObject;
 		// iTween calls "oncomplete" by name on this object, so renaming deactivate breaks closing.
 		// The scale stays zero afterwards, so whoever shows the window again must restore it.
-		iTween.ScaleTo(go, iTween.Hash("scale", Vector3.zero, 
+		iTween.ScaleTo(this.gameObject, iTween.Hash("scale", Vector3.zero, 
 		                               "time", 0.2f,"oncomplete", "deactivate"));
 	}
 

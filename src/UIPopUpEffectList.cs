@@ -9,8 +9,7 @@ public class UIPopUpEffectList : MonoSingleton<UIPopUpEffectList>
 
 	private void Awake()
 	{
-		Transform child = base.transform.GetChild(4);
-		this.effectGrid = child.GetChild(0).GetComponent<UIReuseGrid>();
+		this.effectGrid = base.transform.GetChild(4).GetChild(0).GetComponent<UIReuseGrid>();
 		this.effectGrid.InitData(null);
 	}
 

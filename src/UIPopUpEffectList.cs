@@ -33,27 +33,27 @@ public class UIPopUpEffectList : MonoSingleton<UIPopUpEffectList>
 
 	public void ClickEffectButton()
 	{
-		effectBottom component = MonoSingleton<UserDataManager>.Instance.GetUIIngamePanel().getResource("effectParent").GetComponent<effectBottom>();
+		effectBottom effectBar = MonoSingleton<UserDataManager>.Instance.GetUIIngamePanel().getResource("effectParent").GetComponent<effectBottom>();
 		this.effectGrid.ClearItem(false);
 		this.effectGrid.m_ReuseScrollView.ResetPosition();
-		int num = 0;
-		for (int i = 0; i < component.list.Count; i++)
+		int cellIndex = 0;
+		for (int i = 0; i < effectBar.list.Count; i++)
 		{
-			component.list[i].itemList.Clear();
-			for (int j = 0; j < component.list[i].repList.Count; j++)
+			effectBar.list[i].itemList.Clear();
+			for (int j = 0; j < effectBar.list[i].repList.Count; j++)
 			{
 				itemCellData itemCellData = new itemCellData();
-				DateTime dateTime = new DateTime().AddMilliseconds(component.list[i].repList[j] * 1000.0);
-				itemCellData.Index = num;
-				itemCellData.Id = (num + 1).ToString();
-				itemCellData.imgName = component.list[i].obj.transform.FindChild("Background").GetComponent<UISprite>().spriteName;
-				itemCellData.name = component.list[i].obj.GetComponent<effectBottom>().name;
+				DateTime dateTime = new DateTime().AddMilliseconds(effectBar.list[i].repList[j] * 1000.0);
+				itemCellData.Index = cellIndex;
+				itemCellData.Id = (cellIndex + 1).ToString();
+				itemCellData.imgName = effectBar.list[i].obj.transform.FindChild("Background").GetComponent<UISprite>().spriteName;
+				itemCellData.name = effectBar.list[i].obj.GetComponent<effectBottom>().name;
 				itemCellData.desc = new string[2];
 				itemCellData.desc[0] = new StringBuilder((dateTime.Ticks / TimeSpan.TicksPerMinute).ToString()).Append(" ").Append(MonoSingleton<dataScr>.Instance.getLanguageGameData(DATA_TABLE.SYSTEM, 3, 65)).Append(" ").Append(dateTime.Second.ToString()).Append(" ").Append(MonoSingleton<dataScr>.Instance.getLanguageGameData(DATA_TABLE.SYSTEM, 3, 66)).ToString();
-				itemCellData.desc[1] = component.list[i].obj.GetComponent<effectBottom>().title;
-				component.list[i].itemList.Add(itemCellData);
+				itemCellData.desc[1] = effectBar.list[i].obj.GetComponent<effectBottom>().title;
+				effectBar.list[i].itemList.Add(itemCellData);
 				this.effectGrid.AddItem(itemCellData, false);
-				num++;
+				cellIndex++;
 			}
 		}
 		this.effectGrid.UpdateAllCellData();

@@ -50,8 +50,8 @@ public class UIReuseGrid : MonoBehaviour
 	/// </summary>
 	public void SetPostion(int index)
 	{
-		int cells = Cells.Length;
-		_start = Mathf.Clamp(index - cells + 1, 0, Mathf.Max(0, Datas.Count - cells));
+		int cellCount = Cells.Length;
+		_start = Mathf.Clamp(index - cellCount + 1, 0, Mathf.Max(0, Datas.Count - cellCount));
 		UpdateAllCellData();
 	}
 
@@ -61,10 +61,10 @@ public class UIReuseGrid : MonoBehaviour
 		List<IReuseCellData> datas = Datas;
 		for (int i = 0; i < cells.Length; i++)
 		{
-			int n = _start + i;
-			cells[i].gameObject.SetActive(n < datas.Count);
-			if (n < datas.Count)
-				cells[i].UpdateData(datas[n]);
+			int dataIndex = _start + i;
+			cells[i].gameObject.SetActive(dataIndex < datas.Count);
+			if (dataIndex < datas.Count)
+				cells[i].UpdateData(datas[dataIndex]);
 		}
 	}
 

@@ -121,7 +121,7 @@ public class UIPopUpOpenBox : MonoSingleton<UIPopUpOpenBox> {
 				string strHero = MonoSingleton<dataScr>.Instance.getGameData (DATA_TABLE.EQUIPMENT, 3, _randNum + 1);
 				// Looks up the hero row by the name stored on the equipment row; the first match
 				// gives the hero icon.
-				List<DataRow> heroRows = MonoSingleton<dataScr>.Instance.getGameDataQuery ("select * from " + MonoSingleton<dataScr>.Instance.DATA_TABLE_STRING [2] + " where " +  MonoSingleton<dataScr>.Instance.getGameDataTable(DATA_TABLE.HEROES).Columns[1] + "='" + strHero + "'");
+				List<DataRow> heroRows = MonoSingleton<dataScr>.Instance.getGameDataQuery ("select * from " + MonoSingleton<dataScr>.Instance.DATA_TABLE_STRING [(int)DATA_TABLE.HEROES] + " where " +  MonoSingleton<dataScr>.Instance.getGameDataTable(DATA_TABLE.HEROES).Columns[1] + "='" + strHero + "'");
 				object heroIcon;
 				if(!heroRows[0].TryGetValue(MonoSingleton<dataScr>.Instance.getGameDataTable(DATA_TABLE.HEROES).Columns[3], out heroIcon))
 				{
@@ -185,7 +185,7 @@ public class UIPopUpOpenBox : MonoSingleton<UIPopUpOpenBox> {
 				_labelUpGradeLv.text = MonoSingleton<dataScr>.Instance.getUserData( USER_ROW.HERO_EQUIP , USER_COLUMN.VALUE , itemSeq );
 				
 				//select upgrade information
-				List<DataRow> itemRows = MonoSingleton<dataScr>.Instance.getGameDataQuery ("select * from " + MonoSingleton<dataScr>.Instance.DATA_TABLE_STRING [10] + " where " +  MonoSingleton<dataScr>.Instance.getGameDataTable(DATA_TABLE.EQUIPMENT).Columns[1] + "='" + strItem + "'");
+				List<DataRow> itemRows = MonoSingleton<dataScr>.Instance.getGameDataQuery ("select * from " + MonoSingleton<dataScr>.Instance.DATA_TABLE_STRING [(int)DATA_TABLE.EQUIPMENT] + " where " +  MonoSingleton<dataScr>.Instance.getGameDataTable(DATA_TABLE.EQUIPMENT).Columns[1] + "='" + strItem + "'");
 				object value_1;
 				if(!itemRows[0].TryGetValue(MonoSingleton<dataScr>.Instance.getGameDataTable(DATA_TABLE.EQUIPMENT).Columns[8], out value_1))
 				{
@@ -219,7 +219,7 @@ public class UIPopUpOpenBox : MonoSingleton<UIPopUpOpenBox> {
 				
 				
 				//calcurate option value
-				List<DataRow> optionRows = MonoSingleton<dataScr>.Instance.getGameDataQuery("select * from " + MonoSingleton<dataScr>.Instance.DATA_TABLE_STRING[11] + " where " +
+				List<DataRow> optionRows = MonoSingleton<dataScr>.Instance.getGameDataQuery("select * from " + MonoSingleton<dataScr>.Instance.DATA_TABLE_STRING[(int)DATA_TABLE.EQUIPMENT_OPTION] + " where " +
 				                                                                            MonoSingleton<dataScr>.Instance.getGameDataTable(DATA_TABLE.EQUIPMENT_OPTION).Columns[1] + "='" + id_1.ToString() +
 				                                                                            "' or " +
 				                                                                            MonoSingleton<dataScr>.Instance.getGameDataTable(DATA_TABLE.EQUIPMENT_OPTION).Columns[1] + "='" + id_2.ToString() + "'");
@@ -372,7 +372,7 @@ public class UIPopUpOpenBox : MonoSingleton<UIPopUpOpenBox> {
 				// Counts one more equipment upgrade toward the trophy before recalculating the
 				// hero's power.
 				MonoSingleton<UserDataManager>.Instance.CheckTrophyCount( TROPHY_LIST.ADD_EQUIPMENT , MonoSingleton<dataScr>.Instance.getUserDataDouble( 
-					USER_ROW.ACHIEVE, USER_COLUMN.VALUE3 , 13) + 1);
+					USER_ROW.ACHIEVE, USER_COLUMN.VALUE3 , (int)TROPHY_LIST.ADD_EQUIPMENT) + 1);
 
 				MonoSingleton<UserDataManager>.Instance.updateUnitPower(heroIndex, false);
 				MonoSingleton<UserDataManager>.Instance.heroGrid.UpdateAllCellData ();

@@ -109,9 +109,9 @@
 
       public void PurchaseAutoQuest()
       {
-          double temp = MonoSingleton<UserDataManager>.Instance.GetGold();
+          double myGold = MonoSingleton<UserDataManager>.Instance.GetGold();
           // Gold is read again here because it may have changed since the last check.
-          if (autoQuestUnlockCost > temp)
+          if (autoQuestUnlockCost > myGold)
           {
               this.CheckForLackOFCost();
           }

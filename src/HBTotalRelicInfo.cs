@@ -25,17 +25,17 @@ public class HBTotalRelicInfo : MonoSingleton<HBTotalRelicInfo>
 	// Token: 0x06000959 RID: 2393 RVA: 0x0006B524 File Offset: 0x00069724
 	public int GetCurrentRelicNum()
 	{
-		int num = 0;
+		int relicCount = 0;
 		// Relic ids are one-based in user data, so row i is read as id i+1. Any nonzero level
 		// counts as owned.
 		for (int i = 0; i < MonoSingleton<dataScr>.Instance.getGameDataTable(DATA_TABLE.RELICS).Rows.Count; i++)
 		{
 			if (MonoSingleton<dataScr>.Instance.getUserDataDouble(USER_ROW.RELICS, USER_COLUMN.VALUE, i + 1) != 0.0)
 			{
-				num++;
+				relicCount++;
 			}
 		}
-		return num;
+		return relicCount;
 	}
 
 	// Token: 0x0600095A RID: 2394 RVA: 0x0006B579 File Offset: 0x00069779

@@ -63,9 +63,9 @@
           systemPopPanel.SetActive(true);
 	
           //初期化
-          foreach (Transform go in systemPopPanel.transform.GetChild(0))
+          foreach (Transform child in systemPopPanel.transform.GetChild(0))
           {
-              go.gameObject.SetActive(false);
+              child.gameObject.SetActive(false);
           }
 	
           if (pass == true)

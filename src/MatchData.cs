@@ -19,9 +19,8 @@ public class MatchData
             case DATA_TABLE.HEROES:
                 _unitEffectList[0] = MonoSingleton<dataScr>.Instance.getGameData(table, 4, rowidx);
                 break;
-            // C# lets literal 0 match the enum member whose value is 0; that table gets an empty
-            // name.
-            case 0:
+            // The NONE table gets an empty name.
+            case DATA_TABLE.NONE:
                 _unitEffectList[0] = string.Empty;
                 break;
             default:

@@ -18,18 +18,18 @@ public class heroInfo : MonoSingleton<heroInfo>
 		dataScr data = MonoSingleton<dataScr>.Instance;
 		HeroBuff buff = MonoSingleton<UserDataManager>.Instance.GetHeroBuff(idSeq - 1);
 		RelicOption relic = data.relicOption;
-		bool hero = kind != ADD_KIND.RELIC;
+		bool withHero = kind != ADD_KIND.RELIC;
 		bool withRelic = kind != ADD_KIND.HERO;
 		switch (state)
 		{
 		case BUFF_STATE.ATTACK:
 			double ap = MonoSingleton<BasicCalculator>.Instance.GetHeroAP(idSeq, (int)data.getUserDataDouble(USER_ROW.HERO, USER_COLUMN.VALUE, idSeq));
-			return ap * (1 + ((hero ? buff.buffValues[1] : 0) + (withRelic ? relic._Attack[1] + relic._Attack[buff.race + 1] : 0)) * 0.0001);
+			return ap * (1 + ((withHero ? buff.buffValues[1] : 0) + (withRelic ? relic._Attack[1] + relic._Attack[buff.race + 1] : 0)) * 0.0001);
 		case BUFF_STATE.HP:
 			double hp = data.getGameDataDouble(DATA_TABLE.HEROES, 10, idSeq);
-			return hp * (1 + ((hero ? buff.buffValues[0] : 0) + (withRelic ? relic._Hp[1] + relic._Hp[buff.race + 1] : 0)) * 0.0001);
+			return hp * (1 + ((withHero ? buff.buffValues[0] : 0) + (withRelic ? relic._Hp[1] + relic._Hp[buff.race + 1] : 0)) * 0.0001);
 		default:
-			return data.getGameDataDouble(DATA_TABLE.HEROES, 13, idSeq) - (hero ? buff.buffValues[6] / 1000.0 : 0);
+			return data.getGameDataDouble(DATA_TABLE.HEROES, 13, idSeq) - (withHero ? buff.buffValues[6] / 1000.0 : 0);
 		}
 	}
 

@@ -123,7 +123,7 @@ public class csSelriLix : MonoBehaviour
         else
         {
             // Pause End Event
-            Get_RewardCheck((int)1);
+            Get_RewardCheck(1);
         }
     }
 

@@ -157,8 +157,7 @@ public class csSelriLix : MonoBehaviour
     /// <param name="SaveImage"></param>
     public static void SaveTextureFile(string fileName, Texture2D SaveImage)
     {
-        byte[] bytes = SaveImage.EncodeToPNG();
-        System.IO.File.WriteAllBytes(fileName, bytes);
+        System.IO.File.WriteAllBytes(fileName, SaveImage.EncodeToPNG());
     }
 
     /// <summary>
@@ -170,8 +169,7 @@ public class csSelriLix : MonoBehaviour
     {
         Texture2D LoadTexture = new Texture2D(4, 4, TextureFormat.ARGB32, false);
 
-        byte[] bytes = System.IO.File.ReadAllBytes(fileName);
-        if (LoadTexture.LoadImage(bytes) == false)
+        if (LoadTexture.LoadImage(System.IO.File.ReadAllBytes(fileName)) == false)
             return null;
 
         return LoadTexture;
@@ -232,8 +230,7 @@ public class csSelriLix : MonoBehaviour
                     //AppLink로 앱주소 확인 이후 이동
                     if (DataToken.Count() < 2)
                         break;
-                    string url = DataToken[1];
-                    Application.OpenURL(url);
+                    Application.OpenURL(DataToken[1]);
                 }
                 break;
 

@@ -313,48 +313,48 @@ public class csSelriLix : MonoBehaviour
     {
         GUI.Label(new Rect(0, 50, 1000, 100), "Appkey : " + AppKey);
 
-        int FontSize = 0; int gap = 70;
+        int posY = 0; int gap = 70;
 
-        GUI.Label(new Rect(0, FontSize += gap, 1000, gap), "AndroidId>" + UserKey);
+        GUI.Label(new Rect(0, posY += gap, 1000, gap), "AndroidId>" + UserKey);
 
-        if (GUI.Button(new Rect(0, FontSize += gap, 300, gap), "프로그램시작\nGet_GameStart"))
+        if (GUI.Button(new Rect(0, posY += gap, 300, gap), "프로그램시작\nGet_GameStart"))
             Get_GameStart();
 
-        if (GUI.Button(new Rect(0, FontSize += gap, 300, gap), "리스트\n(GetList)"))
+        if (GUI.Button(new Rect(0, posY += gap, 300, gap), "리스트\n(GetList)"))
             Get_GetList();
 
-        if (GUI.Button(new Rect(0, FontSize += gap, 300, gap), "광고진행체크\nRewardCheck(0)"))
+        if (GUI.Button(new Rect(0, posY += gap, 300, gap), "광고진행체크\nRewardCheck(0)"))
             Get_RewardCheck(0);
 
-        if (GUI.Button(new Rect(0, FontSize += gap, 300, gap), "광고진행완료\nRewardCheck(1)"))
+        if (GUI.Button(new Rect(0, posY += gap, 300, gap), "광고진행완료\nRewardCheck(1)"))
             Get_RewardCheck(1);
 
-        if (GUI.Button(new Rect(0, FontSize += gap, 300, gap), "게임정보\nGameFeed('5 Level Up')"))
+        if (GUI.Button(new Rect(0, posY += gap, 300, gap), "게임정보\nGameFeed('5 Level Up')"))
             Get_GameFeed(1, "Level up 5");
 
 
-        if (GUI.Button(new Rect(0, FontSize += gap, 300, gap), "랭킹정보\nRankingFeed(100)"))
+        if (GUI.Button(new Rect(0, posY += gap, 300, gap), "랭킹정보\nRankingFeed(100)"))
             Get_RankingFeed(UnityEngine.Random.Range(100, 1000));
 
-        if (GUI.Button(new Rect(0, FontSize += gap, 300, gap), "종료"))
+        if (GUI.Button(new Rect(0, posY += gap, 300, gap), "종료"))
             Application.Quit();
 
-        GUI.Label(new Rect(0, FontSize += gap, 1000, gap), "Result>" + WebResult);
+        GUI.Label(new Rect(0, posY += gap, 1000, gap), "Result>" + WebResult);
 
-        int TempIndex = 0;
+        int rowOffset = 0;
         foreach (adItem it in AdList)
         {
-            GUI.Label(new Rect(450, FontSize = 100 + TempIndex, 200, 30), it.Name);
-            GUI.Label(new Rect(450, FontSize = 130 + TempIndex, 550, 60), it.Introduce);
-            if (GUI.Button(new Rect(1000, FontSize = 100 + TempIndex, 75, 75), "Click"))
+            GUI.Label(new Rect(450, posY = 100 + rowOffset, 200, 30), it.Name);
+            GUI.Label(new Rect(450, posY = 130 + rowOffset, 550, 60), it.Introduce);
+            if (GUI.Button(new Rect(1000, posY = 100 + rowOffset, 75, 75), "Click"))
             {
                 Get_Click(it.AppKey);
             }
 
             if(it.Texture != null)
-                GUI.DrawTexture(new Rect(350, FontSize = 100 + TempIndex, 75, 75), it.Texture);
+                GUI.DrawTexture(new Rect(350, posY = 100 + rowOffset, 75, 75), it.Texture);
 
-            TempIndex += 90;
+            rowOffset += 90;
         }
     }
 }

@@ -36,8 +36,8 @@ namespace UnityEngine
 			foreach (var pair in map)
 				if (pair.Key is Component c && !(c is Transform)) CopyFields(c, pair.Value, map, 0);
 			root.name = src.name + "(Clone)";
-			root.transform._lp = place ? position : src.transform.position;
-			root.transform._lr = place ? rotation : src.transform.rotation;
+			root.transform._localPosition = place ? position : src.transform.position;
+			root.transform._localRotation = place ? rotation : src.transform.rotation;
 			Scene.Enter(root);
 			return map[original];
 		}
@@ -46,7 +46,7 @@ namespace UnityEngine
 		{
 			var d = new GameObject(s.name, false) { layer = s.layer, _active = s._active };
 			Transform st = s.transform, dt = d.transform;
-			dt._lp = st._lp; dt._lr = st._lr; dt._ls = st._ls;
+			dt._localPosition = st._localPosition; dt._localRotation = st._localRotation; dt._localScale = st._localScale;
 			map[s] = d; map[st] = dt;
 			foreach (var c in s._components)
 			{

@@ -8,9 +8,9 @@ namespace UnityEngine
 	{
 		internal Transform _parent;
 		internal readonly List<Transform> _children = new List<Transform>();
-		internal Vector3 _lp;
-		internal Quaternion _lr = Quaternion.identity;
-		internal Vector3 _ls = new Vector3(1f, 1f, 1f);
+		internal Vector3 _localPosition;
+		internal Quaternion _localRotation = Quaternion.identity;
+		internal Vector3 _localScale = new Vector3(1f, 1f, 1f);
 
 		internal Transform() { }
 
@@ -32,7 +32,7 @@ namespace UnityEngine
 			position = pos;
 			rotation = rot;
 			Vector3 ps = p == null ? new Vector3(1f, 1f, 1f) : p.lossyScale;
-			_ls = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
+			_localScale = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
 			if (Scene.Live(gameObject) != was) Scene.Propagate(gameObject, !was);
 		}
 
@@ -50,21 +50,21 @@ namespace UnityEngine
 
 		public Transform FindChild(string name) { return Find(name); }
 
-		public Vector3 localPosition { get { return _lp; } set { _lp = value; } }
-		public Vector3 localScale { get { return _ls; } set { _ls = value; } }
-		public Vector3 localEulerAngles { get { return _lr.eulerAngles; } set { _lr = Quaternion.Euler(value); } }
-		public Vector3 lossyScale { get { return _parent == null ? _ls : Mul(_parent.lossyScale, _ls); } }
+		public Vector3 localPosition { get { return _localPosition; } set { _localPosition = value; } }
+		public Vector3 localScale { get { return _localScale; } set { _localScale = value; } }
+		public Vector3 localEulerAngles { get { return _localRotation.eulerAngles; } set { _localRotation = Quaternion.Euler(value); } }
+		public Vector3 lossyScale { get { return _parent == null ? _localScale : Mul(_parent.lossyScale, _localScale); } }
 
 		public Vector3 position
 		{
-			get { return _parent == null ? _lp : _parent.TransformPoint(_lp); }
-			set { _lp = _parent == null ? value : _parent.InverseTransformPoint(value); }
+			get { return _parent == null ? _localPosition : _parent.TransformPoint(_localPosition); }
+			set { _localPosition = _parent == null ? value : _parent.InverseTransformPoint(value); }
 		}
 
 		public Quaternion rotation
 		{
-			get { return _parent == null ? _lr : _parent.rotation * _lr; }
-			set { _lr = _parent == null ? value : Quaternion.Inverse(_parent.rotation) * value; }
+			get { return _parent == null ? _localRotation : _parent.rotation * _localRotation; }
+			set { _localRotation = _parent == null ? value : Quaternion.Inverse(_parent.rotation) * value; }
 		}
 
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
@@ -80,15 +80,15 @@ namespace UnityEngine
 
 		public Vector3 TransformPoint(Vector3 p)
 		{
-			Vector3 local = _lp + _lr * Mul(_ls, p);
+			Vector3 local = _localPosition + _localRotation * Mul(_localScale, p);
 			return _parent == null ? local : _parent.TransformPoint(local);
 		}
 
 		public Vector3 InverseTransformPoint(Vector3 p)
 		{
 			if (_parent != null) p = _parent.InverseTransformPoint(p);
-			Vector3 v = Quaternion.Inverse(_lr) * (p - _lp);
-			return new Vector3(Div(v.x, _ls.x), Div(v.y, _ls.y), Div(v.z, _ls.z));
+			Vector3 v = Quaternion.Inverse(_localRotation) * (p - _localPosition);
+			return new Vector3(Div(v.x, _localScale.x), Div(v.y, _localScale.y), Div(v.z, _localScale.z));
 		}
 
 		static Vector3 Mul(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }

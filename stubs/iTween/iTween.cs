@@ -119,10 +119,10 @@ public class iTween : MonoBehaviour
 		Vector3 b = path[i], c = path[i + 1];
 		Vector3 a = i > 0 ? path[i - 1] : b + (b - c);
 		Vector3 d = i + 2 < n ? path[i + 2] : c + (c - b);
-		return new Vector3(Cr(a.x, b.x, c.x, d.x, u), Cr(a.y, b.y, c.y, d.y, u), Cr(a.z, b.z, c.z, d.z, u));
+		return new Vector3(CatmullRom(a.x, b.x, c.x, d.x, u), CatmullRom(a.y, b.y, c.y, d.y, u), CatmullRom(a.z, b.z, c.z, d.z, u));
 	}
 
-	static float Cr(float a, float b, float c, float d, float u)
+	static float CatmullRom(float a, float b, float c, float d, float u)
 	{
 		return 0.5f * ((-a + 3f * b - 3f * c + d) * u * u * u + (2f * a - 5f * b + 4f * c - d) * u * u + (-a + c) * u + 2f * b);
 	}

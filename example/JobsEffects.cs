@@ -5,7 +5,7 @@ using UnityEngine;
 using Object = UnityEngine.Object;
 
 /// <summary>
-/// The effects and presentation of issue 6: each job builds its scene, runs it and prints what changed.
+/// The effects and presentation: each job builds its scene, runs it and prints what changed.
 /// </summary>
 public static partial class Jobs
 {

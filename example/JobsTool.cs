@@ -6,7 +6,7 @@ using UnityEngine;
 using Object = UnityEngine.Object;
 
 /// <summary>
-/// The effect preview tool of issue 9: EffectTool on its preview prefabs, its OnGUI buttons, and the
+/// The effect preview tool: EffectTool on its preview prefabs, its OnGUI buttons, and the
 /// search, save and delete of DATA_EFFECT.csv rows (the copy beside the program, put back at the end).
 /// </summary>
 public static partial class Jobs

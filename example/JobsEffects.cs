@@ -41,14 +41,14 @@ public static partial class Jobs
 	{
 		EngineHost.Reset();
 		BattleScene();
-		UnitBase[] list = new UnitBase[units.Length];
+		UnitBase[] spawned = new UnitBase[units.Length];
 		for (int i = 0; i < units.Length; i++)
 		{
-			list[i] = units[i].prefab.StartsWith("Hero") ? SpawnHero(int.Parse(units[i].prefab.Substring(4)), units[i].pos) : SpawnEnemy(units[i].prefab, units[i].pos);
+			spawned[i] = units[i].prefab.StartsWith("Hero") ? SpawnHero(int.Parse(units[i].prefab.Substring(4)), units[i].pos) : SpawnEnemy(units[i].prefab, units[i].pos);
 		}
 		EngineHost.RunFrame();
-		foreach (UnitBase u in list) u.enabled = false;
-		return list;
+		foreach (UnitBase u in spawned) u.enabled = false;
+		return spawned;
 	}
 
 	static string Hp(UnitBase u) { return u.name + " hp " + u._attribute._hp.ToString("0.#") + "/" + u._attribute._totalHp.ToString("0.#"); }
@@ -125,10 +125,10 @@ public static partial class Jobs
 	public static void Buffs()
 	{
 		string[] names = { "ATTACK_RATE +0.5", "ATTACK_TERM -0.3", "DEFENSE_RATE +0.2", "SKILL_COOL_DOWN -2" };
-		float[][] r = BuffKinds();
+		float[][] values = BuffKinds();
 		for (int i = 0; i < names.Length; i++)
 		{
-			Console.WriteLine(names[i] + " for 2 s: before " + r[i][0].ToString("0.##") + ", during " + r[i][1].ToString("0.##") + ", after " + r[i][2].ToString("0.##"));
+			Console.WriteLine(names[i] + " for 2 s: before " + values[i][0].ToString("0.##") + ", during " + values[i][1].ToString("0.##") + ", after " + values[i][2].ToString("0.##"));
 		}
 	}
 
@@ -284,9 +284,9 @@ public static partial class Jobs
 		foreach ((UnitBase unit, Vector3 pos) in new (UnitBase, Vector3)[] {
 			(u[0], Vector3.zero), (u[0], new Vector3(0, 0, 2.5f)), (u[1], new Vector3(2, 0, 0)), (u[2], new Vector3(0, 0, 4)), (u[2], new Vector3(0, 0, 1.5f)) })
 		{
-			var b = Bound(unit, pos);
-			Console.WriteLine("  " + unit.name + " bound at " + Fx(pos) + ": radius " + b.radius + ", opposing unit inside " + b.arrived
-				+ (unit._attribute._isPlayer ? ", rangeOfEnemy " + b.listed : ""));
+			var bound = Bound(unit, pos);
+			Console.WriteLine("  " + unit.name + " bound at " + Fx(pos) + ": radius " + bound.radius + ", opposing unit inside " + bound.arrived
+				+ (unit._attribute._isPlayer ? ", rangeOfEnemy " + bound.listed : ""));
 		}
 	}
 

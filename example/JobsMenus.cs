@@ -17,10 +17,10 @@ public static partial class Jobs
 		EngineHost.Reset();
 		LoadData();
 		UIView("UIRoot");
-		GameObject b = UIView("BottomMenu");
-		MonoSingleton<UserDataManager>.Instance.heroGrid = UIPart<UIReuseGrid>(b, "PanelHeroUpGrade/HeroScroll/Grid");
-		MonoSingleton<UserDataManager>.Instance.relicGrid = UIPart<UIReuseGrid>(b, "PanelRelic/RelicScroll/Grid");
-		return b.GetComponent<UIBottomMenu>();
+		GameObject bottom = UIView("BottomMenu");
+		MonoSingleton<UserDataManager>.Instance.heroGrid = UIPart<UIReuseGrid>(bottom, "PanelHeroUpGrade/HeroScroll/Grid");
+		MonoSingleton<UserDataManager>.Instance.relicGrid = UIPart<UIReuseGrid>(bottom, "PanelRelic/RelicScroll/Grid");
+		return bottom.GetComponent<UIBottomMenu>();
 	}
 
 	/// <summary>The open panels' names, or "none".</summary>

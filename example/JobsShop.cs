@@ -38,8 +38,8 @@ public static partial class Jobs
 
 	static string Balances()
 	{
-		UserDataManager u = MonoSingleton<UserDataManager>.Instance;
-		return "gold " + u.GetGold() + ", jewel " + u.GetJewel() + ", garnet " + u.getGarnet();
+		UserDataManager user = MonoSingleton<UserDataManager>.Instance;
+		return "gold " + user.GetGold() + ", jewel " + user.GetJewel() + ", garnet " + user.getGarnet();
 	}
 
 	static string On(GameObject go) { return go.activeSelf ? "on" : "off"; }
@@ -59,11 +59,11 @@ public static partial class Jobs
 
 	public static string Cell(itemCell c)
 	{
-		Func<string, string> t = n => c.transform.Find(n).GetComponent<UILabel>().text;
-		string s = c.transform.Find("Icon").GetComponent<UISprite>().spriteName + " " + t("LabelName");
-		if (t("LabelLevel") != "")
-			s += ", level " + t("LabelLevel") + ", cost " + t("LabelCost");
-		return s + ", " + t("LabelDesc0") + (t("LabelDesc1") == "" ? "" : ", " + t("LabelDesc1"));
+		Func<string, string> text = n => c.transform.Find(n).GetComponent<UILabel>().text;
+		string s = c.transform.Find("Icon").GetComponent<UISprite>().spriteName + " " + text("LabelName");
+		if (text("LabelLevel") != "")
+			s += ", level " + text("LabelLevel") + ", cost " + text("LabelCost");
+		return s + ", " + text("LabelDesc0") + (text("LabelDesc1") == "" ? "" : ", " + text("LabelDesc1"));
 	}
 
 	// ---- relics
@@ -298,13 +298,13 @@ public static partial class Jobs
 	public static StrHeroPopUpChilds HeroTexts(int idSeq, int lv)
 	{
 		dataScr data = MonoSingleton<dataScr>.Instance;
-		StrHeroPopUpChilds s = new StrHeroPopUpChilds();
-		s._idseq = idSeq;
-		s._labelHeroName = data.getGameData(DATA_TABLE.HEROES, 1, idSeq);
-		s._labelHeroLv = "Lv." + lv;
-		s._labelHeroDps = Constant.Constant.GetTextUnit(MonoSingleton<BasicCalculator>.Instance.GetHeroAP(idSeq, lv), false);
-		s._labelHeroHp = Constant.Constant.GetTextUnit(data.getGameDataDouble(DATA_TABLE.HEROES, 10, idSeq), false);
-		StrHeroPopUpItem[] items = { s._attackItem, s._defenceItem, s._accessoryItem };
+		StrHeroPopUpChilds texts = new StrHeroPopUpChilds();
+		texts._idseq = idSeq;
+		texts._labelHeroName = data.getGameData(DATA_TABLE.HEROES, 1, idSeq);
+		texts._labelHeroLv = "Lv." + lv;
+		texts._labelHeroDps = Constant.Constant.GetTextUnit(MonoSingleton<BasicCalculator>.Instance.GetHeroAP(idSeq, lv), false);
+		texts._labelHeroHp = Constant.Constant.GetTextUnit(data.getGameDataDouble(DATA_TABLE.HEROES, 10, idSeq), false);
+		StrHeroPopUpItem[] items = { texts._attackItem, texts._defenceItem, texts._accessoryItem };
 		for (int i = 0; i < 3; i++)
 		{
 			int row = (idSeq - 1) * 3 + i + 1;
@@ -316,8 +316,8 @@ public static partial class Jobs
 			items[i]._labelItemNumerical_2 = (data.getGameDataDouble(DATA_TABLE.EQUIPMENT, 12, row) / 100).ToString();
 			items[i]._labelItemInfo_2 = data.getLanguageGameData(DATA_TABLE.EQUIPMENT_OPTION, 6, (int)data.getGameDataDouble(DATA_TABLE.EQUIPMENT, 11, row));
 		}
-		StrHeroPopUpPassive[] passives = { s._passiveSkill_1, s._passiveSkill_2, s._passiveSkill_3, s._passiveSkill_4,
-			s._passiveSkill_5, s._passiveSkill_6, s._passiveSkill_7, s._passiveSkill_8 };
+		StrHeroPopUpPassive[] passives = { texts._passiveSkill_1, texts._passiveSkill_2, texts._passiveSkill_3, texts._passiveSkill_4,
+			texts._passiveSkill_5, texts._passiveSkill_6, texts._passiveSkill_7, texts._passiveSkill_8 };
 		for (int i = 0; i < 8; i++)
 		{
 			passives[i]._spriteItemIcon = "Icon_Passive0" + (i + 1);
@@ -325,7 +325,7 @@ public static partial class Jobs
 			passives[i]._labelItemNumerical = ((i + 1) * 10).ToString();
 			passives[i]._labelPassiveInfo = data.getLanguageGameData(DATA_TABLE.STATUS, 3, 101 + i % 2);
 		}
-		return s;
+		return texts;
 	}
 
 	public static UIPopUpHeroInfo HeroInfoScene()

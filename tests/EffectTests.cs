@@ -28,12 +28,12 @@ public class EffectTests
 	public void EachBuffKindChangesItsStatAndGivesItBack()
 	{
 		EngineHost.Reset();
-		float[][] r = Jobs.BuffKinds();
+		float[][] values = Jobs.BuffKinds();
 		float[] rise = { 0.5f, -0.3f, 0.2f, -2f };
 		for (int i = 0; i < rise.Length; i++)
 		{
-			Assert.Equal(r[i][0] + rise[i], r[i][1], 4);
-			Assert.Equal(r[i][0], r[i][2], 4);
+			Assert.Equal(values[i][0] + rise[i], values[i][1], 4);
+			Assert.Equal(values[i][0], values[i][2], 4);
 		}
 		UnitBase hero = Jobs.EffectUnits(("Hero01", Vector3.zero))[0];
 		float cool = hero._skillAttribute._cool;

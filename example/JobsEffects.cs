@@ -21,9 +21,9 @@ public static partial class Jobs
 		}
 	}
 
-	static string Fx(Vector3 v) { return "(" + v.x.ToString("0.##") + "," + v.y.ToString("0.##") + "," + v.z.ToString("0.##") + ")"; }
+	static string Xyz(Vector3 v) { return "(" + v.x.ToString("0.##") + "," + v.y.ToString("0.##") + "," + v.z.ToString("0.##") + ")"; }
 
-	static string T() { return Time.time.ToString("0.00") + "s"; }
+	static string Now() { return Time.time.ToString("0.00") + "s"; }
 
 	static GameObject Child(GameObject parent, string name)
 	{
@@ -67,7 +67,7 @@ public static partial class Jobs
 			{
 				if (units[i]._attribute._hp != last[i])
 				{
-					Console.WriteLine("  " + T() + " " + Hp(units[i]) + " (" + (units[i]._attribute._hp - last[i]).ToString("+0.#;-0.#") + ")");
+					Console.WriteLine("  " + Now() + " " + Hp(units[i]) + " (" + (units[i]._attribute._hp - last[i]).ToString("+0.#;-0.#") + ")");
 					last[i] = units[i]._attribute._hp;
 				}
 			}
@@ -157,7 +157,7 @@ public static partial class Jobs
 		UnitBase[] u = DurationScene();
 		Console.WriteLine("area of " + u[0].name + " at (0,0,4), radius 3, every 1 s until 3 s; tick damage "
 			+ u[0]._skillAttribute._power.ToString("0.#"));
-		foreach (UnitBase unit in u) Console.WriteLine("  " + Hp(unit) + " at " + Fx(unit.transform.position) + (unit._attribute._isPlayer ? " (ally)" : ""));
+		foreach (UnitBase unit in u) Console.WriteLine("  " + Hp(unit) + " at " + Xyz(unit.transform.position) + (unit._attribute._isPlayer ? " (ally)" : ""));
 		WatchHp(4f, u);
 		foreach (UnitBase unit in u) Console.WriteLine("after: " + Hp(unit));
 	}
@@ -187,26 +187,26 @@ public static partial class Jobs
 		GameObject fx = pool.GetObjectFromPool("Slash", new Vector3(0, 1, 2), Quaternion.identity);
 		EngineHost.RunFrame();
 		fx.GetComponent<PlayOneEffect>().Play(1f);
-		Console.WriteLine(T() + " Play(1): " + PoolState(fx));
+		Console.WriteLine(Now() + " Play(1): " + PoolState(fx));
 		EngineHost.Run(0.9f);
-		Console.WriteLine(T() + " " + PoolState(fx));
+		Console.WriteLine(Now() + " " + PoolState(fx));
 		EngineHost.Run(0.2f);
-		Console.WriteLine(T() + " " + PoolState(fx));
+		Console.WriteLine(Now() + " " + PoolState(fx));
 
 		fx = pool.GetObjectFromPool("Slash", hero.transform.position, Quaternion.identity);
 		fx.transform.SetParent(hero.transform);
 		fx.GetComponent<PlayOneEffect>().Play(1f, hero);
-		Console.WriteLine(T() + " Play(1, " + hero.name + "): " + PoolState(fx) + "; effects registered with the unit: " + RegisteredEffects(hero));
+		Console.WriteLine(Now() + " Play(1, " + hero.name + "): " + PoolState(fx) + "; effects registered with the unit: " + RegisteredEffects(hero));
 		EngineHost.Run(1.1f);
-		Console.WriteLine(T() + " " + PoolState(fx) + "; effects registered with the unit: " + RegisteredEffects(hero));
+		Console.WriteLine(Now() + " " + PoolState(fx) + "; effects registered with the unit: " + RegisteredEffects(hero));
 
 		foreach (string stop in new string[] { "StopEffect", "AllStop" })
 		{
 			fx = pool.GetObjectFromPool("Slash", Vector3.zero, Quaternion.identity);
 			fx.GetComponent<PlayOneEffect>().Play(5f);
-			Console.WriteLine(T() + " Play(5): " + PoolState(fx));
+			Console.WriteLine(Now() + " Play(5): " + PoolState(fx));
 			if (stop == "StopEffect") fx.GetComponent<PlayOneEffect>().StopEffect(); else fx.GetComponent<PlayOneEffect>().AllStop();
-			Console.WriteLine(T() + " " + stop + "(): " + PoolState(fx));
+			Console.WriteLine(Now() + " " + stop + "(): " + PoolState(fx));
 		}
 	}
 
@@ -227,7 +227,7 @@ public static partial class Jobs
 		{
 			EngineHost.Run(0.25f);
 			samples[i] = fx != null ? fx.transform.position : new Vector3(float.NaN, 0, 0);
-			if (print) Console.WriteLine("  " + T() + " " + (fx != null ? Fx(samples[i]) : "gone"));
+			if (print) Console.WriteLine("  " + Now() + " " + (fx != null ? Xyz(samples[i]) : "gone"));
 		}
 		Object.Destroy(caster);
 		EngineHost.Run(0.3f);
@@ -241,9 +241,9 @@ public static partial class Jobs
 		GameObject spark = new GameObject("Spark");
 		spark.AddComponent<EffectObject>().Init(1f);
 		EngineHost.Run(0.9f);
-		Console.WriteLine("Init(1): at " + T() + " " + (spark != null ? "present" : "gone"));
+		Console.WriteLine("Init(1): at " + Now() + " " + (spark != null ? "present" : "gone"));
 		EngineHost.Run(0.2f);
-		Console.WriteLine("Init(1): at " + T() + " " + (spark != null ? "present" : "gone"));
+		Console.WriteLine("Init(1): at " + Now() + " " + (spark != null ? "present" : "gone"));
 		foreach ((MOVE_TYPE m, VELOCITY_TYPE v) in new (MOVE_TYPE, VELOCITY_TYPE)[] {
 			(MOVE_TYPE.STRAIT, VELOCITY_TYPE.UNIFORM_TYPE), (MOVE_TYPE.STRAIT, VELOCITY_TYPE.ACCELERATION_TYPE),
 			(MOVE_TYPE.CURVE, VELOCITY_TYPE.UNIFORM_TYPE), (MOVE_TYPE.CURVE, VELOCITY_TYPE.ACCELERATION_TYPE),
@@ -285,7 +285,7 @@ public static partial class Jobs
 			(u[0], Vector3.zero), (u[0], new Vector3(0, 0, 2.5f)), (u[1], new Vector3(2, 0, 0)), (u[2], new Vector3(0, 0, 4)), (u[2], new Vector3(0, 0, 1.5f)) })
 		{
 			var bound = Bound(unit, pos);
-			Console.WriteLine("  " + unit.name + " bound at " + Fx(pos) + ": radius " + bound.radius + ", opposing unit inside " + bound.arrived
+			Console.WriteLine("  " + unit.name + " bound at " + Xyz(pos) + ": radius " + bound.radius + ", opposing unit inside " + bound.arrived
 				+ (unit._attribute._isPlayer ? ", rangeOfEnemy " + bound.listed : ""));
 		}
 	}
@@ -348,7 +348,7 @@ public static partial class Jobs
 			Console.WriteLine("size " + size + ":");
 			foreach (ParticleSystem ps in root.GetComponentsInChildren<ParticleSystem>())
 			{
-				Console.WriteLine("  " + ps.name + " localScale " + Fx(ps.transform.localScale) + ", startSize " + ps.startSize.ToString("0.##"));
+				Console.WriteLine("  " + ps.name + " localScale " + Xyz(ps.transform.localScale) + ", startSize " + ps.startSize.ToString("0.##"));
 			}
 		}
 	}
@@ -404,19 +404,19 @@ public static partial class Jobs
 		Console.WriteLine("start: " + Shown(effect.heroesEnableEffectPrefab) + ", transcend effects "
 			+ string.Join(", ", Array.ConvertAll(effect.transcendEffect, t => t.transcendPrefab.activeSelf ? "shown" : "hidden")));
 		effect.PlayToHeroEnableEffect(3);
-		Console.WriteLine(T() + " PlayToHeroEnableEffect(3): labels \"" + effect.heroNameLabel[0].text + "\", \"" + effect.heroNameLabel[1].text + "\"; " + Shown(effect.heroesEnableEffectPrefab));
+		Console.WriteLine(Now() + " PlayToHeroEnableEffect(3): labels \"" + effect.heroNameLabel[0].text + "\", \"" + effect.heroNameLabel[1].text + "\"; " + Shown(effect.heroesEnableEffectPrefab));
 		foreach (float wait in new float[] { 0.02f, 1.9f, 0.2f })
 		{
 			EngineHost.Run(wait);
-			Console.WriteLine(T() + " " + Shown(effect.heroesEnableEffectPrefab));
+			Console.WriteLine(Now() + " " + Shown(effect.heroesEnableEffectPrefab));
 		}
 		effect.PlayToHeroTranscendEffect(5, 2);
 		GameObject trans = effect.transcendEffect[1].transcendPrefab;
-		Console.WriteLine(T() + " PlayToHeroTranscendEffect(5, 2): " + Shown(trans));
+		Console.WriteLine(Now() + " PlayToHeroTranscendEffect(5, 2): " + Shown(trans));
 		foreach (float wait in new float[] { 0.02f, 2.9f, 0.2f })
 		{
 			EngineHost.Run(wait);
-			Console.WriteLine(T() + " " + Shown(trans));
+			Console.WriteLine(Now() + " " + Shown(trans));
 		}
 	}
 

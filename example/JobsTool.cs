@@ -56,7 +56,7 @@ public static partial class Jobs
 		void Print(string line)
 		{
 			Log.Add(line);
-			if (!Quiet) Console.WriteLine("  " + T() + " " + line);
+			if (!Quiet) Console.WriteLine("  " + Now() + " " + line);
 		}
 
 		public void Run(float seconds)
@@ -72,7 +72,7 @@ public static partial class Jobs
 				{
 					if (e == null)
 					{
-						Print("gone " + _live[e].name + " at " + Fx(_live[e].pos));
+						Print("gone " + _live[e].name + " at " + Xyz(_live[e].pos));
 						_live.Remove(e);
 					}
 					else _live[e] = (_live[e].name, e.transform.position);
@@ -82,7 +82,7 @@ public static partial class Jobs
 					if (_live.ContainsKey(e)) continue;
 					_live[e] = (e.name, e.transform.position);
 					Spawned.Add(e.name);
-					Print("spawned " + e.name + " at " + Fx(e.transform.position) + ", parent " + (e.transform.parent != null ? e.transform.parent.name : "none"));
+					Print("spawned " + e.name + " at " + Xyz(e.transform.position) + ", parent " + (e.transform.parent != null ? e.transform.parent.name : "none"));
 				}
 			}
 		}
@@ -144,10 +144,10 @@ public static partial class Jobs
 		{
 			EffectTool tool = ToolScene();
 			Console.WriteLine("effect list (" + tool._effectList.Count + "): " + string.Join(" ", tool._effectList));
-			Console.WriteLine("player at " + Fx(tool._player.transform.position) + ", enemy at " + Fx(tool._enemy.transform.position) + ", time scale " + Time.timeScale);
+			Console.WriteLine("player at " + Xyz(tool._player.transform.position) + ", enemy at " + Xyz(tool._enemy.transform.position) + ", time scale " + Time.timeScale);
 			ToolSearch(tool, "Tool01_skill");
 			ToolPress("공격", 4f);
-			Console.WriteLine("player at " + Fx(tool._player.transform.position));
+			Console.WriteLine("player at " + Xyz(tool._player.transform.position));
 			foreach (string phase in new string[] { "READY", "FIRING", "FINISH", "KEEP" })
 			{
 				ToolPress(phase, 2.5f);

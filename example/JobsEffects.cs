@@ -444,8 +444,7 @@ public static partial class Jobs
 			calls[i].act();
 			result[i] = calls[i].call + ": " + (AudioSource.Played.Count > 0 ? string.Join(", ", AudioSource.Played) : "nothing played");
 		}
-		AudioSource source = sound.GetComponent<AudioSource>();
-		result[result.Length - 1] += " (loop " + source.loop + ")";
+		result[result.Length - 1] += " (loop " + sound.GetComponent<AudioSource>().loop + ")";
 		return result;
 	}
 

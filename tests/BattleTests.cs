@@ -366,8 +366,7 @@ public class BattleTests
 		Freeze(low, high, far);
 		low._attribute._hp = low._attribute._totalHp * 0.5;
 		high._attribute._hp = high._attribute._totalHp * 0.8;
-		TroopController troop = MonoSingleton<UnitManager>.Instance.GetTroop(true, 2);
-		Assert.Same(low, troop.FindHealthLowTroop(true, 2).GetTroop());
+		Assert.Same(low, MonoSingleton<UnitManager>.Instance.GetTroop(true, 2).FindHealthLowTroop(true, 2).GetTroop());
 		double lowHp = low._attribute._hp, highHp = high._attribute._hp;
 		EngineHost.Run(3f);
 		Assert.True(low._attribute._hp > lowHp);
